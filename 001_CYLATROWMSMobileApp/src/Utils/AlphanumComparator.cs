@@ -1,0 +1,124 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+
+namespace CYLATRO.WMS.MobileApp.Utils
+{
+    /// <summary>
+    /// Vergleicht Alphanumerische Strings intelligent
+    /// </summary>
+    public class AlphanumComparator : IComparer<object>
+    {
+        /// <summary>
+        /// Chunks are maximal runs of digits or of non-digits; "Alphanumeric" here means any
+        /// non-digit run.
+        /// </summary>
+        private enum ChunkType {Alphanumeric, Numeric};
+        /// <summary>
+        /// True when ch belongs to the same kind of run as otherCh, the first character of the
+        /// current chunk.
+        /// </summary>
+        private bool InChunk(char ch, char otherCh)
+        {
+            ChunkType type = ChunkType.Alphanumeric;
+
+            if (char.IsDigit(otherCh))
+                type = ChunkType.Numeric;
+
+            if ((type == ChunkType.Alphanumeric && char.IsDigit(ch))
+                || (type == ChunkType.Numeric && !char.IsDigit(ch)))
+            {
+                return false;
+            }
+
+            return true;
+        }
+
+        /// <summary>
+        /// Non-string or null arguments compare as equal, so mixed lists keep no defined order for
+        /// them.
+        /// </summary>
+        public int Compare(object x, object y)
+        {
+            string s1 = x as string;
+            string s2 = y as string;
+
+            if (s1 == null || s2 == null)
+            {
+                return 0;
+            }
+
+            int thisMarker = 0, thisNumericChunk = 0;
+            int thatMarker = 0;
+
+            // Compares chunk by chunk; a string that runs out first sorts before the other, so
+            // "A1" precedes "A1B".
+            while ((thisMarker < s1.Length) || (thatMarker < s2.Length))
+            {
+                if (thisMarker >= s1.Length) return -1;
+                if (thatMarker >= s2.Length) return 1;
+                char thisCh = s1[thisMarker];
+                char thatCh = s2[thatMarker];
+
+                StringBuilder thisChunk = new StringBuilder();
+                StringBuilder thatChunk = new StringBuilder();
+
+                // The first character always starts a chunk, so each outer pass consumes at least
+                // one character and the loop ends.
+                while ((thisMarker < s1.Length) && (thisChunk.Length == 0 || InChunk(thisCh, thisChunk[0])))
+                {
+                    thisChunk.Append(thisCh);
+                    thisMarker++;
+
+                    if (thisMarker < s1.Length)
+                    {
+                        thisCh = s1[thisMarker];
+                    }
+                }
+
+                while ((thatMarker < s2.Length) && (thatChunk.Length == 0 || InChunk(thatCh, thatChunk[0])))
+                {
+                    thatChunk.Append(thatCh);
+                    thatMarker++;
+                    
+                    if (thatMarker < s2.Length)
+                    {
+                        thatCh = s2[thatMarker];
+                    }
+                }
+
+                int result = 0;
+                // If both chunks contain numeric characters, sort them numerically
+                if (char.IsDigit(thisChunk[0]) && char.IsDigit(thatChunk[0]))
+                {
+                    // Digit runs compare by value, so "Box2" sorts before "Box10"; a run longer
+                    // than Int32 throws OverflowException, and "007" equals "7".
+                    int thisNumericChunkValue = Convert.ToInt32(thisChunk.ToString());
+                    thisNumericChunk = Convert.ToInt32(thatChunk.ToString());
+
+                    if (thisNumericChunkValue < thisNumericChunk)
+                    {
+                        result = -1;
+                    }
+
+                    if (thisNumericChunkValue > thisNumericChunk)
+                    {
+                        result = 1;
+                    }
+                }
+                else
+                {
+                    // Non-digit runs use culture-sensitive string comparison, not ordinal.
+                    result = thisChunk.ToString().CompareTo(thatChunk.ToString());
+                }
+
+                if (result != 0)
+                {
+                    return result;
+                }
+            }
+            return 0;
+        }
+    }
+}
