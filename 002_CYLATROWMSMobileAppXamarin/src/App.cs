@@ -15,6 +15,7 @@ namespace CYLATRO.WMS.MobileApp.Xamarin
             global::Xamarin.Forms.PlatformConfiguration.AndroidSpecific.AppCompat.Application.ShouldPreserveKeyboardOnResume(this.On<global::Xamarin.Forms.PlatformConfiguration.Android>(), false);
 
             InitializeComponent();
+            Resources["OverlayTemplate"] = CreateOverlayPageTemplate();
             // NavigationPage is never assigned before this call, so the placeholder ContentPage is
             // always set here; Xamarin.Forms needs a MainPage before the app starts, and the real
             // navigation stack replaces it later.

@@ -1,15 +1,12 @@
 using System.Runtime.CompilerServices;
 using CYLATRO.WMS.MobileApp.Core;
-using CYLATRO.WMS.MobileApp.Rest;
 using Telerik.XamarinForms.Primitives;
 using Telerik.XamarinForms.Primitives.SideDrawer;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using CYLATRO.WMS.MobileApp.ClientLib.Model;
 using CYLATRO.WMS.MobileApp.Logging;
 using CYLATRO.WMS.MobileApp.Service;
 using CYLATRO.WMS.MobileApp.ViewModel;
-using MessageKey = CYLATRO.WMS.MobileApp.Core.MessageKey;
 
 [assembly: XamlCompilation(XamlCompilationOptions.Compile)]
 

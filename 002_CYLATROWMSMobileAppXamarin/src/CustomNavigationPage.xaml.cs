@@ -23,7 +23,7 @@ namespace CYLATRO.WMS.MobileApp.Xamarin
 
         protected override bool OnBackButtonPressed()
         {
-            var controller = ServiceProvider.GetInstance<IApplicationController>();
+            var controller = ServiceProvider.GetInstance<Core.IApplicationController>();
             // True from the controller consumes the press. A missing controller or false falls
             // back to the default pop.
             if (controller != null && controller.HandleBackButtonPressed())

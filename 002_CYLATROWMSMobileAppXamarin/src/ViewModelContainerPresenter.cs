@@ -125,7 +125,7 @@ namespace CYLATRO.WMS.MobileApp.Xamarin
             // its Detail.
             if (app.MasterDetailPage == null)
             {
-                MenuViewModel menuViewModel = app.GetServiceProvider().GetInstance<IApplicationController>().MenuViewModel;
+                MenuViewModel menuViewModel = app.GetServiceProvider().GetInstance<Core.IApplicationController>().MenuViewModel;
                 // Swipe-to-open is disabled on iOS.
                 var swipeEnabled = Device.RuntimePlatform != Device.iOS;
 

@@ -347,11 +347,11 @@ namespace CYLATRO.WMS.MobileApp.Xamarin.Android
             }
             else if (bluetoothAdapter.IsEnabled)
             {
-                BluetoothState = ServiceBluetoothState.Available;
+                BluetoothState = ServiceBluetoothState.Enabled;
             }
             else
             {
-                BluetoothState = ServiceBluetoothState.NotEnabled;
+                BluetoothState = ServiceBluetoothState.Disabled;
             }
         }
 
@@ -359,10 +359,10 @@ namespace CYLATRO.WMS.MobileApp.Xamarin.Android
         {
             // When Bluetooth is off or absent the list is emptied, so stale devices are not
             // offered.
-            if (BluetoothState != ServiceBluetoothState.Available)
+            if (BluetoothState != ServiceBluetoothState.Enabled)
             {
                 BoundedDeviceList.Clear();
-                BoundedDeviceListState = ServiceBoundedDeviceListState.Unavailable;
+                BoundedDeviceListState = ServiceBoundedDeviceListState.Blank;
                 return;
             }
 
@@ -389,7 +389,7 @@ namespace CYLATRO.WMS.MobileApp.Xamarin.Android
             }
             catch (Exception exception)
             {
-                BoundedDeviceListState = ServiceBoundedDeviceListState.Failed;
+                BoundedDeviceListState = ServiceBoundedDeviceListState.Error;
 
                 Logger.Log(exception, "{0}.{1}", nameof(AndroidBluetoothService), nameof(UpdateBoundedDevices));
                 HandleExceptionLoadingBoundedDeviceListThrewException(exception);

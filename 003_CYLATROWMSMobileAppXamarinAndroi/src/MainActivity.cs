@@ -16,7 +16,6 @@ using HockeyApp.Android.Objects;
 using CYLATRO.WMS.MobileApp.Core;
 using CYLATRO.WMS.MobileApp.Data.Providers.Server;
 using CYLATRO.WMS.MobileApp.Logging;
-using CYLATRO.WMS.MobileApp.Termination;
 using Rg.Plugins.Popup;
 using Xamarin.Forms;
 
@@ -55,7 +54,7 @@ namespace CYLATRO.WMS.MobileApp.Xamarin.Android
             
             if (keyCode == Keycode.Back && e.RepeatCount == 0)
             {
-                IApplicationController applicationController = this.ServiceProvider.GetInstance<IApplicationController>();
+                Core.IApplicationController applicationController = this.ServiceProvider.GetInstance<IApplicationController>();
                 if (applicationController != null && applicationController.HandleBackButtonPressed())
                 {
                     return true;

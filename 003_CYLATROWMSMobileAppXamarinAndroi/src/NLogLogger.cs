@@ -4,7 +4,7 @@ using NLog;
 
 namespace CYLATRO.WMS.MobileApp.Xamarin.Android
 {
-    public class NLogLogger : ILogger
+    public class NLogLogger : CYLATRO.WMS.MobileApp.Logging.ILogger
     {
 
         private readonly Logger log;

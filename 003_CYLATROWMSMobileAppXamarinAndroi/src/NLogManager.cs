@@ -86,7 +86,7 @@ namespace CYLATRO.WMS.MobileApp.Xamarin.Android
             }
         }
 
-        public ILogger GetLog(string name = "")
+        public CYLATRO.WMS.MobileApp.Logging.ILogger GetLog(string name = "")
         {
             var log = LogManager.GetLogger(name);
             return new NLogLogger(log);

@@ -2,6 +2,22 @@ using System;
 
 namespace CYLATRO.WMS.MobileApp.Annotations
 {
+    /// <summary>
+    /// The marked element is never null.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Method | AttributeTargets.Parameter | AttributeTargets.Property | AttributeTargets.Delegate | AttributeTargets.Field | AttributeTargets.Event)]
+    public sealed class NotNullAttribute : Attribute
+    {
+    }
+
+    /// <summary>
+    /// The marked element may be null.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Method | AttributeTargets.Parameter | AttributeTargets.Property | AttributeTargets.Delegate | AttributeTargets.Field | AttributeTargets.Event)]
+    public sealed class CanBeNullAttribute : Attribute
+    {
+    }
+
     public enum AssertionConditionType
     {
         IS_TRUE = 0,

@@ -20,7 +20,7 @@ namespace CYLATRO.WMS.MobileApp.Core
             this.logger = logger ?? throw new ArgumentNullException(nameof(logger));
         }
 
-        public void DisplayAlert(string title, string message, string cancel, Action cancelAction)
+        public void DisplayAlert(string title, string message, string cancel, Action cancelAction = null)
         {
             // Logged on the calling thread before dispatching, so the log entry exists even if
             // presenting fails.
@@ -28,7 +28,7 @@ namespace CYLATRO.WMS.MobileApp.Core
             mainThreadDispatcher.Invoke(() => presenter.DisplayAlert(title, message, cancel, cancelAction));
         }
 
-        public void DisplayAlert(string title, string message, string accept, Action acceptAction, string cancel, Action cancelAction)
+        public void DisplayAlert(string title, string message, string accept, Action acceptAction, string cancel, Action cancelAction = null)
         {
             logger.Log($"Alert {title}: {message} [{accept}] [{cancel}]");
             mainThreadDispatcher.Invoke(() => presenter.DisplayAlert(title, message, accept, acceptAction, cancel, cancelAction));

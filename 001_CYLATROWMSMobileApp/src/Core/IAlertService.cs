@@ -7,7 +7,7 @@ namespace CYLATRO.WMS.MobileApp.Core
         /// <summary>
         /// Mirrors the presenter overloads: a cancel-only alert or an accept and cancel alert.
         /// </summary>
-        void DisplayAlert(string title, string message, string cancel, Action cancelAction);
-        void DisplayAlert(string title, string message, string accept, Action acceptAction, string cancel, Action cancelAction);
+        void DisplayAlert(string title, string message, string cancel, Action cancelAction = null);
+        void DisplayAlert(string title, string message, string accept, Action acceptAction, string cancel, Action cancelAction = null);
     }
 }

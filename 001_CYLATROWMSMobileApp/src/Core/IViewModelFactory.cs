@@ -8,7 +8,7 @@ namespace CYLATRO.WMS.MobileApp.Core
     /// </summary>
     public interface IViewModelFactory
     {
-        TViewModelType CreateViewModel<TViewModelType>(object model) where TViewModelType : BaseViewModel;
+        TViewModelType CreateViewModel<TViewModelType>(object model = null) where TViewModelType : BaseViewModel;
         TViewModelType CreateViewModel<TViewModelType>(object model, Type[] constructorTypes) where TViewModelType : BaseViewModel;
     }
 }

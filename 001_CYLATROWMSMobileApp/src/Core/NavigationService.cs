@@ -1,7 +1,6 @@
 using AutoMapper;
 using CYLATRO.WMS.MobileApp.Domain;
 using CYLATRO.WMS.MobileApp.ViewModel.Base;
-using CYLATRO.WMS.MobileApp.ViewModel.Page.Start;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,5 +1,6 @@
 using CYLATRO.WMS.MobileApp.Domain;
 using CYLATRO.WMS.MobileApp.Logging;
+using CYLATRO.WMS.MobileApp.ViewModel.Base;
 
 namespace CYLATRO.WMS.MobileApp.Core
 {

@@ -28,7 +28,7 @@ namespace CYLATRO.WMS.MobileApp.Core
         public Task PlaySound(SoundPlaySound sound)
         {
             // ScanArticle is governed by ControlSoundEnabled, not by a setting of its own name.
-            if (!settingsData.ControlSoundEnabled && sound == SoundPlaySound.ScanArticle)
+            if (!settingsData.ControlSoundEnabled && sound == SoundPlaySound.Control)
             {
                 return Task.CompletedTask;
             }

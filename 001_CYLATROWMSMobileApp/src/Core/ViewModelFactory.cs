@@ -16,7 +16,7 @@ namespace CYLATRO.WMS.MobileApp.Core
         {
         }
 
-        public TViewModelType CreateViewModel<TViewModelType>(object model) where TViewModelType : BaseViewModel
+        public TViewModelType CreateViewModel<TViewModelType>(object model = null) where TViewModelType : BaseViewModel
         {
             // Uses the first public constructor reflection returns; with several constructors pass
             // the types explicitly.

@@ -1,10 +1,7 @@
 using CYLATRO.WMS.MobileApp.Core;
-using CYLATRO.WMS.MobileApp.Domain.Utils;
-using CYLATRO.WMS.MobileApp.Format;
 using CYLATRO.WMS.MobileApp.Localization;
 using CYLATRO.WMS.MobileApp.Service;
 using CYLATRO.WMS.MobileApp.Service.Requests.Authorization;
-using CYLATRO.WMS.MobileApp.Sounds;
 using CYLATRO.WMS.MobileApp.Utils;
 using CYLATRO.WMS.MobileApp.ViewModel.Settings;
 using System;

@@ -5,7 +5,6 @@ using CYLATRO.WMS.MobileApp.Localization;
 using CYLATRO.WMS.MobileApp.Service.Requests.Authorization;
 using CYLATRO.WMS.MobileApp.Service;
 using CYLATRO.WMS.MobileApp.Model;
-using CYLATRO.WMS.MobileApp.Model.Authorization;
 
 namespace CYLATRO.WMS.MobileApp.Domain
 {

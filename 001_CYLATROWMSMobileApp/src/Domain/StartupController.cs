@@ -1,6 +1,5 @@
 using CYLATRO.WMS.MobileApp.Core;
 using CYLATRO.WMS.MobileApp.Logging;
-using CYLATRO.WMS.MobileApp.Model.Authorization;
 using CYLATRO.WMS.MobileApp.Localization;
 using CYLATRO.WMS.MobileApp.Service;
 using CYLATRO.WMS.MobileApp.ViewModel.Startup;

@@ -17,7 +17,7 @@ namespace CYLATRO.WMS.MobileApp.Service
     /// BoundedDeviceAdded and BoundedDeviceRemoved and set both states. This class handles
     /// auto-connect, retries and the localized user messages.
     /// </summary>
-    public abstract class BluetoothService : ObservableObject, IBluetoothService
+    public abstract class BluetoothService : ObservableObject, IBluetoothService, IBluetoothBoundedDeviceEventHandler
     {
         public enum ServiceBluetoothState
         {

@@ -298,17 +298,17 @@ namespace CYLATRO.WMS.MobileApp.Service
         {
             this.storage = storage ?? throw new ArgumentNullException(nameof(storage));
             // x and y place each widget on a two-column grid: column 0 or 1, rows 0 to 2.
-            Pickliste = new CategoryWidget(storage, nameof(Pickliste), x: 0, y: 0, 
-                widgetType: WidgetType.Bar);
-            Paket = new DateTimeWidget(storage, nameof(Paket), x: 1, y: 0, 
-                intervall: 7, timeInterval: TimeInterval.Day);
-            Auftrag = new DateTimeWidget(storage, nameof(Auftrag), x: 0, y: 1, 
-                intervall: 7, timeInterval: TimeInterval.Day);
-            Inventur = new Widget(storage, nameof(Inventur), x: 1, y: 1);
-            Versandboxen = new CategoryWidget(storage, nameof(Versandboxen), x: 0, y: 2, 
-                widgetType: WidgetType.Pie);
-            Pickwagen = new CategoryWidget(storage, nameof(Pickwagen), x: 1, y: 2, 
-                widgetType: WidgetType.Pie);
+            Pickliste = new CategoryWidget(storage, nameof(Pickliste), defaultColumnValue: 0, defaultRowValue: 0, 
+                defaultWidgetTypeValue: WidgetType.Bar);
+            Paket = new DateTimeWidget(storage, nameof(Paket), defaultColumnValue: 1, defaultRowValue: 0, 
+                defaultIntervalValue: 7, defaultStepValue: TimeInterval.Day);
+            Auftrag = new DateTimeWidget(storage, nameof(Auftrag), defaultColumnValue: 0, defaultRowValue: 1, 
+                defaultIntervalValue: 7, defaultStepValue: TimeInterval.Day);
+            Inventur = new Widget(storage, nameof(Inventur), defaultColumnValue: 1, defaultRowValue: 1);
+            Versandboxen = new CategoryWidget(storage, nameof(Versandboxen), defaultColumnValue: 0, defaultRowValue: 2, 
+                defaultWidgetTypeValue: WidgetType.Pie);
+            Pickwagen = new CategoryWidget(storage, nameof(Pickwagen), defaultColumnValue: 1, defaultRowValue: 2, 
+                defaultWidgetTypeValue: WidgetType.Pie);
             // OnCurrentMobileServerChanged has no subscribers yet while the constructor runs, so
             // the invoke inside LoadFromStorage reaches nobody at this point.
             LoadFromStorage();
@@ -523,13 +523,13 @@ namespace CYLATRO.WMS.MobileApp.Service
             // Enum values are stored as ints, so reordering or renumbering these enums changes
             // what saved settings mean.
             eingabeLayout = (MengenEingabeLayout) storage.LoadInt("EingabeLayout",
-                (int) MengenEingabeLayout.NumPadNextToQuantity);
+                (int) MengenEingabeLayout.Layout1);
 
             nachschubSortierung = (NachschubSortierung) storage.LoadInt("NachschubSortierung",
-                (int) NachschubSortierung.Anzahl);
+                (int) NachschubSortierung.MengeUmzulagern);
             nachschubSortierungReihenfolge = (SortDirection) storage.LoadInt(
                 "NachschubSortierungReihenfolge",
-                (int) SortDirection.Aufsteigend);
+                (int) SortDirection.ASC);
 
             nachschubPlatzSortEinlagerungsdatumEnabled = storage.LoadBool("NachschubPlatzSortEinlagerungsdatumEnabled",
                 defaultValue: false);

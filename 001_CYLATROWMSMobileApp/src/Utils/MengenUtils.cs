@@ -23,7 +23,7 @@ namespace CYLATRO.WMS.MobileApp.Utils
         /// </summary>
         /// <param name="menge">zu prüfende Menge</param>
         /// <returns>Menge ungleich 1 ist</returns>
-        public static bool IsMengeBestaetigungspflichtig(double menge)
+        public static bool IsMengeBestaetigungspflichtig(this double menge)
         {
             // Any quantity other than exactly 1, including 0 and negatives, needs confirmation;
             // 1.0000001 also does because Epsilon is the smallest positive double.
@@ -37,7 +37,7 @@ namespace CYLATRO.WMS.MobileApp.Utils
         /// <param name="menge">erste Menge</param>
         /// <param name="value">zweite Menge</param>
         /// <returns>beide Mengen gleich sind</returns>
-        public static bool IsMengeEqualTo(double menge, double value)
+        public static bool IsMengeEqualTo(this double menge, double value)
         {
             // With double.Epsilon as tolerance this is effectively exact equality; 0.1 + 0.2 and
             // 0.3 are not equal.

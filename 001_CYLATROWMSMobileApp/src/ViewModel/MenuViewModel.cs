@@ -2,13 +2,12 @@ using System;
 using System.Collections.Specialized;
 using System.ComponentModel;
 using AutoMapper;
-using CYLATRO.WMS.MobileApp.Classes;
 using CYLATRO.WMS.MobileApp.Core;
 using CYLATRO.WMS.MobileApp.Domain;
 using CYLATRO.WMS.MobileApp.Logging;
 using CYLATRO.WMS.MobileApp.Model;
-using CYLATRO.WMS.MobileApp.Model.Berechtigung;
-using CYLATRO.WMS.MobileApp.Navigation;
+using CYLATRO.WMS.MobileApp.Model.Benutzer;
+using static CYLATRO.WMS.MobileApp.Model.Berechtigung;
 using CYLATRO.WMS.MobileApp.Service;
 using CYLATRO.WMS.MobileApp.ViewModel.Base;
 
@@ -464,7 +463,7 @@ namespace CYLATRO.WMS.MobileApp.ViewModel
 		/// </summary>
 		private void SettingsData_PropertyChanged(object sender, PropertyChangedEventArgs e)
 		{
-			if (e.PropertyName.Equals(nameof(SettingsDataModel.KeyboardVisible)))
+			if (e.PropertyName.Equals(nameof(SettingsData.KeyboardVisible)))
 				UpdateKeyboardStateText();
 		}
 	}

@@ -12,7 +12,7 @@ namespace CYLATRO.WMS.MobileApp.Xamarin.Converters
             // Input is shown only for the Find search type; any other type or a null or unrelated
             // value hides it.
             if (value is EnumPickerType<SearchTypeId> st)
-                return st.Id == SearchTypeId.Find;
+                return st.Id == SearchTypeId.Artikel;
 
             return false;
         }

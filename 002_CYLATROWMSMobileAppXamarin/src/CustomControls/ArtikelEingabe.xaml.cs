@@ -34,7 +34,7 @@ namespace CYLATRO.WMS.MobileApp.Xamarin.CustomControls {
             // Recomputed on every context change because FocusIdPrefix is a plain property that
             // can be set after construction, which makes the fixed "ArtikelNummer" in the XAML
             // only a default.
-            ArtikelNummerEntry.FocusId = GetFocusId(nameof(ArtikelEingabeViewModel.ArtikelNummer));
+            ArtikelNummerEntry.FocusId = GetFocusId(nameof(ArtikelEingabeViewModel<,>.ArtikelNummer));
 
             artikelEingabeOnDemandViewController.ViewModel = ViewModel;
             // The quantity controller follows the nested view model, so swapping the panel's
@@ -97,7 +97,7 @@ namespace CYLATRO.WMS.MobileApp.Xamarin.CustomControls {
                         picker.FocusId = GetFocusId(nameof(IArtikelEingabeViewModel.ValidMhdChargeCombinationViewModels));
                         picker.VerticalOptions = LayoutOptions.Center;
                         picker.AutomationId = "MhdChargeCombinationPicker";
-                        picker.ItemDisplayBinding = new Binding(nameof(MhdChargeCombinationViewModel.Title));
+                        picker.ItemDisplayBinding = new Binding(nameof(MhdChargeCombinationViewModel<>.Title));
                         picker.SetDynamicResource(StyleProperty, "InputContainerValuePicker");
                         picker.SetBinding(Picker.TitleProperty, nameof(IArtikelEingabeViewModel.MhdChargeCombinationTitle));
                         picker.SetBinding(Picker.ItemsSourceProperty, nameof(IArtikelEingabeViewModel.ValidMhdChargeCombinationViewModels));
@@ -161,7 +161,7 @@ namespace CYLATRO.WMS.MobileApp.Xamarin.CustomControls {
                         inputStack.SetDynamicResource(StyleProperty, "InputContainerValueStack");
 
                         var entry = new DefaultEntry {
-                            FocusId = GetFocusId(nameof(ArtikelEingabeViewModel.MhdText)),
+                            FocusId = GetFocusId(nameof(ArtikelEingabeViewModel<,>.MhdText)),
                             VerticalOptions = LayoutOptions.Center,
                             HorizontalOptions = LayoutOptions.FillAndExpand,
                             AutomationId = "MhdEntry",

@@ -155,7 +155,7 @@ namespace CYLATRO.WMS.MobileApp.Xamarin.CustomControls
             // BaseViewModel; any other context gives a silent click.
             if (BindingContext is ViewModel.Base.BaseViewModel viewModel)
             {
-                viewModel.SoundPlayService.PlaySound(SoundPlaySound.Click);
+                viewModel.SoundPlayService.PlaySound(SoundPlaySound.Control);
                 UpdateStyle();
             }
         }

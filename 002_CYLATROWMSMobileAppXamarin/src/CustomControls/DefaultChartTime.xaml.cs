@@ -65,7 +65,7 @@ namespace CYLATRO.WMS.MobileApp.Xamarin.CustomControls
                 if (viewModel.BarItems.Count > 0)
                 {
                     NumericalAxis.MajorStep = viewModel.NumericalAxisSteps;
-                    DateTimeAxis.MajorStepUnit = viewModel.SettingsWidget.Step;
+                    DateTimeAxis.MajorStepUnit = (Telerik.XamarinForms.Chart.TimeInterval)viewModel.SettingsWidget.Step;
                     // An hourly step ends the axis at the current time; any other step ends it at
                     // midnight today.
                     DateTimeAxis.Maximum = viewModel.SettingsWidget.Step == TimeInterval.Hour ? DateTime.Now : DateTime.Today;

@@ -24,7 +24,7 @@ namespace CYLATRO.WMS.MobileApp.Xamarin.CustomControls
             {
                 // No sound plays unless the BindingContext is a BaseViewModel.
                 var bindingContext = BindingContext as BaseViewModel;
-                bindingContext?.SoundPlayService.PlaySound(SoundPlaySound.StandardClick);
+                bindingContext?.SoundPlayService.PlaySound(SoundPlaySound.Control);
             }
         }
     }

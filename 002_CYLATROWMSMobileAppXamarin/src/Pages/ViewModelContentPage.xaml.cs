@@ -6,11 +6,9 @@ using CYLATRO.WMS.MobileApp.Core;
 using CYLATRO.WMS.MobileApp.Domain;
 using CYLATRO.WMS.MobileApp.ViewModel.Base;
 using CYLATRO.WMS.MobileApp.ViewModel.Base.Workflows;
-using CYLATRO.WMS.MobileApp.ViewModel.Commands;
 using CYLATRO.WMS.MobileApp.ViewModel.Components;
 using CYLATRO.WMS.MobileApp.Xamarin.CustomControls;
 using GalaSoft.MvvmLight.Command;
-using CYLATRO.WMS.MobileApp.ViewModel.Services;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

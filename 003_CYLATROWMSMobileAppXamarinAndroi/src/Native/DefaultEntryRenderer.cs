@@ -297,7 +297,7 @@ namespace CYLATRO.WMS.MobileApp.Xamarin.Android.Native
             Control.FocusChange -= EditText_FocusChange;
         }
 
-        private void EditText_TextChanged(object sender, TextChangedEventArgs e)
+        private void EditText_TextChanged(object sender, global::Android.Text.TextChangedEventArgs e)
         {
             UpdateCompoundDrawables();
         }
@@ -428,7 +428,7 @@ namespace CYLATRO.WMS.MobileApp.Xamarin.Android.Native
         /// </summary>
         private bool IsSoftKeyboardVisible()
         {
-            var r = new Rect();
+            var r = new global::Android.Graphics.Rect();
 
             RootView.GetWindowVisibleDisplayFrame(r);
             int screenHeight = RootView.Height;

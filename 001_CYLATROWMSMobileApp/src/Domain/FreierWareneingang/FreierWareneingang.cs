@@ -87,7 +87,7 @@ namespace CYLATRO.WMS.MobileApp.Domain.FreierWareneingang
 
         private void CreateEinlagerung()
         {
-            CurrentEinlagerung = new Einlagerung()
+            CurrentEinlagerung = new Model.WarenBuchung.Einlagerung()
             {
                 LieferantKey = Lieferant?.Key ?? 0,
                 Artikel = Artikel.Select(a => a.ArtikelInfo).ToList(),

@@ -8,6 +8,9 @@ using CYLATRO.WMS.MobileApp.Localization;
 using CYLATRO.WMS.MobileApp.Service.Requests.FreierWareneingang;
 using CYLATRO.WMS.MobileApp.ViewModel.FreierWareneingang;
 using CYLATRO.WMS.MobileApp.ViewModel.Wareneingang;
+using SelectArtikelViewModel = CYLATRO.WMS.MobileApp.ViewModel.FreierWareneingang.SelectArtikelViewModel;
+using EnterSeriennummernViewModel = CYLATRO.WMS.MobileApp.ViewModel.FreierWareneingang.EnterSeriennummernViewModel;
+using SelectLagerPlatzViewModel = CYLATRO.WMS.MobileApp.ViewModel.FreierWareneingang.SelectLagerPlatzViewModel;
 
 namespace CYLATRO.WMS.MobileApp.Domain.FreierWareneingang
 {
@@ -269,7 +272,7 @@ namespace CYLATRO.WMS.MobileApp.Domain.FreierWareneingang
 
             // The supplier page becomes the root of a new navigation stack, and its id is the
             // target whenever the flow returns to it.
-            selectLieferantPageId = NavigateTo("FreierWareneingang.SelectLieferant", viewModel, clearNavigationStack: true);
+            selectLieferantPageId = NavigateTo("FreierWareneingang.SelectLieferant", viewModel, replaceRoot: true);
         }
 
         private void NavigateToSelectLagerPlatz()

@@ -3,6 +3,7 @@ namespace CYLATRO.WMS.MobileApp.Domain.Nachschub
     using System;
     using System.Collections.Generic;
     using System.Linq;
+    using CYLATRO.WMS.MobileApp.Annotations;
     using CYLATRO.WMS.MobileApp.Core;
     using CYLATRO.WMS.MobileApp.Domain.SammelUmlagerung;
     using CYLATRO.WMS.MobileApp.Model;

@@ -1,6 +1,7 @@
 namespace CYLATRO.WMS.MobileApp.Domain.Plusbuchung
 {
     using System;
+    using CYLATRO.WMS.MobileApp.Annotations;
     using CYLATRO.WMS.MobileApp.Core;
     using CYLATRO.WMS.MobileApp.Model;
     using CYLATRO.WMS.MobileApp.Model.Artikel;

@@ -1,8 +1,8 @@
 namespace CYLATRO.WMS.MobileApp.Domain.Plusbuchung
 {
     using System;
+    using CYLATRO.WMS.MobileApp.Annotations;
     using CYLATRO.WMS.MobileApp.Core;
-    using CYLATRO.WMS.MobileApp.Exceptions;
     using CYLATRO.WMS.MobileApp.Localization;
     using CYLATRO.WMS.MobileApp.Model.WarenBuchung;
     using CYLATRO.WMS.MobileApp.ViewModel.Plusbuchung;

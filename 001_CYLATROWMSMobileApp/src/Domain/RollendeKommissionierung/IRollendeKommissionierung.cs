@@ -4,7 +4,6 @@ using CYLATRO.WMS.MobileApp.Model;
 using CYLATRO.WMS.MobileApp.Model.BoxPlatz;
 using CYLATRO.WMS.MobileApp.Model.Picklisten;
 using CYLATRO.WMS.MobileApp.Model.WarenBuchung;
-using CYLATRO.WMS.MobileApp.Service.Requests.Packvorgang;
 using CYLATRO.WMS.MobileApp.Service.Requests.RollendeKommissionierung;
 using CYLATRO.WMS.MobileApp.ViewModel.Components;
 

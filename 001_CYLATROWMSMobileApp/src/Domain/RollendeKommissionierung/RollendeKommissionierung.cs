@@ -4,7 +4,6 @@ using CYLATRO.WMS.MobileApp.Model.BoxPlatz;
 using CYLATRO.WMS.MobileApp.Model.Picklisten;
 using CYLATRO.WMS.MobileApp.Model.WarenBuchung;
 using CYLATRO.WMS.MobileApp.Service.Requests.RollendeKommissionierung;
-using CYLATRO.WMS.MobileApp.Service.ServiceConfigurations.Kommissionierung;
 using System;
 
 namespace CYLATRO.WMS.MobileApp.Domain.RollendeKommissionierung
@@ -13,7 +12,7 @@ namespace CYLATRO.WMS.MobileApp.Domain.RollendeKommissionierung
     /// Cart-based picking. Each service request's success replaces the pick data, and the
     /// Kommissionierwagen setter starts the flow.
     /// </summary>
-    public sealed class RollendeKommissionierung : Kommissionierung.Kommissionierung, IRollendeKommissionierung
+    public sealed class RollendeKommissionierung : Kommissionierung, IRollendeKommissionierung
     {
         private readonly IUserState userState;
 

@@ -2,11 +2,10 @@ namespace CYLATRO.WMS.MobileApp.Domain.RollendeKommissionierung
 {
     using System;
     using Core;
+    using CYLATRO.WMS.MobileApp.Annotations;
     using CYLATRO.WMS.MobileApp.Core;
-    using CYLATRO.WMS.MobileApp.Exceptions;
     using CYLATRO.WMS.MobileApp.Localization;
     using CYLATRO.WMS.MobileApp.Model;
-    using CYLATRO.WMS.MobileApp.Model.Abort;
     using CYLATRO.WMS.MobileApp.Model.Result;
     using CYLATRO.WMS.MobileApp.ViewModel.RollendeKommissionierung;
 

@@ -1,6 +1,4 @@
 using CYLATRO.WMS.MobileApp.Core;
-using CYLATRO.WMS.MobileApp.Domain.Artikel;
-using CYLATRO.WMS.MobileApp.Domain.Mhd;
 using CYLATRO.WMS.MobileApp.Domain.Umlagerung;
 using CYLATRO.WMS.MobileApp.Localization;
 using CYLATRO.WMS.MobileApp.Model.Artikel;

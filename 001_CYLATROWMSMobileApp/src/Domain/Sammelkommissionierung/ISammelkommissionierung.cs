@@ -1,5 +1,4 @@
 using CYLATRO.Data.Contracts.TransferObjects;
-using CYLATRO.Data.Contracts.TransferObjects.Core;
 using CYLATRO.WMS.MobileApp.Core;
 using CYLATRO.WMS.MobileApp.Model;
 using CYLATRO.WMS.MobileApp.Model.Picklisten;

@@ -4,6 +4,7 @@ using CYLATRO.WMS.MobileApp.Localization;
 using CYLATRO.WMS.MobileApp.Model.Picklisten;
 using CYLATRO.WMS.MobileApp.Service.Requests.Kommissionierung;
 using CYLATRO.WMS.MobileApp.Service.Requests.Sammelkommissionierung;
+using IPickArtikelServiceRequest = CYLATRO.WMS.MobileApp.Service.Requests.Sammelkommissionierung.IPickArtikelServiceRequest;
 
 namespace CYLATRO.WMS.MobileApp.Domain.Sammelkommissionierung
 {

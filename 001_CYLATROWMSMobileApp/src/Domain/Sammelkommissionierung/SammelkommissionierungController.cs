@@ -2,7 +2,6 @@ using CYLATRO.WMS.MobileApp.Core;
 using CYLATRO.WMS.MobileApp.Localization;
 using CYLATRO.WMS.MobileApp.Model.BoxPlatz;
 using CYLATRO.WMS.MobileApp.Model.Picklisten;
-using CYLATRO.WMS.MobileApp.Service.ServiceConfigurations.Kommissionierung;
 using CYLATRO.WMS.MobileApp.ViewModel.Kommissionierung;
 using System;
 
@@ -169,7 +168,7 @@ namespace CYLATRO.WMS.MobileApp.Domain.Sammelkommissionierung
 
             // The id is stored so later calls can tell the pick page is already on top, and going
             // back from it returns to list selection.
-            pickArtikelPageId = NavigateTo("Sammelkommissionierung.PickArtikel", ViewModelFactory.CreateViewModel<ViewModel.Sammelkommissionierung.PickArtikelViewModel>(CurrentSammelkommissionierung), popupBackUntilViewModelId: selectPicklistePageId);
+            pickArtikelPageId = NavigateTo("Sammelkommissionierung.PickArtikel", ViewModelFactory.CreateViewModel<ViewModel.Sammelkommissionierung.PickArtikelViewModel>(CurrentSammelkommissionierung), insertAfterPageId: selectPicklistePageId);
         }
 
         private void CurrentSammelkommissionierung_OnCreatePickliste()

@@ -4,7 +4,6 @@ namespace CYLATRO.WMS.MobileApp.Domain.Umlagerung
     using System.Linq;
     using CYLATRO.WMS.MobileApp.Localization;
     using CYLATRO.WMS.MobileApp.Model.Artikel;
-    using CYLATRO.WMS.MobileApp.Model.Common;
     using CYLATRO.WMS.MobileApp.Model.WarenBuchung;
     using CYLATRO.WMS.MobileApp.Model.WarenLagerPlatz;
     using CYLATRO.WMS.MobileApp.Service.Requests.Umlagerung;

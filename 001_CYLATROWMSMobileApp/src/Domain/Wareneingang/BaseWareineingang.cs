@@ -1,11 +1,8 @@
 using CYLATRO.WMS.MobileApp.Localization;
 using CYLATRO.WMS.MobileApp.Model.Artikel;
-using CYLATRO.WMS.MobileApp.Model.ErfassungUnterart;
 using CYLATRO.WMS.MobileApp.Model.Lieferant;
-using CYLATRO.WMS.MobileApp.Model.ScanArtikel;
 using CYLATRO.WMS.MobileApp.Model.WarenBuchung;
 using CYLATRO.WMS.MobileApp.Model.WarenLagerPlatz;
-using CYLATRO.WMS.MobileApp.ViewModel.Engine.Method;
 using System;
 
 namespace CYLATRO.WMS.MobileApp.Domain.Wareneingang
@@ -19,7 +16,7 @@ namespace CYLATRO.WMS.MobileApp.Domain.Wareneingang
         private WarenLagerPlatz lagerPlatz;
         private string comment;
         private string lieferschein;
-        private Einlagerung currentEinlagerung;
+        private Model.WarenBuchung.Einlagerung currentEinlagerung;
 
         protected abstract void PerformEinlagerung();
 
@@ -75,7 +72,7 @@ namespace CYLATRO.WMS.MobileApp.Domain.Wareneingang
         /// <summary>
         /// Zuletzt gewählte Einlagerung, für den Fall, dass eine Korrektur in der Historie nötig wird.
         /// </summary>
-        public Einlagerung CurrentEinlagerung
+        public Model.WarenBuchung.Einlagerung CurrentEinlagerung
         {
             get => currentEinlagerung;
             set { Set(ref currentEinlagerung, value); }

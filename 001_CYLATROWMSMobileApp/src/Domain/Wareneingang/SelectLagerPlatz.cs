@@ -1,5 +1,4 @@
 using CYLATRO.WMS.MobileApp.Core;
-using CYLATRO.WMS.MobileApp.Model.LagerPlatz;
 using CYLATRO.WMS.MobileApp.Service.Requests;
 using CYLATRO.WMS.MobileApp.Service.Requests.Wareneingang;
 using System;

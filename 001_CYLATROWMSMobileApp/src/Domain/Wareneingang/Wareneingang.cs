@@ -177,7 +177,7 @@ namespace CYLATRO.WMS.MobileApp.Domain.Wareneingang
 
         private void CreateEinlagerung()
         {
-            var einlagerung = new Einlagerung();
+            var einlagerung = new Model.WarenBuchung.Einlagerung();
 
             // In purchase-order mode both keys come from the order; in supplier mode only the
             // supplier key is set.

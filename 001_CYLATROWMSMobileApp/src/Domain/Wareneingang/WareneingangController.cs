@@ -58,7 +58,7 @@ namespace CYLATRO.WMS.MobileApp.Domain.Wareneingang
                 authorizationDomain: authorizationDomain,
                 alertService: alertService,
                 progressService: progressService,
-                popupService: popupService)
+                popupNavigationService: popupService)
         {
             // The other dependencies are passed to the base class; only the speech formatter is
             // held and checked here.

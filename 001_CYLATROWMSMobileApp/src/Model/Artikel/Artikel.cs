@@ -72,6 +72,23 @@ namespace CYLATRO.WMS.MobileApp.Model.Artikel
         
         public bool IsLagerArtikel { get; set; }
 
+        // The following are named by the article maps in DataMapper.6, which leave them out.
+        public Image.Image ArtikelImage { get; set; }
+
+        public double QuantityPerUnitStufe1 { get; set; }
+
+        public double QuantityPerUnitStufe2 { get; set; }
+
+        public double CountInStock { get; set; }
+
+        public bool HasNotification { get; set; }
+
+        public double Weight { get; set; }
+
+        public bool HasPreorderAvailable { get; set; }
+
+        public bool IsJustOnline { get; set; }
+
         #endregion Properties
 
         #region Methods

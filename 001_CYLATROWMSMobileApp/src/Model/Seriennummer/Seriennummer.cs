@@ -13,5 +13,7 @@ namespace CYLATRO.WMS.MobileApp.Model.Seriennummer
         public string Nummer { get; set; }
 
         public int ArtikelKey { get; set; }
+
+        public int LagerArtikelKey { get; set; }
     }
 }

@@ -7,6 +7,42 @@ using System.Collections.ObjectModel;
 namespace CYLATRO.WMS.MobileApp.Model.WarenBuchung
 {
     /// <summary>
+    /// An article entered for a booking together with its booking values (quantity, batch,
+    /// best-before date). The info is created with the article's key.
+    /// </summary>
+    public class WarenBuchungArtikel<TArtikel, TArtikelInfo> : ObservableObject
+        where TArtikel : Artikel.Artikel
+        where TArtikelInfo : WarenBuchungArtikelInfoWithArtikelKey, new()
+    {
+        private string errorText;
+
+        public WarenBuchungArtikel(TArtikel artikel)
+        {
+            Artikel = artikel;
+            ArtikelInfo = new TArtikelInfo { Key = artikel.Key };
+        }
+
+        public TArtikel Artikel { get; }
+
+        public TArtikelInfo ArtikelInfo { get; }
+
+        /// <summary>
+        /// Error the server reported for this line; null when there is none.
+        /// </summary>
+        public string ErrorText { get => errorText; set => Set(ref errorText, value); }
+
+        /// <summary>
+        /// Same article with the same batch and best-before date; the quantity is not compared.
+        /// </summary>
+        public bool EqualsWarenBuchungArtikel(WarenBuchungArtikel<TArtikel, TArtikelInfo> other)
+        {
+            return Equals(Artikel, other.Artikel)
+                && ArtikelInfo.Charge == other.ArtikelInfo.Charge
+                && ArtikelInfo.Mhd == other.ArtikelInfo.Mhd;
+        }
+    }
+
+    /// <summary>
     /// Booking article for filling boxes; it keeps the source item and copies its batch and
     /// best-before date into the article info.
     /// </summary>

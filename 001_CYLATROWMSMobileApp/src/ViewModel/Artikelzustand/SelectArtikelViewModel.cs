@@ -4,7 +4,6 @@ using CYLATRO.WMS.MobileApp.Domain.Artikelzustand;
 using CYLATRO.WMS.MobileApp.Model.Artikel;
 using CYLATRO.WMS.MobileApp.Model.WarenBuchung;
 using CYLATRO.WMS.MobileApp.Service.Requests.Artikelzustand;
-using CYLATRO.WMS.MobileApp.Utilities.Extensions;
 using CYLATRO.WMS.MobileApp.ViewModel.Base;
 using CYLATRO.WMS.MobileApp.ViewModel.Generic;
 

@@ -286,19 +286,19 @@ namespace CYLATRO.WMS.MobileApp.ViewModel.Base
       return true;
     }
 
-    protected RelayCommand CreateCommand(Action<object> execute, string trackingEvent)
+    protected RelayCommand CreateCommand(Action<object> execute, string trackingEvent = null)
     {
       string adjustedTrackingEvent = AddPrefixToTrackingEvent(trackingEvent);
       return new RelayCommand(execute, MainThreadDispatcher, AnalyticsTracker, adjustedTrackingEvent);
     }
 
-    protected RelayCommand CreateCommand(Action execute, Func<bool> canExecute, string trackingEvent)
+    protected RelayCommand CreateCommand(Action execute, Func<bool> canExecute, string trackingEvent = null)
     {
       string adjustedTrackingEvent = AddPrefixToTrackingEvent(trackingEvent);
       return new RelayCommand(o => execute(), o => canExecute(), MainThreadDispatcher, AnalyticsTracker, adjustedTrackingEvent);
     }
 
-    protected RelayCommand CreateCommand(Action execute, string trackingEvent)
+    protected RelayCommand CreateCommand(Action execute, string trackingEvent = null)
     {
       return new RelayCommand(o => execute(), MainThreadDispatcher, AnalyticsTracker, trackingEvent);
     }

@@ -181,7 +181,7 @@ namespace CYLATRO.WMS.MobileApp.ViewModel.Base
         /// <param name="parameter">
         /// Data used by the command. If the command does not require data to be passed, this object can be set to null.
         /// </param>
-        public void ExecuteIfCan(object parameter)
+        public void ExecuteIfCan(object parameter = null)
         {
             if (CanExecute(parameter))
             {

@@ -110,7 +110,7 @@ namespace CYLATRO.WMS.MobileApp.ViewModel.BoxenFuellen
                 {
                     // Loads in the background; the result comes back through the model's "Bild"
                     // change.
-                    imageProvider.LoadVorschauBild(BoxenFuellenItem);
+                    imageProvider.LoadVorschauBild(BoxenFuellenItem, ImageSize.Preview);
                 }
             }
         }

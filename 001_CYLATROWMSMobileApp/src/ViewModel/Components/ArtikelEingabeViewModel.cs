@@ -776,7 +776,7 @@ namespace CYLATRO.WMS.MobileApp.ViewModel.Components
 
             // The first entry is always a placeholder with no model, so the picker offers "no
             // combination"; selecting it clears Charge and Mhd but leaves MaxMenge as set.
-            var emptyItemViewModel = ViewModelFactory.CreateViewModel<MhdChargeCombinationViewModel<ArtikelAufWarenLagerPlatzItem>>(null, typeof(IBaseViewModelParams));
+            var emptyItemViewModel = ViewModelFactory.CreateViewModel<MhdChargeCombinationViewModel<ArtikelAufWarenLagerPlatzItem>>(null, new[] { typeof(IBaseViewModelParams) });
             emptyItemViewModel.Title = LocalizationProvider.Localize("ArtikelEingabe_MhdChargeCombination_Empty");
             viewModels.Add(emptyItemViewModel);
 

@@ -46,7 +46,7 @@ namespace CYLATRO.WMS.MobileApp.ViewModel.Components
 
             SubmitSeriennummerCommand = CreateCommand(SubmitSeriennummer, nameof(SubmitSeriennummerCommand));
             // The command parameter must be an EnteredSeriennummer; the cast throws otherwise.
-            DeleteCommand = CreateCommand<object>(o => Seriennummern.Remove((EnteredSeriennummer) o),
+            DeleteCommand = CreateCommand(o => Seriennummern.Remove((EnteredSeriennummer) o),
                 nameof(DeleteCommand));
 
             VerfügbareSeriennummern = new ObservableRangeCollection<string>();
@@ -95,7 +95,7 @@ namespace CYLATRO.WMS.MobileApp.ViewModel.Components
 
         public int MengeSeriennummern { get; private set; }
 
-        protected Artikel.Artikel Artikel { get; private set; }
+        protected Artikel Artikel { get; private set; }
 
         protected bool CheckVerfügbareSeriennummern { get; set; }
 
@@ -296,7 +296,7 @@ namespace CYLATRO.WMS.MobileApp.ViewModel.Components
 
         protected abstract int GetMengeSeriennummern();
 
-        protected abstract Artikel.Artikel GetCurrendArtikel();
+        protected abstract Artikel GetCurrendArtikel();
 
         protected abstract void SeriennummernEntered();
     }

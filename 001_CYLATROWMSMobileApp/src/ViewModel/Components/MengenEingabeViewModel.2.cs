@@ -1,6 +1,5 @@
 using CYLATRO.WMS.MobileApp.Core;
 using CYLATRO.WMS.MobileApp.Model.Artikel;
-using CYLATRO.WMS.MobileApp.Properties;
 using CYLATRO.WMS.MobileApp.ViewModel.Base;
 using CYLATRO.WMS.MobileApp.ViewModel.Base.Formatter;
 

@@ -74,7 +74,7 @@ namespace CYLATRO.WMS.MobileApp.ViewModel.Components
 
             CleanCommand = CreateCommand(ExecuteCleanCommand, nameof(CleanCommand));
 
-            NumberCommand = CreateCommand<object>(o => { HandleNumberInput((string) o); }, nameof(NumberCommand));
+            NumberCommand = CreateCommand(o => { HandleNumberInput((string) o); }, nameof(NumberCommand));
         }
 
         public bool IsEnabled

@@ -1,6 +1,8 @@
 using CYLATRO.WMS.MobileApp.Model.Dashboard;
 using CYLATRO.WMS.MobileApp.Service.Requests;
+using CYLATRO.WMS.MobileApp.Service.Requests.Dashboard;
 using CYLATRO.WMS.MobileApp.ViewModel.Base;
+using CYLATRO.WMS.MobileApp.ViewModel.Base.Formatter;
 using CYLATRO.WMS.MobileApp.ViewModel.Components;
 using CYLATRO.WMS.MobileApp.ViewModel.Generic;
 using System;

@@ -3,7 +3,7 @@ using CYLATRO.WMS.MobileApp.Core;
 using CYLATRO.WMS.MobileApp.Data.Exceptions;
 using CYLATRO.WMS.MobileApp.Domain.Einlagerung;
 using CYLATRO.WMS.MobileApp.Model.Artikel;
-using CYLATRO.WMS.MobileApp.Model.Berechtigung;
+using static CYLATRO.WMS.MobileApp.Model.Berechtigung;
 using CYLATRO.WMS.MobileApp.Model.WarenBuchung;
 using CYLATRO.WMS.MobileApp.Service.Requests;
 using CYLATRO.WMS.MobileApp.ViewModel.Base;

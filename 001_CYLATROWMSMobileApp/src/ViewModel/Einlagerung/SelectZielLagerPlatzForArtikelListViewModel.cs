@@ -6,7 +6,6 @@ using CYLATRO.WMS.MobileApp.Domain.Wareneingang;
 using CYLATRO.WMS.MobileApp.Model.Artikel;
 using CYLATRO.WMS.MobileApp.Model.WarenBuchung;
 using CYLATRO.WMS.MobileApp.Service.Requests;
-using CYLATRO.WMS.MobileApp.Service.Requests.Base;
 using CYLATRO.WMS.MobileApp.ViewModel.Base;
 using CYLATRO.WMS.MobileApp.ViewModel.Generic;
 using CYLATRO.WMS.MobileApp.ViewModel.Umlagerung;

@@ -1,4 +1,3 @@
-using CYLATRO.Logging;
 using CYLATRO.WMS.MobileApp.Data.Exceptions;
 using CYLATRO.WMS.MobileApp.Model.Lieferant;
 using CYLATRO.WMS.MobileApp.Service;

@@ -89,7 +89,7 @@ namespace CYLATRO.WMS.MobileApp.ViewModel.Generic
         {
             var subViewModels = new List<PreviewModel<TArtikel>>();
             AddViewModelsForMhdChargen(subViewModels, artikelAufPlatzMitMhdChargen);
-            SetItems(subViewModels, sendPropertyChanged: true);
+            SetItems(subViewModels, append: true);
         }
     }
 }

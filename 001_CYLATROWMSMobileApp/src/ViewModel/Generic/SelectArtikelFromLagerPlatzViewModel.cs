@@ -105,7 +105,7 @@ namespace CYLATRO.WMS.MobileApp.ViewModel.Generic
             // Choosing a row fills the booking form from the chosen article, without external
             // numbers.
             var buchungArtikel = new WarenBuchungArtikel<TArtikel, TArtikelInfo>(artikelAufPlatzViewModel.DefinedModel);
-            ArtikelEingabe.SetValuesFromBuchungArtikel(buchungArtikel, showExternalNumbers: false);
+            ArtikelEingabe.SetValuesFromBuchungArtikel(buchungArtikel);
 
             if (artikelAufPlatzViewModel is ArtikelPreviewMitMhdChargeGroupHeaderViewModel<TArtikel>
                 artikelAufPlatzGroupHeaderViewModel)

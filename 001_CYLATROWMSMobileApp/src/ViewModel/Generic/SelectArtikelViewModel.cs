@@ -1,4 +1,5 @@
 using CYLATRO.Data.Contracts.TransferObjects.Workflow;
+using CYLATRO.WMS.MobileApp.Model;
 using CYLATRO.WMS.MobileApp.Model.Artikel;
 using CYLATRO.WMS.MobileApp.Model.WarenBuchung;
 using CYLATRO.WMS.MobileApp.Service.Requests;

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using CYLATRO.Data.Contracts.TransferObjects.Workflow;
+using CYLATRO.WMS.MobileApp.Core;
 using CYLATRO.WMS.MobileApp.Domain;
 using CYLATRO.WMS.MobileApp.Domain.Wareneingang;
 using CYLATRO.WMS.MobileApp.Model;

@@ -1,5 +1,4 @@
 using System;
-using CYLATRO.WMS.MobileApp.Bluetooth;
 using CYLATRO.WMS.MobileApp.Model.WarenLagerPlatz;
 using CYLATRO.WMS.MobileApp.Service.Requests;
 using CYLATRO.WMS.MobileApp.Service.Requests.Umlagerung;

@@ -1,12 +1,10 @@
 using CYLATRO.Data.Contracts.TransferObjects.Workflow;
-using CYLATRO.Logging;
 using CYLATRO.WMS.MobileApp.Core;
-using CYLATRO.WMS.MobileApp.Core.Extensions;
 using CYLATRO.WMS.MobileApp.Data.Exceptions;
 using CYLATRO.WMS.MobileApp.Domain.Wareneingang;
 using CYLATRO.WMS.MobileApp.Localization;
 using CYLATRO.WMS.MobileApp.Model.Artikel;
-using CYLATRO.WMS.MobileApp.Model.Berechtigung;
+using static CYLATRO.WMS.MobileApp.Model.Berechtigung;
 using CYLATRO.WMS.MobileApp.Model.WarenBuchung;
 using CYLATRO.WMS.MobileApp.Model.WarenLagerPlatz;
 using CYLATRO.WMS.MobileApp.Service;

@@ -7,7 +7,6 @@ using CYLATRO.WMS.MobileApp.Service.Requests.Inventur;
 using CYLATRO.WMS.MobileApp.ViewModel.Base;
 using CYLATRO.WMS.MobileApp.ViewModel.Components;
 using CYLATRO.WMS.MobileApp.ViewModel.Info.BaseViewModels;
-using CYLATRO.WMS.MobileApp.ViewModel.Wareneingang.Pages;
 
 namespace CYLATRO.WMS.MobileApp.ViewModel.Inventur
 {
@@ -62,7 +61,7 @@ namespace CYLATRO.WMS.MobileApp.ViewModel.Inventur
             {
                 // The command is only re-evaluated when the value really changed, so the submit
                 // button follows the typed text.
-                if (this.Set(ref this.pickwagenId, value, affectedProperties: nameof(this.InventurId)))
+                if (this.Set(ref this.pickwagenId, value, propertyName: nameof(this.InventurId)))
                 {
                     this.SubmitInventurIdCommand.OnCanExecuteChanged();
                 }

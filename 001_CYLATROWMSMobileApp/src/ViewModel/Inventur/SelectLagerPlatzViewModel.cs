@@ -6,7 +6,7 @@ using CYLATRO.WMS.MobileApp.Model.WarenLagerPlatz;
 using CYLATRO.WMS.MobileApp.Service.Requests.Inventur;
 using CYLATRO.WMS.MobileApp.ViewModel.Base;
 using CYLATRO.WMS.MobileApp.ViewModel.Components;
-using CYLATRO.WMS.MobileApp.Model.Berechtigung;
+using static CYLATRO.WMS.MobileApp.Model.Berechtigung;
 
 namespace CYLATRO.WMS.MobileApp.ViewModel.Inventur
 {
@@ -60,7 +60,7 @@ namespace CYLATRO.WMS.MobileApp.ViewModel.Inventur
         public string Instruction
         {
             get => this.instruction;
-            set => this.Set(ref this.instruction, value, affectedProperties: nameof(this.Instruction));
+            set => this.Set(ref this.instruction, value, propertyName: nameof(this.Instruction));
         }
 
         public string LagerPlatzName
@@ -70,7 +70,7 @@ namespace CYLATRO.WMS.MobileApp.ViewModel.Inventur
             {
                 // The command is re-evaluated even when the value did not change, unlike the count
                 // page.
-                this.Set(ref this.lagerPlatzName, value, affectedProperties: nameof(this.LagerPlatzName));
+                this.Set(ref this.lagerPlatzName, value, propertyName: nameof(this.LagerPlatzName));
                 this.SubmitLagerPlatzCommand.OnCanExecuteChanged();
             }
         }

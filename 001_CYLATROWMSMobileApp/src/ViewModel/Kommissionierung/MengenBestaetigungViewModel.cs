@@ -83,7 +83,7 @@ namespace CYLATRO.WMS.MobileApp.ViewModel.Kommissionierung
                 return;
 
             var message = LocalizationProvider.Localize("MengenBestaetigung_Message", buchungArtikelInfo.Menge);
-            TextBroadcastService.Broadcast(TextBroadcastType.Info, message: message);
+            TextBroadcastService.Broadcast(TextBroadcastType.Info, text: message);
         }
 
         protected override void OnAppearing(bool isPushed)

@@ -29,7 +29,7 @@ namespace CYLATRO.WMS.MobileApp.ViewModel.Kommissionierung
 
             // This relies on the enum order: Teilpick and every status declared after it count as
             // picked.
-            HasBeenPicked = posInUebersicht.Status >= PickStatus.Teilpick;
+            HasBeenPicked = posInUebersicht.Status >= PicklistenPositionStatus.Gepickt;
         }
 
         public PicklistenPosInUebersicht PicklistenPosInUebersicht { get; }

@@ -2,7 +2,6 @@ using CYLATRO.WMS.MobileApp.Core;
 using CYLATRO.WMS.MobileApp.Data.Exceptions;
 using CYLATRO.WMS.MobileApp.Domain.RollendeKommissionierung;
 using CYLATRO.WMS.MobileApp.Model.Artikel;
-using CYLATRO.WMS.MobileApp.Navigation.Args;
 using CYLATRO.WMS.MobileApp.Service.Requests;
 using CYLATRO.WMS.MobileApp.Service.Requests.RollendeKommissionierung;
 using CYLATRO.WMS.MobileApp.ViewModel.Base;

@@ -4,7 +4,7 @@ using CYLATRO.WMS.MobileApp.Core;
 using CYLATRO.WMS.MobileApp.Domain.RollendeKommissionierung;
 using CYLATRO.WMS.MobileApp.Localization;
 using CYLATRO.WMS.MobileApp.Model;
-using CYLATRO.WMS.MobileApp.Model.Berechtigung;
+using static CYLATRO.WMS.MobileApp.Model.Berechtigung;
 using CYLATRO.WMS.MobileApp.Service.Requests;
 using CYLATRO.WMS.MobileApp.ViewModel.Base;
 

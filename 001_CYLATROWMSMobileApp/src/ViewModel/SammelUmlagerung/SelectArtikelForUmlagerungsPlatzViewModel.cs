@@ -70,7 +70,7 @@ namespace CYLATRO.WMS.MobileApp.ViewModel.SammelUmlagerung
             base.OnAppearing(isPushed);
 
             KompletterPlatzCommand.Enabled = UserStateViewModel.UserState.HasRight(
-                Model.Berechtigung.MobileRechtKey.SammelUmlagerungKomplettenPlatz
+                CYLATRO.WMS.MobileApp.Model.Berechtigung.MobileRechtKey.SammelUmlagerungKomplettenPlatz
             );
         }
 

@@ -68,7 +68,7 @@ namespace CYLATRO.WMS.MobileApp.ViewModel.SammelUmlagerung
             // The whole-bin button here needs the SammelUmlagerungKomplettenWagen right, not the
             // complete-bin right used on the source-bin picker.
             KompletterPlatzCommand.Enabled = UserStateViewModel.UserState.HasRight(
-                Model.Berechtigung.MobileRechtKey.SammelUmlagerungKomplettenWagen
+                CYLATRO.WMS.MobileApp.Model.Berechtigung.MobileRechtKey.SammelUmlagerungKomplettenWagen
             );
         }
 

@@ -1,4 +1,3 @@
-using CYLATRO.WMS.Api.Models.Common;
 using CYLATRO.WMS.MobileApp.Data.Exceptions;
 using CYLATRO.WMS.MobileApp.Domain.SammelUmlagerung;
 using CYLATRO.WMS.MobileApp.Model.WarenBuchung;
@@ -250,8 +249,8 @@ namespace CYLATRO.WMS.MobileApp.ViewModel.SammelUmlagerung
         {
             var userState = UserStateViewModel.UserState;
 
-            var useDirektUmlagernMode = userState.HasRight(Model.Berechtigung.MobileRechtKey.SammelUmlagerungLagerDirekt);
-            var useZielLagerMode = userState.HasRight(Model.Berechtigung.MobileRechtKey.SammelUmlagerungLagerStrecke);
+            var useDirektUmlagernMode = userState.HasRight(CYLATRO.WMS.MobileApp.Model.Berechtigung.MobileRechtKey.SammelUmlagerungLagerDirekt);
+            var useZielLagerMode = userState.HasRight(CYLATRO.WMS.MobileApp.Model.Berechtigung.MobileRechtKey.SammelUmlagerungLagerStrecke);
 
             if (useDirektUmlagernMode && useZielLagerMode)
             {

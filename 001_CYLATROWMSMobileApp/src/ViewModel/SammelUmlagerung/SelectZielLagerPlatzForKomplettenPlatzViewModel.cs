@@ -1,4 +1,5 @@
 using System;
+using CYLATRO.WMS.MobileApp.Core;
 using CYLATRO.WMS.MobileApp.ViewModel.Generic;
 using CYLATRO.WMS.MobileApp.Service.Requests;
 using CYLATRO.WMS.MobileApp.Data.Exceptions;

@@ -2,11 +2,9 @@ using System;
 using CYLATRO.WMS.MobileApp.Domain.Sammelkommissionierung;
 using CYLATRO.WMS.MobileApp.ViewModel.Base;
 using CYLATRO.WMS.MobileApp.Service.Requests.Sammelkommissionierung;
-using CYLATRO.WMS.MobileApp.Model.Sammelkommissionierung;
 using CYLATRO.WMS.MobileApp.Core;
 using CYLATRO.WMS.MobileApp.ViewModel.Kommissionierung;
 using CYLATRO.WMS.MobileApp.Model.Picklisten;
-using CYLATRO.WMS.MobileApp.Data.API.Sammelkommissionierung;
 
 namespace CYLATRO.WMS.MobileApp.ViewModel.Sammelkommissionierung
 {

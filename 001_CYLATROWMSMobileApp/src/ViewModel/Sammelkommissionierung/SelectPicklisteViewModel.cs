@@ -216,7 +216,7 @@ namespace CYLATRO.WMS.MobileApp.ViewModel.Sammelkommissionierung
         /// </summary>
         private void Sammelkommissionierung_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            if (e.PropertyName.Equals(nameof(Domain.Kommissionierung.IKommissionierung.LastPickedPicklistenKey)))
+            if (e.PropertyName.Equals(nameof(ISammelkommissionierung.LastPickedPicklistenKey)))
             {
                 UpdateLatestPick();
             }

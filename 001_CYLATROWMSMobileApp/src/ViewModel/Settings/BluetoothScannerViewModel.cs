@@ -1,4 +1,3 @@
-using CYLATRO.WMS.MobileApp.Domain.Interface;
 using CYLATRO.WMS.MobileApp.Model;
 using CYLATRO.WMS.MobileApp.Service;
 using CYLATRO.WMS.MobileApp.ViewModel.Base;

@@ -13,7 +13,7 @@ namespace CYLATRO.WMS.MobileApp.ViewModel.Settings
             : base(parameters, domainModel)
         {
             // Asks the view to focus the server name field when the page opens.
-            DesiredFocusIdentifier = nameof(Server.ServerName);
+            DesiredFocusIdentifier = nameof(ServerName);
         }
     }
 }

@@ -293,7 +293,7 @@ namespace CYLATRO.WMS.MobileApp.ViewModel.Startup
                 return;
             }
 
-            if (e.PropertyName == nameof(domainModel.LoginName))
+            if (e.PropertyName == nameof(domainModel.CurrentUser.LoginName))
             {
                 OnPropertyChanged(nameof(Username));
                 OnPropertyChanged(nameof(SelectedUserInPicker));

@@ -5,7 +5,6 @@ using CYLATRO.WMS.MobileApp.ViewModel.Base;
 using System.Linq;
 using CYLATRO.WMS.MobileApp.Model.Artikel;
 using CYLATRO.WMS.MobileApp.Utils;
-using CYLATRO.WMS.MobileApp.Classes.Plugins;
 using CYLATRO.WMS.MobileApp.Model.Image;
 using CYLATRO.WMS.MobileApp.Service;
 

@@ -1,4 +1,5 @@
 using CYLATRO.Data.Contracts.TransferObjects.Workflow;
+using CYLATRO.WMS.MobileApp.Domain;
 using CYLATRO.WMS.MobileApp.Domain.Wareneingang;
 using CYLATRO.WMS.MobileApp.Model;
 using CYLATRO.WMS.MobileApp.Model.Artikel;
@@ -25,7 +26,7 @@ namespace CYLATRO.WMS.MobileApp.ViewModel.Wareneingang
         /// The workflow object id is chosen before the null check in the body, so it has to
         /// tolerate a null wareneingang. -1 is used outside order mode.
         /// </summary>
-        public SelectArtikelViewModel(IPageViewModelParams parameters, ISelectArtikel selectArtikel, IWareneingang wareneingang, IGetWorkflowsServiceRequest getWorkflowsServiceRequest) : base(parameters, getWorkflowsServiceRequest, wareneingang != null && wareneingang.Mode == WareneingangMode.Bestellung ? WorkflowObjectId.Bestellung : (WorkflowObjectId) (-1))
+        public SelectArtikelViewModel(IPageViewModelParams parameters, ISelectArtikel selectArtikel, IWareneingang wareneingang, IGetWorkflowsServiceRequest getWorkflowsServiceRequest) : base(parameters, getWorkflowsServiceRequest, wareneingang != null && wareneingang.Mode == BestellungOrLieferantDomainMode.Bestellung ? WorkflowObjectId.Bestellung : (WorkflowObjectId) (-1))
         {
             this.wareneingang = wareneingang ?? throw new ArgumentNullException(nameof(wareneingang));
             SelectArtikel = selectArtikel ?? throw new ArgumentNullException(nameof(selectArtikel));
@@ -73,7 +74,7 @@ namespace CYLATRO.WMS.MobileApp.ViewModel.Wareneingang
             base.OnAppearing(isPushed);
             ArtikelEingabe.LoadedArtikelContainer = this.SelectArtikel;
 
-            if (wareneingang.Mode == WareneingangMode.Bestellung)
+            if (wareneingang.Mode == BestellungOrLieferantDomainMode.Bestellung)
             {
                 this.AdditionalInfoViews.ReplaceRange(new List<BaseViewModel> { this.EingelagerteArtikelDerBestellungViewModel, this.OffenePositionenDerBestellungViewModel });
                 ArtikelEingabe.FindArtikelServiceRequest = SelectArtikel.OffenePositionenDerBestellungMitKeyword;
@@ -100,7 +101,7 @@ namespace CYLATRO.WMS.MobileApp.ViewModel.Wareneingang
             SelectArtikel.EingelagerteArtikelDerBestellung.OnThrewException += HandleEingelagerteArtikelException;
             SelectArtikel.EingelagerteArtikelDesLieferanten.OnThrewException += HandleEingelagerteArtikelException;
 
-            if (wareneingang.Mode == WareneingangMode.Bestellung)
+            if (wareneingang.Mode == BestellungOrLieferantDomainMode.Bestellung)
             {
                 // Clearing the keyword before refreshing loads the full list rather than the last
                 // search.

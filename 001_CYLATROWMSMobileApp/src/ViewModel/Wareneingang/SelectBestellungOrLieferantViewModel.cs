@@ -8,7 +8,6 @@ using System.Collections.ObjectModel;
 using System.Collections.Specialized;
 using System.ComponentModel;
 using System.Linq;
-using CYLATRO.WMS.MobileApp.Core.Helpers;
 using CYLATRO.WMS.MobileApp.Model.Bestellung;
 using CYLATRO.WMS.MobileApp.ViewModel.Components;
 

@@ -61,7 +61,7 @@ namespace CYLATRO.WMS.MobileApp.ViewModel.Wareneingang
 
             this.ArtikelEingabe.LoadedArtikelContainer = this.selectArtikel;
 
-            if (this.Wareneingang.Mode == WareneingangMode.Bestellung)
+            if (this.Wareneingang.Mode == BestellungOrLieferantDomainMode.Bestellung)
             {
                 this.selectArtikel.OffenePositionenDerBestellung.BestellungId = this.Wareneingang.Bestellung.Key;
                 this.selectArtikel.OffenePositionenDerBestellungMitKeyword.BestellungId = this.Wareneingang.Bestellung.Key;

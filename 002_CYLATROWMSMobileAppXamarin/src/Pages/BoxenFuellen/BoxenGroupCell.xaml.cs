@@ -1,4 +1,3 @@
-using CYLATRO.WMS.MobileApp.Xamarin.Helper;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

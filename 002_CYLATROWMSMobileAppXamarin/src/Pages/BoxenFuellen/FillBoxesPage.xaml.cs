@@ -1,7 +1,6 @@
 using CYLATRO.WMS.MobileApp.Xamarin.CustomControls;
 using CYLATRO.WMS.MobileApp.ViewModel.BoxenFuellen;
 using CYLATRO.WMS.MobileApp.ViewModel.Kommissionierung;
-using CYLATRO.WMS.MobileApp.ViewModel.Pages;
 using Xamarin.Forms.Xaml;
 
 namespace CYLATRO.WMS.MobileApp.Xamarin.Pages.BoxenFuellen

@@ -71,11 +71,11 @@ namespace CYLATRO.WMS.MobileApp.Xamarin.Pages.Dashboard
 					case CategoryWidget categoryWidget:
 						switch (categoryWidget.WidgetType)
 						{
-							case WidgetType.Pi:
+							case WidgetType.Pie:
 								defaultChart = new DefaultPie
 									{ViewModel = widgetListViewModel};
 								break;
-							case WidgetType.Histogram:
+							case WidgetType.Bar:
 								defaultChart = new DefaultChart
 									{ViewModel = widgetListViewModel};
 								break;

@@ -3,8 +3,8 @@ namespace CYLATRO.WMS.MobileApp.Xamarin.Pages.Dashboard;
 using CYLATRO.WMS.MobileApp.Model.Dashboard;
 using CYLATRO.WMS.MobileApp.ViewModel.Dashboard;
 using System;
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
+using global::Xamarin.Forms;
+using global::Xamarin.Forms.Xaml;
 
 [XamlCompilation(XamlCompilationOptions.Compile)]
 public partial class SelectDashboardWidgetPosition : ViewModelPopupPage

@@ -1,5 +1,4 @@
 using CYLATRO.WMS.MobileApp.Xamarin.CustomControls;
-using CYLATRO.WMS.MobileApp.Xamarin.ViewModels;
 
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

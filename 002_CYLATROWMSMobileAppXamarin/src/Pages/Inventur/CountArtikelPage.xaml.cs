@@ -1,6 +1,3 @@
-using CYLATRO.WMS.MobileApp.Xamarin.Utilities.Converters;
-using CylatroWms.Model;
-using CylatroWms.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -1,5 +1,4 @@
 using System.Diagnostics.CodeAnalysis;
-using CYLATRO.WMS.MobileApp.Xamarin.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

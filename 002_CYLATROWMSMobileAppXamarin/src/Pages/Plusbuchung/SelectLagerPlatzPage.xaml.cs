@@ -1,7 +1,5 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using CYLATRO.WMS.ServerConstants;
-using WMS.MobilePlatform.Shared;
 using CYLATRO.WMS.MobileApp.Xamarin.Pages;
 using CYLATRO.WMS.MobileApp.Xamarin.CustomControls;
 using CYLATRO.WMS.MobileApp.ViewModel.Components;

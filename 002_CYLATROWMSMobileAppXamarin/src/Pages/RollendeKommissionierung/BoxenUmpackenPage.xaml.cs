@@ -1,4 +1,3 @@
-using CYLATRO.WMS.MobileApp.Xamarin.Pages.RollendeKommissionierung.ViewModels;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -1,9 +1,8 @@
 namespace CYLATRO.WMS.MobileApp.Xamarin.Pages.SammelUmlagerung {
-    using CYLATRO.WMS.MobileApp.Xamarin.Base;
     
     
     [global::Xamarin.Forms.Xaml.XamlCompilationAttribute(global::Xamarin.Forms.Xaml.XamlCompilationOptions.Compile)]
-    public partial class SelectQuellLagerPlatzPage : CYLATRO.WMS.MobileApp.Xamarin.Base.ViewModelContentPage {
+    public partial class SelectQuellLagerPlatzPage : CYLATRO.WMS.MobileApp.Xamarin.Pages.ViewModelContentPage {
         
         public SelectQuellLagerPlatzPage() {
             // Builds the compiled XAML tree: the Title binding and the

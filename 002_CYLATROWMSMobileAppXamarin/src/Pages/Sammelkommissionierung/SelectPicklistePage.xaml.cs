@@ -1,6 +1,5 @@
 using CYLATRO.WMS.MobileApp.ViewModel.Sammelkommissionierung;
 using CYLATRO.WMS.MobileApp.Xamarin.CustomControls;
-using CYLATRO.WMS.MobileApp.Xamarin.Helpers;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

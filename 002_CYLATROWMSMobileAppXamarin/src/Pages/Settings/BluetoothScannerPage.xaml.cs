@@ -1,5 +1,3 @@
-using CYLATRO.WMS.Types;
-using CYLATRO.WMS.Xamarin.Bluetooth;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -1,7 +1,4 @@
 using CYLATRO.WMS.MobileApp.Xamarin.Pages;
-using CYLATRO.WMS.MobileApp.Xamarin.Resources;
-using CYLATRO.WMS.MobileApp.Xamarin.Services;
-using CYLATRO.WMS.MobileApp.Xamarin.ViewModels.Settings;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

@@ -1,6 +1,4 @@
 using CYLATRO.WMS.MobileApp.Xamarin.CustomControls;
-using CYLATRO.WMS.MobileApp.Xamarin.Pages.Base;
-using CYLATRO.WMS.MobileApp.Xamarin.Resources;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

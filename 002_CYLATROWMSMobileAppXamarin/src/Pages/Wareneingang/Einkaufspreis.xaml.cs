@@ -1,5 +1,4 @@
 using CYLATRO.WMS.MobileApp.Xamarin.CustomControls;
-using CYLATRO.WMS.MobileApp.Xamarin.ViewModels.Wareneingang;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

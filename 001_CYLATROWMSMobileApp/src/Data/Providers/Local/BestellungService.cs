@@ -1,5 +1,4 @@
 using CYLATRO.WMS.MobileApp.Data.Services;
-using CYLATRO.WMS.MobileApp.Data.Services.Fakes;
 using CYLATRO.WMS.MobileApp.Model.Bestellung;
 using CYLATRO.WMS.MobileApp.Localization;
 using CYLATRO.WMS.MobileApp.Service;

@@ -28,7 +28,7 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
         {
             // Each match is returned as a new Artikel filled from the stored one by
             // AssignValuesFrom, rather than the list entry itself.
-            var resultList = this.ArtikelList.Where(a => this.ArtikelMatchesKeyword(a, artikelSpeicher)).Select(a => new Artikel().AssignValuesFrom(a)).ToList();
+            var resultList = this.ArtikelList.Where(a => this.ArtikelMatchesKeyword(a, artikelSpeicher)).Select(a => { var artikel = new Artikel(); artikel.AssignValuesFrom(a); return artikel; }).ToList();
             // A gebinde is found only by an exact barcode match. It yields its single article with
             // the gebinde's Faktor, so an article matched directly and through a gebinde appears
             // once for each match.

@@ -1,24 +1,17 @@
 using CYLATRO.WMS.MobileApp.Data.Exceptions;
 using CYLATRO.WMS.MobileApp.Data.Providers.Server;
-using CYLATRO.WMS.MobileApp.Extensions;
 using CYLATRO.WMS.MobileApp.Logging;
 using CYLATRO.WMS.MobileApp.Model.Artikel;
-using CYLATRO.WMS.MobileApp.Model.Auftrag;
 using CYLATRO.WMS.MobileApp.Model.Bestellung;
-using CYLATRO.WMS.MobileApp.Model.Biller;
 using CYLATRO.WMS.MobileApp.Model.BoxPlatz;
 using CYLATRO.WMS.MobileApp.Model.Inventur;
 using CYLATRO.WMS.MobileApp.Model.Picklisten;
 using CYLATRO.WMS.MobileApp.Model.Seriennummer;
-using CYLATRO.WMS.MobileApp.Model.User;
 using CYLATRO.WMS.MobileApp.Model.WarenBuchung;
-using CYLATRO.WMS.MobileApp.Model.WarenEingang;
 using CYLATRO.WMS.MobileApp.Model.WarenLager;
 using CYLATRO.WMS.MobileApp.Model.WarenLagerBereich;
 using CYLATRO.WMS.MobileApp.Model.WarenLagerPlatz;
 using CYLATRO.WMS.MobileApp.Model.Zustand;
-using CYLATRO.WMS.MobileApp.Model.SerialNumberTraceResult;
-using CYLATRO.WMS.MobileApp.Model.PickListVorlagen;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -237,7 +230,7 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
         }
 
         public List<WarenLagerPlatzForFake> GetNormalLagerplaetze() {
-            return Lagerplaetze.Where(l => (l.Typ == LagerPlatzTyp.NormalLagerplatz
+            return Lagerplaetze.Where(l => (l.Typ == LagerPlatzTyp.Standard
                     || l.Typ == LagerPlatzTyp.Regalplatz
                     || l.Typ == LagerPlatzTyp.Palettenplatz)).ToList();
         }

@@ -5,6 +5,7 @@ using System.Text;
 using CYLATRO.WMS.MobileApp.Core;
 using CYLATRO.WMS.MobileApp.Model.Artikel;
 using CYLATRO.WMS.MobileApp.Model.Bestellung;
+using CYLATRO.WMS.MobileApp.Model.Image;
 using CYLATRO.WMS.MobileApp.Model.Inventur;
 using CYLATRO.WMS.MobileApp.Model.Lieferant;
 using CYLATRO.WMS.MobileApp.Model.Picklisten;
@@ -74,6 +75,17 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
             // together with best-before handling.
             AddArtikel(new ArtikelForFake() { Name = "gleiche Artikelkennung 3 (MHD)", Nummer = "987654-3", Barcode = "987654-4", IsMhdArtikel = true, ZustandId = zustand1 });
             AddArtikel(new ArtikelForFake() { Name = "gleiche Artikelkennung 4", Nummer = "987654-4", Barcode = "987654-3", ZustandId = zustand1 });
+        }
+
+        /// <summary>
+        /// The demo data has no pictures: every article gets the blank 1x1 placeholder, stored
+        /// under the article's Key, which is what ImageService looks images up by.
+        /// </summary>
+        private void InitializeImages()
+        {
+            images = artikelList
+                .Select(a => new Image() { Key = a.Key, Bild = Convert.FromBase64String(Image.PlaceholderImage), Breite = 1, Hoehe = 1 })
+                .ToList();
         }
 
         /// <summary>

@@ -14,7 +14,6 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
 	using Model.WarenLager;
 	using Model.WarenLagerBereich;
 	using Model.WarenLagerPlatz;
-    using Model.Warensynchronisation;
 	using Model.Picklisten;
 	using Model.Zustand;
 	using Newtonsoft.Json;

@@ -3,11 +3,10 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using CYLATRO.WMS.MobileApp.Common.Extensions;
 using CYLATRO.WMS.MobileApp.Data.Services;
 using CYLATRO.WMS.MobileApp.Localization;
 using CYLATRO.WMS.MobileApp.Model.Artikel;
-using CYLATRO.WMS.MobileApp.Model.Berechtigung;
+using static CYLATRO.WMS.MobileApp.Model.Berechtigung;
 using CYLATRO.WMS.MobileApp.Model.Inventur;
 using CYLATRO.WMS.MobileApp.Model.WarenLagerPlatz;
 using CYLATRO.WMS.MobileApp.Service;
@@ -38,7 +37,7 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
 
         public Task<Model.Inventur.Inventur> GetInventurById(CancellationToken cancellationToken, int inventurId)
         {
-            return DelayedTask(cancellationToken, () =>
+            return DelayedTask<Model.Inventur.Inventur>(cancellationToken, () =>
             {
                 var inventur = DataProvider.Inventuren.FirstOrDefault(i => i.Key == inventurId && (int)i.Status <= (int)InventurStatus.Gezaehlt);
 
@@ -208,7 +207,7 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
 
         public Task<Model.Inventur.Inventur> SetInventurGezaehlt(CancellationToken cancellationToken, int inventurId)
         {
-            return DelayedTask(cancellationToken, () =>
+            return DelayedTask<Model.Inventur.Inventur>(cancellationToken, () =>
             {
                 var inventur = DataProvider.Inventuren.FirstOrDefault(i => i.Key == inventurId && (int)i.Status <= (int)InventurStatus.Gezaehlt);
                 CheckResult(inventur);

@@ -169,7 +169,7 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
             {
                 // This filter depends on the enum order of InventurStatus. Only stocktakes whose
                 // status sorts at or before InvImportRunning are found.
-                var inventur = DataProvider.Inventuren.FirstOrDefault(i => i.Key == inventurId && i.Status <= InventurStatus.InvImportRunning);
+                var inventur = DataProvider.Inventuren.FirstOrDefault(i => i.Key == inventurId && i.Status <= InventurStatus.Gezaehlt);
 
                 CheckResult(inventur);
 

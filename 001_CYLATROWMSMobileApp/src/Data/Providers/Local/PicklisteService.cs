@@ -131,7 +131,7 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
 					if (artikelInfo.BoxPlatzKey != position.BoxPlatzKey && GetOptions().IstPickenMobileBoxenDirektTauschen)
 					{
 						result = DataProvider.BoxenTauschen(artikelInfo.BoxPlatzKey, position.BoxPlatzKey);
-						if (result.Error != InputErrorCode.NoError)
+						if (result.Error != InputErrorCode.None)
 						{
 							throw new DataProviderException($"Fehler beim Boxen tauschen: {result.Error}");
 						}
@@ -314,7 +314,7 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
 				CheckResult(pickliste);
 
 				BoxenTauschenActionResult result = DataProvider.BoxenTauschen(firstBoxId, secondBoxId);
-				if (result.Error != InputErrorCode.NoError)
+				if (result.Error != InputErrorCode.None)
 				{
 					throw new DataProviderException($"Fehler beim Boxen tauschen: {result.Error}");
 				}
@@ -334,7 +334,7 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
 				// The move is applied before the list is rebuilt, so the next repack task reflects
 				// it. An empty list yields PickDaten with neither pick nor repack.
 				DataProvider.BoxenUmpacken(sourceBoxId, targetBoxId, out InputErrorCode error);
-				if (error != InputErrorCode.NoError)
+				if (error != InputErrorCode.None)
 				{
 					throw new DataProviderException($"Fehler beim Boxen umpacken: {error}");
 				}

@@ -1,11 +1,8 @@
 using CYLATRO.Data.Contracts.Keys;
-using CYLATRO.Data.Contracts.TransferObjects.Api.Input.WarenLagerPlatzBuchung;
 using CYLATRO.Data.Contracts.TransferObjects.Workflow;
 using CYLATRO.WMS.MobileApp.Data.Exceptions;
-using CYLATRO.WMS.MobileApp.Data.Providers.Local.Faker;
 using CYLATRO.WMS.MobileApp.Data.Providers.Server;
 using CYLATRO.WMS.MobileApp.Data.Services;
-using CYLATRO.WMS.MobileApp.Cylatro.Validation;
 using CYLATRO.WMS.MobileApp.Localization;
 using CYLATRO.WMS.MobileApp.Model.Artikel;
 using CYLATRO.WMS.MobileApp.Model.Bestellung;
@@ -51,7 +48,7 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
 
                 // Throws only when the booking failed with a specific error code. A failed result
                 // whose Error is still Default falls through, and its ReturnObjekt is returned.
-                if (!(buchungResult.IsSuccessful || buchungResult.Error == InputErrorCode.Default))
+                if (!(buchungResult.IsSuccessful || buchungResult.Error == InputErrorCode.None))
                 {
                     // A missing bin gets a fixed German message; any other code becomes the
                     // exception message by its enum name. Content carries the full result so
@@ -90,7 +87,7 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
                 SammelBuchungActionResult result = DataProvider.PerformUmlagerung(quellplatzId, zielplatzId, sammelWarenBuchung);
 
                 // Same rule as in Einlagerung: a failure with Error Default is not thrown.
-                if (!(result.IsSuccessful || result.Error == InputErrorCode.Default))
+                if (!(result.IsSuccessful || result.Error == InputErrorCode.None))
                 {
                     ForbiddenContentException ex = new ForbiddenContentException(result.Error == InputErrorCode.LagerplatzNotFound ? "Lagerplatz existiert nicht" : $"{result.Error}")
                     {

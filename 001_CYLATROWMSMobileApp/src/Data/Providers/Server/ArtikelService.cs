@@ -4,7 +4,6 @@ using CYLATRO.WMS.MobileApp.Core;
 using CYLATRO.WMS.MobileApp.Data.Services;
 using CYLATRO.WMS.MobileApp.Model.Artikel;
 using CYLATRO.WMS.MobileApp.Model.BoxPlatz;
-using CYLATRO.WMS.MobileApp.Model.Nachschubliste;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using System.Globalization;

@@ -2,10 +2,6 @@ using AutoMapper;
 
 using CYLATRO.Data.Contracts.Keys;
 using CYLATRO.Data.Contracts.TransferObjects;
-using CYLATRO.Data.Contracts.TransferObjects.WMS.Mobile.Etikett;
-using CYLATRO.Data.Contracts.TransferObjects.WMS.Mobile.Kommissionierung;
-using CYLATRO.Data.Contracts.TransferObjects.WMS.Mobile.ProduktionKomponente;
-using CYLATRO.Data.Contracts.TransferObjects.WMS.Mobile.Puffer;
 using CYLATRO.Data.Contracts.TransferObjects.WMS.Mobile.Seriennummer;
 using CYLATRO.Data.Contracts.TransferObjects.WMS.Mobile.WarenLager;
 using CYLATRO.Data.Contracts.TransferObjects.WMS.Mobile.WarenLagerBereich;
@@ -14,10 +10,6 @@ using CYLATRO.Data.Contracts.TransferObjects.WMS.Mobile.Vorgabe;
 using CYLATRO.Data.Contracts.TransferObjects.WMS.Mobile.Zustand;
 
 using CYLATRO.WMS.MobileApp.Model;
-using CYLATRO.WMS.MobileApp.Model.Etikett;
-using CYLATRO.WMS.MobileApp.Model.Kommissionierung;
-using CYLATRO.WMS.MobileApp.Model.ProduktionKomponente;
-using CYLATRO.WMS.MobileApp.Model.Puffer;
 using CYLATRO.WMS.MobileApp.Model.Seriennummer;
 using CYLATRO.WMS.MobileApp.Model.WarenLager;
 using CYLATRO.WMS.MobileApp.Model.WarenLagerBereich;
@@ -64,7 +56,7 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Server
                 .ForMember(d => d.Key, opt => opt.MapFrom(model => new LagerArtikelKey(model.ArtikelKey)));
         }
 
-        private static void ConfigureVorgabe<TDtoType, TModelType>(IMapperConfigurationExpression config) where TDtoType : MobileVorgabeDto where TModelType : Vorgabe
+        private static void AddVorgabePlatz<TDtoType, TModelType>(IMapperConfigurationExpression config) where TDtoType : MobileVorgabeDto where TModelType : Vorgabe
         {
             // Both numbers come from one key object, so a null key sets both ArtikelKey and
             // WarenlagerKey to 0, never just one of them.
@@ -80,7 +72,7 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Server
         /// <summary>
         /// A null ZustandKey maps to 0, and 0 is rebuilt as a ZustandKey on the way back.
         /// </summary>
-        private static void ConfigureZustand<TDtoType, TModelType>(IMapperConfigurationExpression config) where TDtoType : MobileZustandDto where TModelType : Zustand
+        private static void AddZustand<TDtoType, TModelType>(IMapperConfigurationExpression config) where TDtoType : MobileZustandDto where TModelType : Zustand
         {
             config.CreateMap<TDtoType, TModelType>()
                 .ForMember(m => m.Key, opt => opt.MapFrom(dto => dto.ZustandKey != null ? dto.ZustandKey.kZustand : 0));

@@ -6,11 +6,11 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Server
 {
     public partial class DataMapper
     {
-        private void CreateArtikelMap<TDtoType, TModelType>()
+        private void AddArtikel<TDtoType, TModelType>(IMapperConfigurationExpression cfg)
             where TDtoType : MobileArtikelDto
             where TModelType : Model.Artikel.Artikel
         {
-            _mapperConfig.CreateMap<TDtoType, TModelType>()
+            cfg.CreateMap<TDtoType, TModelType>()
                 .ForMember(
                     model => model.Key,
                     opt => opt.MapFrom(dto => dto.ArtikelKey != null ? dto.ArtikelKey.kArtikel : 0))
@@ -23,15 +23,15 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Server
                 .ForMember(model => model.HasPreorderAvailable, opt => opt.Ignore())
                 .ForMember(model => model.IsJustOnline, opt => opt.Ignore());
 
-            _mapperConfig.CreateMap<TModelType, TDtoType>()
+            cfg.CreateMap<TModelType, TDtoType>()
                 .ForMember(dto => dto.ArtikelKey, opt => opt.MapFrom(model => new ArtikelKey(model.Key)));
         }
 
-        private void CreateArtikelInBoxMap<TDtoType, TModelType>()
+        private void AddArtikelInBox<TDtoType, TModelType>(IMapperConfigurationExpression cfg)
             where TDtoType : MobileArtikelInBox
             where TModelType : Model.Artikel.ArtikelInBox
         {
-            _mapperConfig.CreateMap<TDtoType, TModelType>()
+            cfg.CreateMap<TDtoType, TModelType>()
                 .ForMember(
                     model => model.Key,
                     opt => opt.MapFrom(dto => dto.ArtikelKey != null ? dto.ArtikelKey.kArtikel : 0))
@@ -44,45 +44,45 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Server
                 .ForMember(model => model.HasPreorderAvailable, opt => opt.Ignore())
                 .ForMember(model => model.IsJustOnline, opt => opt.Ignore());
 
-            _mapperConfig.CreateMap<TModelType, TDtoType>()
+            cfg.CreateMap<TModelType, TDtoType>()
                 .ForMember(dto => dto.ArtikelKey, opt => opt.MapFrom(model => new ArtikelKey(model.Key)));
         }
 
-        private void CreateArtikelAufWarenLagerPlatzItemMap<TDtoType, TModelType>()
+        private void AddArtikelAufWarenLagerPlatzItem<TDtoType, TModelType>(IMapperConfigurationExpression cfg)
             where TDtoType : MobileArtikelAufWarenLagerPlatzItem
             where TModelType : Model.Artikel.ArtikelAufWarenLagerPlatzItem
         {
-            _mapperConfig.CreateMap<TDtoType, TModelType>()
+            cfg.CreateMap<TDtoType, TModelType>()
                 .ForMember(
                     model => model.Key,
                     opt => opt.MapFrom(dto => dto.ArtikelKey != null ? dto.ArtikelKey.kArtikel : 0))
                 .ForMember(model => model.ArtikelImage, opt => opt.Ignore())
                 .ForMember(model => model.CountInStock, opt => opt.Ignore());
 
-            _mapperConfig.CreateMap<TModelType, TDtoType>()
+            cfg.CreateMap<TModelType, TDtoType>()
                 .ForMember(dto => dto.ArtikelKey, opt => opt.MapFrom(model => new ArtikelKey(model.Key)));
         }
 
-        private void CreateArtikelFromBestellungMap<TDtoType, TModelType>()
+        private void CreateArtikelFromBestellungMap<TDtoType, TModelType>(IMapperConfigurationExpression cfg)
             where TDtoType : MobileArtikelFromBestellungDto
             where TModelType : Model.Artikel.ArtikelFromBestellung
         {
-            _mapperConfig.CreateMap<TDtoType, TModelType>()
+            cfg.CreateMap<TDtoType, TModelType>()
                 .ForMember(
                     model => model.Key,
                     opt => opt.MapFrom(dto => dto.ArtikelKey != null ? dto.ArtikelKey.kArtikel : 0))
                 .ForMember(model => model.ArtikelImage, opt => opt.Ignore())
                 .ForMember(model => model.CountInStock, opt => opt.Ignore());
 
-            _mapperConfig.CreateMap<TModelType, TDtoType>()
+            cfg.CreateMap<TModelType, TDtoType>()
                 .ForMember(dto => dto.ArtikelKey, opt => opt.MapFrom(model => new ArtikelKey(model.Key)));
         }
 
-        private void CreateArtikelWarehousedMap<TDtoType, TModelType>()
+        private void CreateArtikelWarehousedMap<TDtoType, TModelType>(IMapperConfigurationExpression cfg)
             where TDtoType : MobileArtikelWarehousedDto
             where TModelType : Model.Artikel.ArtikelWarehoused
         {
-            _mapperConfig.CreateMap<TDtoType, TModelType>()
+            cfg.CreateMap<TDtoType, TModelType>()
                 .ForMember(
                     model => model.Key,
                     opt => opt.MapFrom(dto => dto.ArtikelKey != null ? dto.ArtikelKey.kArtikel : 0))
@@ -90,7 +90,7 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Server
                 .ForMember(model => model.QuantityPerUnitStufe1, opt => opt.Ignore())
                 .ForMember(model => model.QuantityPerUnitStufe2, opt => opt.Ignore());
 
-            _mapperConfig.CreateMap<TModelType, TDtoType>()
+            cfg.CreateMap<TModelType, TDtoType>()
                 .ForMember(dto => dto.ArtikelKey, opt => opt.MapFrom(model => new ArtikelKey(model.Key)));
         }
     }

@@ -1,7 +1,7 @@
 using System;
 using CYLATRO.Data.Contracts.TransferObjects.Workflow;
 using CYLATRO.WMS.MobileApp.Model;
-using CYLATRO.WMS.MobileApp.Model.Berechtigung;
+using static CYLATRO.WMS.MobileApp.Model.Berechtigung;
 using CYLATRO.WMS.MobileApp.Service.Requests;
 
 namespace CYLATRO.WMS.MobileApp.ViewModel.Base.Workflows

@@ -1,6 +1,5 @@
 using System.Collections.ObjectModel;
 using System.Linq;
-using CYLATRO.WMS.MobileApp.Domain.Routing;
 using CYLATRO.WMS.MobileApp.Model.Vorgabe;
 using CYLATRO.WMS.MobileApp.ViewModel.Base;
 using CYLATRO.WMS.MobileApp.ViewModel.Info.BaseViewModels;

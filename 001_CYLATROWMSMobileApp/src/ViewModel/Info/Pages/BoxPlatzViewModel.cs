@@ -1,5 +1,4 @@
 using CYLATRO.WMS.MobileApp.Domain.Info;
-using CYLATRO.WMS.MobileApp.Domain.Routing;
 using CYLATRO.WMS.MobileApp.Model.Artikel;
 using CYLATRO.WMS.MobileApp.Model.BoxPlatz;
 using CYLATRO.WMS.MobileApp.Service.Requests;

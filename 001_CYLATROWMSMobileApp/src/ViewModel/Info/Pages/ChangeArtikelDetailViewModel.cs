@@ -1,6 +1,5 @@
 using System;
 using CYLATRO.WMS.MobileApp.Domain.Info;
-using CYLATRO.WMS.MobileApp.Domain.Routing;
 using CYLATRO.WMS.MobileApp.ViewModel.Base;
 namespace CYLATRO.WMS.MobileApp.ViewModel.Info.Pages
 {

@@ -1,6 +1,5 @@
 using System;
 using CYLATRO.WMS.MobileApp.Domain.Info;
-using CYLATRO.WMS.MobileApp.Domain.Routing;
 using CYLATRO.WMS.MobileApp.Model.Artikel;
 using CYLATRO.WMS.MobileApp.Model.WarenLagerPlatz;
 using CYLATRO.WMS.MobileApp.ViewModel.Base;

@@ -1,0 +1,9 @@
+namespace CYLATRO.WMS.MobileApp.Core
+{
+    /// <summary>
+    /// Marks the domain models that the <see cref="IDomainModelFactory"/> creates.
+    /// </summary>
+    public interface IDomainModel
+    {
+    }
+}

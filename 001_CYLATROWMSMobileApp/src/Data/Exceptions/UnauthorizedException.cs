@@ -1,0 +1,18 @@
+using CYLATRO.WMS.MobileApp.Data.Providers.Server;
+using System;
+using System.Diagnostics.CodeAnalysis;
+
+namespace CYLATRO.WMS.MobileApp.Data.Exceptions
+{
+    /// <summary>
+    /// The server refused the session token (HTTP 401).
+    /// </summary>
+    [Serializable]
+    [ExcludeFromCodeCoverage]
+    public class UnauthorizedException : DataProviderException
+    {
+        public UnauthorizedException()
+        {
+        }
+    }
+}

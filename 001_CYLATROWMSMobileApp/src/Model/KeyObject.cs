@@ -1,0 +1,29 @@
+namespace CYLATRO.WMS.MobileApp.Model
+{
+    /// <summary>
+    /// Model object identified by its database key; objects with the same key are equal.
+    /// </summary>
+    public class KeyObject : ObservableObject
+    {
+        public KeyObject()
+        {
+        }
+
+        public KeyObject(int key)
+        {
+            Key = key;
+        }
+
+        public int Key { get; set; }
+
+        public override bool Equals(object obj)
+        {
+            return obj is KeyObject other && other.Key == Key;
+        }
+
+        public override int GetHashCode()
+        {
+            return Key.GetHashCode();
+        }
+    }
+}
