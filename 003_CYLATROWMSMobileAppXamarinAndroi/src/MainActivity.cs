@@ -54,7 +54,7 @@ namespace CYLATRO.WMS.MobileApp.Xamarin.Android
             
             if (keyCode == Keycode.Back && e.RepeatCount == 0)
             {
-                Core.IApplicationController applicationController = this.ServiceProvider.GetInstance<IApplicationController>();
+                Core.IApplicationController applicationController = this.ServiceProvider.GetInstance<Core.IApplicationController>();
                 if (applicationController != null && applicationController.HandleBackButtonPressed())
                 {
                     return true;

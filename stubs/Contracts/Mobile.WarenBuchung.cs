@@ -7,10 +7,13 @@ using CYLATRO.Data.Contracts.TransferObjects.WMS.Mobile.Seriennummer;
 namespace CYLATRO.Data.Contracts.TransferObjects.WMS.Mobile.WarenBuchung
 {
     /// <summary>
-    /// Quantity, best-before date and batch of one article in a booking.
+    /// Quantity, best-before date and batch of one article in a booking. Key carries the app's
+    /// article key (the app's info objects hold the article in Key).
     /// </summary>
     public class MobileWarenBuchungArtikelInfoWithArtikelKeyDto
     {
+        public int Key { get; set; }
+
         public int ArtikelKey { get; set; }
 
         public string Charge { get; set; }
@@ -139,10 +142,19 @@ namespace CYLATRO.Data.Contracts.TransferObjects.WMS.Mobile.WarenBuchung
     }
 
     /// <summary>
-    /// One picked article: the position, the box and how a shortfall is handled.
+    /// One picked article: the position, the box and how a shortfall is handled. Key carries the
+    /// article key.
     /// </summary>
-    public class MobilePickArtikelInfoDto : MobileWarenBuchungArtikelInfoWithArtikelKeyDto
+    public class MobilePickArtikelInfoDto
     {
+        public int Key { get; set; }
+
+        public string Charge { get; set; }
+
+        public DateTime Mhd { get; set; }
+
+        public double Menge { get; set; }
+
         public int PicklistePosKey { get; set; }
 
         public int BoxPlatzKey { get; set; }

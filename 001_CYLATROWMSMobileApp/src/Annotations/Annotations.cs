@@ -5,7 +5,6 @@ namespace CYLATRO.WMS.MobileApp.Annotations
     /// <summary>
     /// The marked element is never null.
     /// </summary>
-    [AttributeUsage(AttributeTargets.Method | AttributeTargets.Parameter | AttributeTargets.Property | AttributeTargets.Delegate | AttributeTargets.Field | AttributeTargets.Event)]
     public sealed class NotNullAttribute : Attribute
     {
     }
@@ -13,7 +12,6 @@ namespace CYLATRO.WMS.MobileApp.Annotations
     /// <summary>
     /// The marked element may be null.
     /// </summary>
-    [AttributeUsage(AttributeTargets.Method | AttributeTargets.Parameter | AttributeTargets.Property | AttributeTargets.Delegate | AttributeTargets.Field | AttributeTargets.Event)]
     public sealed class CanBeNullAttribute : Attribute
     {
     }

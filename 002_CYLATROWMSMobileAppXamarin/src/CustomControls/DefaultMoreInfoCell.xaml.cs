@@ -136,22 +136,22 @@ namespace CYLATRO.WMS.MobileApp.Xamarin.CustomControls
         /// </summary>
         protected override Label GetDetailLabel()
         {
-            return ImageDetailLabel;
+            return MoreInfoCellDetailLabel;
         }
 
         protected override Label GetTextLabel()
         {
-            return ImageTextLabel;
+            return MoreInfoCellTextLabel;
         }
 
         protected override View GetContentView()
         {
-            return ImageContentView;
+            return MoreInfoCellContentView;
         }
 
         protected override FFImageLoadingCachedImage GetCachedImage()
         {
-            return CachedImage;
+            return MoreInfoCellCachedImage;
         }
 
         #endregion Overridden Methods

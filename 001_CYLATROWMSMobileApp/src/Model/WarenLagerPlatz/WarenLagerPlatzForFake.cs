@@ -126,7 +126,8 @@ namespace CYLATRO.WMS.MobileApp.Model.WarenLagerPlatz
         public ArtikelAufWarenLagerPlatzItemForFake GetArtikel(Artikel.Artikel artikel, string charge, DateTime mhd)
         {
             return Artikel.FirstOrDefault(a => a.Key == artikel.Key
-                                               && (a.ChargeNummer == charge || string.IsNullOrEmpty(a.ChargeNummer) && string.IsNullOrEmpty(charge))
+                                               && (a.ChargeNummer == charge
+                                                   || string.IsNullOrEmpty(a.ChargeNummer) && string.IsNullOrEmpty(charge))
                                                && a.Mhd.Equals(mhd));
         }
 

@@ -27,7 +27,7 @@ namespace CYLATRO.WMS.MobileApp.ViewModel.Kommissionierung
             // Example: a formatted quantity "3" and article "A-100" give "3 x A-100".
             DetailText = string.Format("{0} x {1}", menge, posInUebersicht.ArtikelNummer);
 
-            // This relies on the enum order: Teilpick and every status declared after it count as
+            // This relies on the enum order: Gepickt and every status declared after it count as
             // picked.
             HasBeenPicked = posInUebersicht.Status >= PicklistenPositionStatus.Gepickt;
         }

@@ -7,7 +7,8 @@ using System.Threading.Tasks;
 namespace CYLATRO.WMS.MobileApp.Service.Requests.Dashboard
 {
     /// <summary>
-    /// Paged list of the packages of the last Interval periods; ten per page, and each page is appended to the list.
+    /// Paged list of the packages of the last Interval periods; ten per page, and each page is
+    /// appended to the list.
     /// </summary>
     public class GetPaketeListServiceRequest : ServiceListRequest<DatetimeDataPreview>, IGetPaketeListServiceRequest
     {
