@@ -137,6 +137,19 @@ namespace Android.Content
             return name == InputMethodService ? inputMethodManager : null;
         }
 
+        internal static void DropProcessState()
+        {
+            lock (registrations)
+            {
+                registrations.Clear();
+            }
+
+            lock (preferences)
+            {
+                preferences.Clear();
+            }
+        }
+
         private string GetSharedPreferencesPath(string name)
         {
             return Path.Combine(global::Android.OS.Environment.DataDirectory.AbsolutePath, "data", this.PackageName, "shared_prefs", name + ".xml");

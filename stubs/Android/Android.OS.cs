@@ -1,4 +1,4 @@
-// Stand-in for Mono.Android's Android.OS: Bundle, Build, the data folder, and the main thread's Looper.
+// Stand-in for Mono.Android's Android.OS: Bundle, Build, Process, the data folder, and the main thread's Looper.
 // The host declares its main thread with Looper.PrepareMainLooper(), posts to it with a Handler and runs it with
 // Looper.Loop(); as under Xamarin.Android, the main thread's SynchronizationContext posts to that loop.
 using System;
@@ -94,6 +94,23 @@ namespace Android.OS
             public static BuildVersionCodes SdkInt { get; set; } = BuildVersionCodes.P;
 
             public static string Release { get; set; } = "9";
+        }
+    }
+
+    public static class Process
+    {
+        public static int MyPid()
+        {
+            return System.Environment.ProcessId;
+        }
+
+        /// <summary>
+        /// Ends the app's process: what it kept in memory (registered receivers, loaded
+        /// preferences) is dropped, so the next start begins as after a restart.
+        /// </summary>
+        public static void KillProcess(int pid)
+        {
+            Android.Content.Context.DropProcessState();
         }
     }
 

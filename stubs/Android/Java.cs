@@ -64,7 +64,7 @@ namespace Java.Lang
 
         public long TotalMemory()
         {
-            return GC.GetGCMemoryInfo().HeapSizeBytes;
+            return Math.Max(GC.GetGCMemoryInfo().HeapSizeBytes, GC.GetTotalMemory(false));
         }
 
         public long MaxMemory()

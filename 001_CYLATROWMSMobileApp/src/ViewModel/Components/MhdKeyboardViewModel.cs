@@ -139,7 +139,7 @@ namespace CYLATRO.WMS.MobileApp.ViewModel.Components
             }
             else
             {
-                TextBroadcastService.Broadcast(TextBroadcastType.Error, LocalizationProvider.Localize("ArtikelEingabe_Mhd_Falsches_Datum"));
+                TextBroadcastService.Broadcast(TextBroadcastType.Error, LocalizationProvider.Localize("ArtikelEingabe_Mhd_Falsches_Datum", DateTimeFormatter.ToShortDate(DateTime.Now)));
             }
         }
     }
