@@ -148,13 +148,10 @@ namespace Android.OS
 
         private Looper()
         {
-            this.Thread = System.Threading.Thread.CurrentThread;
             this.Queue = new MessageQueue();
         }
 
         public static Looper MainLooper => main;
-
-        public System.Threading.Thread Thread { get; }
 
         public MessageQueue Queue { get; }
 

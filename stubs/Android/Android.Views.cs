@@ -377,8 +377,6 @@ namespace Android.Graphics.Drawables
 
         public int IntrinsicHeight { get; set; } = 48;
 
-        public ColorStateList TintList { get; set; }
-
         public void SetBounds(int left, int top, int right, int bottom)
         {
             this.Bounds.Left = left;
@@ -415,7 +413,6 @@ namespace Android.Support.V4.Graphics.Drawable
 
         public static void SetTintList(global::Android.Graphics.Drawables.Drawable drawable, ColorStateList tint)
         {
-            drawable.TintList = tint;
         }
     }
 }

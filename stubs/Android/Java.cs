@@ -393,16 +393,6 @@ namespace Java.Util
         {
             return this.value.ToString("D");
         }
-
-        public override bool Equals(object obj)
-        {
-            return obj is UUID other && other.value == this.value;
-        }
-
-        public override int GetHashCode()
-        {
-            return this.value.GetHashCode();
-        }
     }
 
     /// <summary>

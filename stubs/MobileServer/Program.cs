@@ -68,7 +68,7 @@ var localizer = new ResourceLocalizationProvider("CYLATRO.WMS.MobileApp.Properti
 // The network is the delay here.
 var data = new Local.DataProvider(logger) { ResponseDelayInMs = 0 };
 var services = new ServiceRegistry();
-Transfer.Mapper = new MapperConfiguration(new DataMapper().ConfigureMapper).CreateMapper();
+Transfer.Mapper = new MapperConfiguration(Transfer.ConfigureMapper).CreateMapper();
 
 IArtikelService artikel = new Local.ArtikelService(data, settings, localizer);
 IBestellungService bestellung = new Local.BestellungService(data, settings, localizer);

@@ -7,11 +7,18 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using AutoMapper;
+using AutoMapper.Internal;
+using CYLATRO.Data.Contracts.Keys;
+using CYLATRO.Data.Contracts.TransferObjects.Authorization;
+using CYLATRO.Data.Contracts.TransferObjects.WMS.Mobile.WarenLagerPlatz;
 using CYLATRO.WMS.MobileApp.Data.Exceptions;
+using CYLATRO.WMS.MobileApp.Data.Providers.Server;
 using CYLATRO.WMS.MobileApp.Logging;
+using CYLATRO.WMS.MobileApp.Model;
 using CYLATRO.WMS.MobileApp.Model.Artikel;
 using CYLATRO.WMS.MobileApp.Model.Lizenz;
 using CYLATRO.WMS.MobileApp.Model.Result.ActionResults;
+using CYLATRO.WMS.MobileApp.Model.WarenLagerPlatz;
 using CYLATRO.WMS.MobileApp.Service;
 using Microsoft.AspNetCore.Http;
 using Newtonsoft.Json;
@@ -72,6 +79,27 @@ namespace CYLATRO.WMS.MobileServer
         /// The app's own maps (DataMapper), used in the other direction: model to transfer object.
         /// </summary>
         public static IMapper Mapper { get; set; }
+
+        /// <summary>
+        /// The app's maps, plus the keys its maps read from an answer but leave out on the way
+        /// back (DataMapper.5.cs AddWarenLagerPlatz, AddMobileRecht: Key from
+        /// WarenLagerPlatzKey.kLagerPlatz, BerechtigungKey.kBerechtigung).
+        /// </summary>
+        public static void ConfigureMapper(IMapperConfigurationExpression cfg)
+        {
+            new DataMapper().ConfigureMapper(cfg);
+            cfg.Internal().ForAllMaps((typeMap, map) =>
+            {
+                if (typeof(MobileWarenLagerPlatzDto).IsAssignableFrom(typeMap.DestinationType) && typeof(WarenLagerPlatz).IsAssignableFrom(typeMap.SourceType))
+                {
+                    map.AfterMap((model, dto) => ((MobileWarenLagerPlatzDto)dto).WarenLagerPlatzKey = new WarenLagerPlatzKey(((WarenLagerPlatz)model).Key));
+                }
+                else if (typeMap.DestinationType == typeof(BerechtigungDto))
+                {
+                    map.AfterMap((model, dto) => ((BerechtigungDto)dto).BerechtigungKey = new BerechtigungKey { kBerechtigung = ((Berechtigung)model).Key });
+                }
+            });
+        }
 
         /// <summary>
         /// Newtonsoft, as the client reads and writes its JSON.
