@@ -24,6 +24,7 @@ using CYLATRO.Data.Contracts.TransferObjects.WMS.Mobile.WarenLager.Options;
 using CYLATRO.Data.Contracts.TransferObjects.WMS.Mobile.WarenLagerBereich;
 using CYLATRO.Data.Contracts.TransferObjects.WMS.Mobile.WarenLagerPlatz;
 using CYLATRO.Data.Contracts.TransferObjects.WMS.Mobile.Zustand;
+using CYLATRO.Data.Contracts.TransferObjects.Workflow;
 using CYLATRO.WMS.MobileApp.Model;
 using CYLATRO.WMS.MobileApp.Model.Artikel;
 using CYLATRO.WMS.MobileApp.Model.BoxPlatz;
@@ -92,6 +93,11 @@ AddBoxenFuellenPos<MobileBoxenFuellenPosDto, BoxenFuellenPosition>(cfg);
 
 //Dashboard
 AddDatetimeDataPreview<MobileDatetimeDataPreviewDto, DatetimeDataPreview>(cfg);
+cfg.CreateMap(typeof(MobileCategoryDataDto<>), typeof(CategoryData<>)).ReverseMap();
+cfg.CreateMap<MobileDatetimeDataDto, DatetimeData>().ForMember(m => m.DateTimeToStringFormatter, o => o.Ignore()).ReverseMap();
+cfg.CreateMap<MobileDatetimeDataListDto, DatetimeDataList>().ReverseMap();
+cfg.CreateMap<MobileDatetimeDataSinceDto, DatetimeDataSince>().ReverseMap();
+cfg.CreateMap<MobileDatetimeDataSinceListDto, DatetimeDataSinceList>().ReverseMap();
 
 //Image
 AddImage<MobileImageDto, Image>(cfg);
@@ -138,6 +144,9 @@ cfg.CreateMap<MobilePlatzWarenBuchungDto, PlatzWarenBuchung>().ReverseMap();
 cfg.CreateMap<MobilePlatzWarenBuchungSuccessfullDto, PlatzWarenBuchungSuccessfull>().ReverseMap();
 cfg.CreateMap<MobileLagerWarenBuchungDto, LagerWarenBuchung>().ReverseMap();
 cfg.CreateMap<MobileLagerWarenBuchungSuccessfullDto, LagerWarenBuchungSuccessfull>().ReverseMap();
+cfg.CreateMap<MobileWarenBuchungSuccessfullDto, WarenBuchungSuccessfull>().ReverseMap();
+cfg.CreateMap<MobileBoxPlatzUmlagernDto, BoxPlatzUmlagern>().ReverseMap();
+cfg.CreateMap<MobileDispatcherEventInfoDto, DispatcherEventInfo>().ReverseMap();
 AddWarenBuchungArtikelInfo<MobileWarenBuchungArtikelInfoWithArtikelKeyDto, WarenBuchungArtikelInfoWithArtikelKey>(cfg);
 AddWarenBuchungArtikelInfo<MobileWarenBuchungArtikelInfoWithSeriennummerDto, WarenBuchungArtikelInfoWithSeriennummer>(cfg);
 AddWarenBuchungArtikelInfo<MobileWarenBuchungArtikelInfoEinlagerungDto, WarenBuchungArtikelInfoEinlagerung>(cfg);
