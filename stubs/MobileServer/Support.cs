@@ -10,14 +10,20 @@ using AutoMapper;
 using AutoMapper.Internal;
 using CYLATRO.Data.Contracts.Keys;
 using CYLATRO.Data.Contracts.TransferObjects.Authorization;
+using CYLATRO.Data.Contracts.TransferObjects.WMS.Mobile.Artikel;
+using CYLATRO.Data.Contracts.TransferObjects.WMS.Mobile.Dashboard;
+using CYLATRO.Data.Contracts.TransferObjects.WMS.Mobile.WarenBuchung;
 using CYLATRO.Data.Contracts.TransferObjects.WMS.Mobile.WarenLagerPlatz;
 using CYLATRO.WMS.MobileApp.Data.Exceptions;
 using CYLATRO.WMS.MobileApp.Data.Providers.Server;
 using CYLATRO.WMS.MobileApp.Logging;
 using CYLATRO.WMS.MobileApp.Model;
 using CYLATRO.WMS.MobileApp.Model.Artikel;
+using CYLATRO.WMS.MobileApp.Model.Dashboard;
 using CYLATRO.WMS.MobileApp.Model.Lizenz;
+using CYLATRO.WMS.MobileApp.Model.Result;
 using CYLATRO.WMS.MobileApp.Model.Result.ActionResults;
+using CYLATRO.WMS.MobileApp.Model.WarenBuchung;
 using CYLATRO.WMS.MobileApp.Model.WarenLagerPlatz;
 using CYLATRO.WMS.MobileApp.Service;
 using Microsoft.AspNetCore.Http;
@@ -81,13 +87,21 @@ namespace CYLATRO.WMS.MobileServer
         public static IMapper Mapper { get; set; }
 
         /// <summary>
-        /// The app's maps, plus the keys its maps read from an answer but leave out on the way
-        /// back (DataMapper.5.cs AddWarenLagerPlatz, AddMobileRecht: Key from
-        /// WarenLagerPlatzKey.kLagerPlatz, BerechtigungKey.kBerechtigung).
+        /// The app's maps, plus the keys they carry one way only: the client reads Key from
+        /// WarenLagerPlatzKey.kLagerPlatz and BerechtigungKey.kBerechtigung of an answer but never
+        /// writes them (DataMapper.5.cs AddWarenLagerPlatz, AddMobileRecht), and it writes a
+        /// booking line's article Key but never reads it (DataMapper.4.cs AddWarenBuchungArtikelInfo).
         /// </summary>
         public static void ConfigureMapper(IMapperConfigurationExpression cfg)
         {
             new DataMapper().ConfigureMapper(cfg);
+            // Answers the app maps from DTO to model only (DataMapper.2.cs AddArtikelWithZustandAufWarenLagerPlatz,
+            // AddArtikelError; DataMapper.5.cs AddDatetimeDataPreview); the article key as its other maps write it.
+            cfg.CreateMap<ArtikelWithZustandAufWarenLagerPlatzItem, MobileArtikelWithZustandAufWarenLagerPlatzItem>()
+                .ForMember(dto => dto.ArtikelKey, opt => opt.MapFrom(model => new ArtikelKey(model.Key)));
+            cfg.CreateMap<ArtikelError, MobileArtikelErrorDto>()
+                .ForMember(dto => dto.ArtikelKey, opt => opt.MapFrom(model => new ArtikelKey(model.Key)));
+            cfg.CreateMap<DatetimeDataPreview, MobileDatetimeDataPreviewDto>();
             cfg.Internal().ForAllMaps((typeMap, map) =>
             {
                 if (typeof(MobileWarenLagerPlatzDto).IsAssignableFrom(typeMap.DestinationType) && typeof(WarenLagerPlatz).IsAssignableFrom(typeMap.SourceType))
@@ -97,6 +111,10 @@ namespace CYLATRO.WMS.MobileServer
                 else if (typeMap.DestinationType == typeof(BerechtigungDto))
                 {
                     map.AfterMap((model, dto) => ((BerechtigungDto)dto).BerechtigungKey = new BerechtigungKey { kBerechtigung = ((Berechtigung)model).Key });
+                }
+                else if (typeof(MobileWarenBuchungArtikelInfoWithArtikelKeyDto).IsAssignableFrom(typeMap.SourceType) && typeof(WarenBuchungArtikelInfoWithArtikelKey).IsAssignableFrom(typeMap.DestinationType))
+                {
+                    map.AfterMap((dto, model) => ((WarenBuchungArtikelInfoWithArtikelKey)model).Key = ((MobileWarenBuchungArtikelInfoWithArtikelKeyDto)dto).Key);
                 }
             });
         }
