@@ -3,11 +3,17 @@ using AutoMapper;
 using CYLATRO.Data.Contracts.TransferObjects.WMS.Mobile.Benutzer;
 using CYLATRO.Data.Contracts.TransferObjects.WMS.Mobile.Dashboard;
 using CYLATRO.Data.Contracts.TransferObjects.WMS.Mobile;
+using CYLATRO.Data.Contracts.TransferObjects.WMS.Mobile.Lieferant;
+using CYLATRO.Data.Contracts.TransferObjects.WMS.Mobile.WarenBuchung;
+using CYLATRO.Data.Contracts.TransferObjects.WMS.Mobile.WarenLagerPlatz;
 using CYLATRO.Data.Contracts.TransferObjects.WMS.Mobile.WarenLager.Options;
 using CYLATRO.WMS.MobileApp.Data.Providers.Server;
 using CYLATRO.WMS.MobileApp.Model;
 using CYLATRO.WMS.MobileApp.Model.Dashboard;
+using CYLATRO.WMS.MobileApp.Model.Lieferant;
 using CYLATRO.WMS.MobileApp.Model.Picklisten;
+using CYLATRO.WMS.MobileApp.Model.WarenBuchung;
+using CYLATRO.WMS.MobileApp.Model.WarenLagerPlatz;
 using Xunit;
 
 namespace CYLATRO.WMS.MobileApp.Tests
@@ -44,6 +50,16 @@ namespace CYLATRO.WMS.MobileApp.Tests
 
             Assert.Equal(PicklistenStatus.InBearbeitung, data[0].CategorieType);
             Assert.Equal(3, data[0].Value);
+        }
+
+        [Fact]
+        public void KeysCrossUnderTheirOwnNamesOnEachSide()
+        {
+            Assert.Equal(7, Mapper.Map<Lieferant>(new MobileLieferantDto { LieferantKey = 7 }).Key);
+            Assert.Equal(8, Mapper.Map<MobileEinlagerungDto>(new Einlagerung { LieferantenBestellungKey = 8 }).LieferantenBestellungKey);
+            var pick = Mapper.Map<MobilePickArtikelInfoDto>(new PickArtikelInfo { BoxPlatzKey = 3, PicklistePosKey = 4 });
+            Assert.Equal((3, 4), (pick.BoxPlatzKey, pick.PicklistePosKey));
+            Assert.Equal(5, Mapper.Map<MobileWarenLagerPlatzDto>(new WarenLagerPlatz { Key = 5 }).WarenLagerPlatzKey.kLagerPlatz);
         }
     }
 }

@@ -7,13 +7,9 @@ using System.IO;
 using System.Linq;
 using System.Threading.Tasks;
 using AutoMapper;
-using AutoMapper.Internal;
 using CYLATRO.Data.Contracts.Keys;
-using CYLATRO.Data.Contracts.TransferObjects.Authorization;
 using CYLATRO.Data.Contracts.TransferObjects.WMS.Mobile.Artikel;
 using CYLATRO.Data.Contracts.TransferObjects.WMS.Mobile.Dashboard;
-using CYLATRO.Data.Contracts.TransferObjects.WMS.Mobile.WarenBuchung;
-using CYLATRO.Data.Contracts.TransferObjects.WMS.Mobile.WarenLagerPlatz;
 using CYLATRO.WMS.MobileApp.Data.Exceptions;
 using CYLATRO.WMS.MobileApp.Data.Providers.Server;
 using CYLATRO.WMS.MobileApp.Logging;
@@ -24,7 +20,6 @@ using CYLATRO.WMS.MobileApp.Model.Lizenz;
 using CYLATRO.WMS.MobileApp.Model.Result;
 using CYLATRO.WMS.MobileApp.Model.Result.ActionResults;
 using CYLATRO.WMS.MobileApp.Model.WarenBuchung;
-using CYLATRO.WMS.MobileApp.Model.WarenLagerPlatz;
 using CYLATRO.WMS.MobileApp.Service;
 using Microsoft.AspNetCore.Http;
 using Newtonsoft.Json;
@@ -87,10 +82,7 @@ namespace CYLATRO.WMS.MobileServer
         public static IMapper Mapper { get; set; }
 
         /// <summary>
-        /// The app's maps, plus the keys they carry one way only: the client reads Key from
-        /// WarenLagerPlatzKey.kLagerPlatz and BerechtigungKey.kBerechtigung of an answer but never
-        /// writes them (DataMapper.5.cs AddWarenLagerPlatz, AddMobileRecht), and it writes a
-        /// booking line's article Key but never reads it (DataMapper.4.cs AddWarenBuchungArtikelInfo).
+        /// The app's maps, plus the model-to-transfer maps of answers the app only reads.
         /// </summary>
         public static void ConfigureMapper(IMapperConfigurationExpression cfg)
         {
@@ -102,21 +94,6 @@ namespace CYLATRO.WMS.MobileServer
             cfg.CreateMap<ArtikelError, MobileArtikelErrorDto>()
                 .ForMember(dto => dto.ArtikelKey, opt => opt.MapFrom(model => new ArtikelKey(model.Key)));
             cfg.CreateMap<DatetimeDataPreview, MobileDatetimeDataPreviewDto>();
-            cfg.Internal().ForAllMaps((typeMap, map) =>
-            {
-                if (typeof(MobileWarenLagerPlatzDto).IsAssignableFrom(typeMap.DestinationType) && typeof(WarenLagerPlatz).IsAssignableFrom(typeMap.SourceType))
-                {
-                    map.AfterMap((model, dto) => ((MobileWarenLagerPlatzDto)dto).WarenLagerPlatzKey = new WarenLagerPlatzKey(((WarenLagerPlatz)model).Key));
-                }
-                else if (typeMap.DestinationType == typeof(BerechtigungDto))
-                {
-                    map.AfterMap((model, dto) => ((BerechtigungDto)dto).BerechtigungKey = new BerechtigungKey { kBerechtigung = ((Berechtigung)model).Key });
-                }
-                else if (typeof(MobileWarenBuchungArtikelInfoWithArtikelKeyDto).IsAssignableFrom(typeMap.SourceType) && typeof(WarenBuchungArtikelInfoWithArtikelKey).IsAssignableFrom(typeMap.DestinationType))
-                {
-                    map.AfterMap((dto, model) => ((WarenBuchungArtikelInfoWithArtikelKey)model).Key = ((MobileWarenBuchungArtikelInfoWithArtikelKeyDto)dto).Key);
-                }
-            });
         }
 
         /// <summary>

@@ -22,13 +22,13 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Server
              * Dto => Mobile
              */
             cfg.CreateMap<TDtoType, TModelType>()
-               .ForMember(model => model.Key, opt => opt.Ignore());
+               .ForMember(model => model.Key, opt => opt.MapFrom(dto => dto.LieferantKey));
 
             /*
              * Mobile => Dto
              */
             cfg.CreateMap<TModelType, TDtoType>()
-               .ForMember(dto => dto.LieferantKey, opt => opt.Ignore());
+               .ForMember(dto => dto.LieferantKey, opt => opt.MapFrom(model => model.Key));
         }
 
         private void AddKommissionierwagen<TDtoType, TModelType>(IMapperConfigurationExpression cfg)
@@ -39,13 +39,13 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Server
              * Dto => Mobile
              */
             cfg.CreateMap<TDtoType, TModelType>()
-               .ForMember(model => model.Key, opt => opt.Ignore());
+               .ForMember(model => model.Key, opt => opt.MapFrom(dto => dto.KommissionierwagenKey));
 
             /*
              * Mobile => Dto
              */
             cfg.CreateMap<TModelType, TDtoType>()
-               .ForMember(dto => dto.KommissionierwagenKey, opt => opt.Ignore())
+               .ForMember(dto => dto.KommissionierwagenKey, opt => opt.MapFrom(model => model.Key))
                .ForMember(dto => dto.Status, opt => opt.Ignore());
         }
 
@@ -56,16 +56,12 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Server
             /*
              * Dto => Mobile
              */
-            cfg.CreateMap<TDtoType, TModelType>()
-               .ForMember(
-                   model => model.WarenLagerPlatzKey, opt => opt.Ignore());
+            cfg.CreateMap<TDtoType, TModelType>();
 
             /*
              * Mobile => Dto
              */
-            cfg.CreateMap<TModelType, TDtoType>()
-               .ForMember(
-                   dto => dto.WarenLagerPlatzKey, opt => opt.Ignore());
+            cfg.CreateMap<TModelType, TDtoType>();
         }
 
         private void AddFreierWareneingangResult<TDtoType, TModelType>(IMapperConfigurationExpression cfg)
@@ -75,20 +71,12 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Server
             /*
              * Dto => Mobile
              */
-            cfg.CreateMap<TDtoType, TModelType>()
-               .ForMember(
-                   model => model.WarenLagerPlatzKey, opt => opt.Ignore())
-               .ForMember(
-                   model => model.LieferantenBestellungKey, opt => opt.Ignore());
+            cfg.CreateMap<TDtoType, TModelType>();
 
             /*
              * Mobile => Dto
              */
-            cfg.CreateMap<TModelType, TDtoType>()
-               .ForMember(
-                   dto => dto.WarenLagerPlatzKey, opt => opt.Ignore())
-               .ForMember(
-                   dto => dto.LieferantenBestellungKey, opt => opt.Ignore());
+            cfg.CreateMap<TModelType, TDtoType>();
         }
 
         private void AddEinlagerung<TDtoType, TModelType>(IMapperConfigurationExpression cfg)
@@ -98,19 +86,12 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Server
             /*
              * Dto => Mobile
              */
-            cfg.CreateMap<TDtoType, TModelType>()
-               .ForMember(
-                   model => model.LieferantenBestellungKey, opt => opt.Ignore())
-               .ForMember(
-                   model => model.LieferantKey, opt => opt.Ignore());
+            cfg.CreateMap<TDtoType, TModelType>();
 
             /*
              * Mobile => Dto
              */
-            cfg.CreateMap<TModelType, TDtoType>()
-               .ForMember(
-                   dto => dto.LieferantenBestellungKey, opt => opt.Ignore())
-               .ForMember(dto => dto.LieferantKey, opt => opt.Ignore());
+            cfg.CreateMap<TModelType, TDtoType>();
         }
 
         private void AddPickliste<TDtoType, TModelType>(IMapperConfigurationExpression cfg)
@@ -121,18 +102,14 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Server
              * Dto => Mobile
              */
             cfg.CreateMap<TDtoType, TModelType>()
-               .ForMember(model => model.Key, opt => opt.Ignore())
-               .ForMember(
-                   model => model.PickwagenKey, opt => opt.Ignore());
+               .ForMember(model => model.Key, opt => opt.MapFrom(dto => dto.PicklisteKey));
 
             /*
              * Mobile => Dto
              */
             cfg.CreateMap<TModelType, TDtoType>()
                .ForMember(
-                   dto => dto.PicklisteKey, opt => opt.Ignore())
-               .ForMember(
-                   dto => dto.PickwagenKey, opt => opt.Ignore());
+                   dto => dto.PicklisteKey, opt => opt.MapFrom(model => model.Key));
         }
 
         private void AddPicklistenVorlage<TDtoType, TModelType>(IMapperConfigurationExpression cfg)
@@ -144,9 +121,7 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Server
              */
             cfg.CreateMap<TDtoType, TModelType>()
                .ForMember(
-                   model => model.Key, opt => opt.Ignore())
-               .ForMember(
-                   model => model.AuftragKey, opt => opt.Ignore());
+                   model => model.Key, opt => opt.MapFrom(dto => dto.PicklistenVorlageKey));
 
             /*
              * Mobile => Dto
@@ -154,10 +129,7 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Server
             cfg.CreateMap<TModelType, TDtoType>()
                .ForMember(
                    dto => dto.PicklistenVorlageKey,
-                   opt => opt.Ignore())
-               .ForMember(
-                   dto => dto.AuftragKey,
-                   opt => opt.Ignore());
+                   opt => opt.MapFrom(model => model.Key));
         }
 
         private void AddInventurDaten<TDtoType, TModelType>(IMapperConfigurationExpression cfg)
@@ -167,16 +139,12 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Server
             /*
              * Dto => Mobile
              */
-            cfg.CreateMap<TDtoType, TModelType>()
-               .ForMember(
-                   model => model.WarenLagerPlatzKey, opt => opt.Ignore());
+            cfg.CreateMap<TDtoType, TModelType>();
 
             /*
              * Mobile => Dto
              */
-            cfg.CreateMap<TModelType, TDtoType>()
-               .ForMember(
-                   dto => dto.WarenLagerPlatzKey, opt => opt.Ignore());
+            cfg.CreateMap<TModelType, TDtoType>();
         }
 
         private void AddPickDaten<TDtoType, TModelType>(IMapperConfigurationExpression cfg)
@@ -186,16 +154,12 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Server
             /*
              * Dto => Mobile
              */
-            cfg.CreateMap<TDtoType, TModelType>()
-               .ForMember(
-                   model => model.PicklisteKey, opt => opt.Ignore());
+            cfg.CreateMap<TDtoType, TModelType>();
 
             /*
              * Mobile => Dto
              */
-            cfg.CreateMap<TModelType, TDtoType>()
-               .ForMember(
-                   dto => dto.PicklisteKey, opt => opt.Ignore());
+            cfg.CreateMap<TModelType, TDtoType>();
         }
     }
 }

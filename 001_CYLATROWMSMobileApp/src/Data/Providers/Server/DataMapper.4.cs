@@ -17,72 +17,54 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Server
             where TDtoType : MobileBoxenFuellenDatenDto
             where TModelType : BoxenFuellenDaten
         {
-            // Ignore leaves the destination member untouched. A new object keeps its default
-            // value, and an existing object passed as the destination keeps its current key.
-            cfg.CreateMap<TDtoType, TModelType>()
-                .ForMember(model => model.PicklisteKey, o => o.Ignore());
+            cfg.CreateMap<TDtoType, TModelType>();
 
-            cfg.CreateMap<TModelType, TDtoType>()
-                .ForMember(model => model.PicklisteKey, o => o.Ignore());
+            cfg.CreateMap<TModelType, TDtoType>();
         }
 
         /// <summary>
-        /// The ignored key differs per direction: the model's Key is never filled from the DTO, and
-        /// the DTO's BestellungKey is never filled from the model.
+        /// The key has another name on each side: the model's Key is the DTO's BestellungKey.
         /// </summary>
         private void AddPickBestellung<TDtoType, TModelType>(IMapperConfigurationExpression cfg)
             where TDtoType : MobilePickBestellungDto
             where TModelType : PickBestellung
         {
             cfg.CreateMap<TDtoType, TModelType>()
-                .ForMember(model => model.Key, o => o.Ignore());
+                .ForMember(model => model.Key, o => o.MapFrom(dto => dto.BestellungKey));
 
             // In the model-to-DTO maps the lambda selects a member of the destination, which is
-            // the DTO, despite the parameter name. Here that is BestellungKey, while the opposite
-            // direction leaves the model's Key unset instead.
+            // the DTO, despite the parameter name. Here that is BestellungKey.
             cfg.CreateMap<TModelType, TDtoType>()
-                .ForMember(model => model.BestellungKey, o => o.Ignore());
+                .ForMember(model => model.BestellungKey, o => o.MapFrom(model => model.Key));
         }
 
         private void AddPicklistenPos<TDtoType, TModelType>(IMapperConfigurationExpression cfg)
             where TDtoType : MobilePicklistenPosDto
             where TModelType : PicklistenPosition
         {
-            // All four key members are left out. A position created from a DTO carries none of
-            // them until they are set separately.
+            // The position's own key is the DTO's PicklistePosKey; the other keys share their names.
             cfg.CreateMap<TDtoType, TModelType>()
-                .ForMember(model => model.Key, o => o.Ignore())
-                .ForMember(model => model.WarenLagerPlatzKey, o => o.Ignore())
-                .ForMember(model => model.BoxPlatzKey, o => o.Ignore())
-                .ForMember(model => model.AuftragKey, o => o.Ignore());
+                .ForMember(model => model.Key, o => o.MapFrom(dto => dto.PicklistePosKey));
 
             cfg.CreateMap<TModelType, TDtoType>()
-                .ForMember(model => model.PicklistePosKey, o => o.Ignore())
-                .ForMember(model => model.WarenLagerPlatzKey, o => o.Ignore())
-                .ForMember(model => model.BoxPlatzKey, o => o.Ignore())
-                .ForMember(model => model.AuftragKey, o => o.Ignore());
+                .ForMember(model => model.PicklistePosKey, o => o.MapFrom(model => model.Key));
         }
 
         private void AddBoxenFuellenPos<TDtoType, TModelType>(IMapperConfigurationExpression cfg)
             where TDtoType : MobileBoxenFuellenPosDto
             where TModelType : BoxenFuellenPosition
         {
-            cfg.CreateMap<TDtoType, TModelType>()
-                .ForMember(model => model.BestellungKey, o => o.Ignore())
-                .ForMember(model => model.BoxPlatzKey, o => o.Ignore());
+            cfg.CreateMap<TDtoType, TModelType>();
 
-            cfg.CreateMap<TModelType, TDtoType>()
-                .ForMember(model => model.BestellungKey, o => o.Ignore())
-                .ForMember(model => model.BoxPlatzKey, o => o.Ignore());
+            cfg.CreateMap<TModelType, TDtoType>();
         }
 
         private void AddWarenBuchungArtikelInfo<TDtoType, TModelType>(IMapperConfigurationExpression cfg)
             where TDtoType : MobileWarenBuchungArtikelInfoWithArtikelKeyDto
             where TModelType : WarenBuchungArtikelInfoWithArtikelKey
         {
-            // Key is only ignored on the model side, and ArtikelKey only on the DTO side.
-            cfg.CreateMap<TDtoType, TModelType>()
-                .ForMember(model => model.Key, o => o.Ignore());
+            // The article travels as Key; ArtikelKey is ignored on the DTO side.
+            cfg.CreateMap<TDtoType, TModelType>();
 
             cfg.CreateMap<TModelType, TDtoType>()
                 .ForMember(model => model.ArtikelKey, o => o.Ignore());
@@ -105,17 +87,9 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Server
             where TDtoType : MobileBoxenFuellenArtikelInfoDto
             where TModelType : BoxenFuellenArtikelInfo
         {
-            // The same three keys are skipped in both directions, so these maps never change any
-            // key.
-            cfg.CreateMap<TDtoType, TModelType>()
-                .ForMember(model => model.BoxPlatzKey, o => o.Ignore())
-                .ForMember(model => model.ArtikelKey, o => o.Ignore())
-                .ForMember(model => model.BestellungKey, o => o.Ignore());
+            cfg.CreateMap<TDtoType, TModelType>();
 
-            cfg.CreateMap<TModelType, TDtoType>()
-                .ForMember(model => model.BoxPlatzKey, o => o.Ignore())
-                .ForMember(model => model.ArtikelKey, o => o.Ignore())
-                .ForMember(model => model.BestellungKey, o => o.Ignore());
+            cfg.CreateMap<TModelType, TDtoType>();
         }
     }
 }

@@ -21,35 +21,27 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Server
 {
   public partial class DataMapper
   {
-    /// <summary>
-    /// Both key members are ignored in both directions, so mapping never moves BoxPlatzKey or
-    /// PicklistePosKey either way.
-    /// </summary>
     private void AddPickArtikelInfo<TDtoType, TModelType>(IMapperConfigurationExpression cfg)
       where TDtoType : MobilePickArtikelInfoDto
       where TModelType : PickArtikelInfo
     {
-      cfg.CreateMap<TDtoType, TModelType>()
-        .ForMember(model => model.BoxPlatzKey, opt => opt.Ignore())
-        .ForMember(model => model.PicklistePosKey, opt => opt.Ignore());
+      cfg.CreateMap<TDtoType, TModelType>();
 
-      cfg.CreateMap<TModelType, TDtoType>()
-        .ForMember(dto => dto.BoxPlatzKey, opt => opt.Ignore())
-        .ForMember(dto => dto.PicklistePosKey, opt => opt.Ignore());
+      cfg.CreateMap<TModelType, TDtoType>();
     }
 
     private void AddBoxPlatz<TDtoType, TModelType>(IMapperConfigurationExpression cfg)
       where TDtoType : MobileBoxPlatzDto
       where TModelType : BoxPlatz
     {
-      // The model Key stays unset, since nothing here fills it from the DTO.
+      // The model Key comes from the DTO's BoxPlatzKey.
       cfg.CreateMap<TDtoType, TModelType>()
-        .ForMember(model => model.Key, opt => opt.Ignore());
+        .ForMember(model => model.Key, opt => opt.MapFrom(dto => dto.BoxPlatzKey.kBox));
 
       // The lock flag and place status are ignored here, so a DTO built from this model leaves
       // them unset.
       cfg.CreateMap<TModelType, TDtoType>()
-        .ForMember(dto => dto.BoxPlatzKey, opt => opt.Ignore())
+        .ForMember(dto => dto.BoxPlatzKey, opt => opt.MapFrom(model => new BoxPlatzKey { kBox = model.Key }))
         .ForMember(dto => dto.IsGesperrt, opt => opt.Ignore())
         .ForMember(dto => dto.LagerPlatzStatus, opt => opt.Ignore());
     }
@@ -78,26 +70,24 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Server
       where TDtoType : MobileWarenLagerPlatzDto
       where TModelType : WarenLagerPlatz
     {
-      // The key object is flattened to its kLagerPlatz number; the reverse map leaves the key
-      // unset.
+      // The key object is flattened to its kLagerPlatz number; the reverse map builds it again.
       cfg.CreateMap<TDtoType, TModelType>()
         .ForMember(model => model.Key, opt => opt.MapFrom(dto => dto.WarenLagerPlatzKey.kLagerPlatz));
 
       cfg.CreateMap<TModelType, TDtoType>()
-        .ForMember(dto => dto.WarenLagerPlatzKey, opt => opt.Ignore());
+        .ForMember(dto => dto.WarenLagerPlatzKey, opt => opt.MapFrom(model => new WarenLagerPlatzKey(model.Key)));
     }
 
     private void AddMobileRecht<TDtoType, TModelType>(IMapperConfigurationExpression cfg)
       where TDtoType : BerechtigungDto
       where TModelType : Berechtigung
     {
-      // The key object is flattened to its kBerechtigung number; the reverse map leaves the key
-      // unset.
+      // The key object is flattened to its kBerechtigung number; the reverse map builds it again.
       cfg.CreateMap<TDtoType, TModelType>()
         .ForMember(model => model.Key, opt => opt.MapFrom(dto => dto.BerechtigungKey.kBerechtigung));
 
       cfg.CreateMap<TModelType, TDtoType>()
-        .ForMember(dto => dto.BerechtigungKey, opt => opt.Ignore());
+        .ForMember(dto => dto.BerechtigungKey, opt => opt.MapFrom(model => new BerechtigungKey { kBerechtigung = model.Key }));
     }
 
     private void AddArtikelAufNachschubliste<TDtoType, TModelType>(IMapperConfigurationExpression cfg)
