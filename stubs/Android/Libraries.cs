@@ -1,6 +1,6 @@
 // Stand-ins for the Android libraries 003 starts or calls: HockeyApp's Android SDK (crash reports, feedback, usage
 // tracking, metrics), AndHUD (progress overlay), FFImageLoading's platform start and cache, and Rg.Plugins.Popup's
-// platform start. Plain stand-ins: nothing is sent, shown or cached.
+// platform start. Plain stand-ins: nothing is sent, shown or cached; AndHUD keeps the status it shows for the host.
 using System.Collections.Generic;
 using Android.App;
 using Android.Content;
@@ -130,12 +130,26 @@ namespace AndroidHUD
     {
         public static AndHUD Shared { get; } = new AndHUD();
 
+        /// <summary>
+        /// The status shown while the overlay is up (for the host to show), else null.
+        /// </summary>
+        public string ShownStatus { get; private set; }
+
+        /// <summary>
+        /// Called when the overlay is cancelled (the back key); without it the overlay cannot be cancelled.
+        /// </summary>
+        public System.Action ShownCancelCallback { get; private set; }
+
         public void Show(Context context, string status = null, int progress = -1, MaskType maskType = MaskType.Black, System.TimeSpan? timeout = null, System.Action clickCallback = null, bool centered = true, System.Action cancelCallback = null)
         {
+            this.ShownStatus = status ?? string.Empty;
+            this.ShownCancelCallback = cancelCallback;
         }
 
         public void Dismiss(Context context = null)
         {
+            this.ShownStatus = null;
+            this.ShownCancelCallback = null;
         }
     }
 }

@@ -1,0 +1,36 @@
+// Stands in for Android starting the app from the launcher: starts it through the host, shows the screen as text
+// and passes one command a line on (tap <text>, type <field> <text>, scan <code>, back, menu, quit).
+// The data folder is --data DIR, else ANDROID_DATA, else a folder under the user's home.
+using System;
+
+namespace AndroidHost
+{
+    public static class Program
+    {
+        public static void Main(string[] args)
+        {
+            int data = Array.IndexOf(args, "--data");
+            var host = new Host(Console.Out);
+            host.Start(data >= 0 && data + 1 < args.Length ? args[data + 1] : null);
+            Console.WriteLine("Commands: tap <text>, type <field> <text>, scan <code>, back, menu, quit");
+            Console.WriteLine(host.Screen());
+            string line;
+            while ((line = Console.ReadLine()) != null)
+            {
+                string reply = host.Execute(line);
+                if (reply == null)
+                {
+                    return;
+                }
+
+                Console.WriteLine(reply);
+                if (host.Finished)
+                {
+                    break;
+                }
+            }
+
+            host.Stop();
+        }
+    }
+}

@@ -1,0 +1,367 @@
+// Stands in for Android's drawing of Xamarin.Forms pages (the renderers): a page's visible elements as lines
+// of text, and what a tap or typing reaches, as the platform would (list rows through their templates).
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using Telerik.XamarinForms.Input;
+using Xamarin.Forms;
+using Xamarin.Forms.Internals;
+
+namespace AndroidHost
+{
+    /// <summary>
+    /// One thing on screen: a line shown, the text a tap or typing finds it by, and what that does.
+    /// </summary>
+    internal sealed class Item
+    {
+        public string Line { get; set; }
+
+        public string Key { get; set; }
+
+        public Action Tap { get; set; }
+
+        public Entry Entry { get; set; }
+
+        /// <summary>
+        /// Among texts that contain what is looked for, the lower rank wins (an entry's label after its
+        /// placeholder).
+        /// </summary>
+        public int Rank { get; set; }
+    }
+
+    internal static class Screens
+    {
+        private const int MaxRows = 40;
+
+        public static void Walk(Element element, List<Item> items)
+        {
+            Walk(element, items, true, null);
+        }
+
+        /// <summary>
+        /// lines: false inside a list row, which shows as one line. before: the visible element before it in its
+        /// layout, whose text names an entry (a label, also in a ContentView) or a switch.
+        /// </summary>
+        private static void Walk(Element element, List<Item> items, bool lines, Element before)
+        {
+            if (element is VisualElement visual && !visual.IsVisible)
+            {
+                return;
+            }
+
+            if (element is View view && view.GestureRecognizers.OfType<TapGestureRecognizer>().Any() && view.IsEnabled)
+            {
+                string texts = Texts(view);
+                items.Add(new Item
+                {
+                    Line = lines && view is Image image ? $"  [{ImageName(image.Source)}] (image)" : null,
+                    Key = texts != string.Empty ? texts : view is Image tapped ? ImageName(tapped.Source) : null,
+                    Tap = () =>
+                    {
+                        foreach (TapGestureRecognizer tap in view.GestureRecognizers.OfType<TapGestureRecognizer>().ToList())
+                        {
+                            tap.SendTapped(view);
+                        }
+                    }
+                });
+            }
+
+            string line = null;
+            switch (element)
+            {
+                case Label text:
+                    line = LabelText(text);
+                    break;
+                case Button button:
+                    line = $"[{button.Text}]" + Disabled(button);
+                    if (button.IsEnabled)
+                    {
+                        items.Add(new Item
+                        {
+                            Key = button.Text,
+                            Tap = () =>
+                            {
+                                button.SendPressed();
+                                button.SendReleased();
+                                button.SendClicked();
+                            }
+                        });
+                    }
+
+                    break;
+                case Entry entry:
+                    Label labelBefore = before as Label ?? (before as ContentView)?.Content as Label;
+                    string label = labelBefore != null ? LabelText(labelBefore) : null;
+                    line = $"entry \"{(string.IsNullOrEmpty(entry.Placeholder) ? label : entry.Placeholder)}\": {(entry.IsPassword ? new string('*', entry.Text?.Length ?? 0) : entry.Text)}" + Disabled(entry);
+                    if (entry.IsEnabled)
+                    {
+                        items.Add(new Item { Key = entry.Placeholder, Entry = entry });
+                        items.Add(new Item { Key = entry.AutomationId, Entry = entry });
+                        items.Add(new Item { Key = label, Entry = entry, Rank = 1 });
+                    }
+
+                    break;
+                case Editor editor:
+                    line = $"editor \"{editor.Placeholder}\": {editor.Text}";
+                    break;
+                case Switch toggle:
+                    line = "switch " + (toggle.IsToggled ? "on" : "off") + Disabled(toggle);
+                    if (toggle.IsEnabled && before != null)
+                    {
+                        items.Add(new Item { Key = Texts(before), Tap = () => toggle.IsToggled = !toggle.IsToggled });
+                    }
+
+                    break;
+                case CheckBox check:
+                    line = check.IsChecked ? "[x]" : "[ ]";
+                    break;
+                case Stepper stepper:
+                    line = $"stepper {stepper.Value}";
+                    break;
+                case ActivityIndicator indicator:
+                    line = indicator.IsRunning ? "(busy)" : null;
+                    break;
+                case Picker picker:
+                    line = $"picker \"{picker.Title}\": {(picker.SelectedIndex >= 0 && picker.SelectedIndex < picker.Items.Count ? picker.Items[picker.SelectedIndex] : string.Empty)} ({string.Join(" | ", picker.Items)})" + Disabled(picker);
+                    for (int i = 0; picker.IsEnabled && i < picker.Items.Count; i++)
+                    {
+                        int index = i;
+                        items.Add(new Item { Key = picker.Items[i], Tap = () => picker.SelectedIndex = index });
+                    }
+
+                    break;
+                case RadSegmentedControl segments:
+                    List<string> names = (segments.ItemsSource ?? Array.Empty<object>()).Cast<object>().Select(o => o?.ToString()).ToList();
+                    line = "segments: " + string.Join(" | ", names.Select((n, i) => i == segments.SelectedIndex ? $"<{n}>" : n));
+                    for (int i = 0; segments.IsEnabled && i < names.Count; i++)
+                    {
+                        int index = i;
+                        items.Add(new Item { Key = names[i], Tap = () => segments.SelectedIndex = index });
+                    }
+
+                    break;
+                case ListView list:
+                    if (lines && list.Header is View header)
+                    {
+                        Walk(header, items, lines, null);
+                    }
+
+                    Rows(list, items);
+                    return;
+                case TableView table:
+                    Table(table, items);
+                    return;
+            }
+
+            if (line != null || element is View && !(element is Layout))
+            {
+                if (lines && !string.IsNullOrWhiteSpace(line))
+                {
+                    items.Add(new Item { Line = "  " + line });
+                }
+
+                return;
+            }
+
+            Element previous = null;
+            foreach (Element child in ((IElementController)element).LogicalChildren.ToList())
+            {
+                Walk(child, items, lines, previous);
+                if (!(child is VisualElement v) || v.IsVisible)
+                {
+                    previous = child;
+                }
+            }
+        }
+
+        /// <summary>
+        /// The rows as the list's adapter makes them: a cell from the template for each item, a header cell for
+        /// each group; a tap on a row reaches the list as Android's item click does.
+        /// </summary>
+        private static void Rows(ListView list, List<Item> items)
+        {
+            ITemplatedItemsList<Cell> templated = ((ITemplatedItemsView<Cell>)list).TemplatedItems;
+            int rows = 0;
+            if (list.IsGroupingEnabled)
+            {
+                for (int g = 0; g < templated.Count; g++)
+                {
+                    ITemplatedItemsList<Cell> group = templated.GetGroup(g);
+                    if (group.HeaderContent != null && rows++ < MaxRows)
+                    {
+                        Row(group.HeaderContent, "  # ", items, null);
+                    }
+
+                    for (int i = 0; i < group.Count; i++)
+                    {
+                        if (rows++ < MaxRows)
+                        {
+                            int groupIndex = g;
+                            int inGroupIndex = i;
+                            Cell cell = group[i];
+                            Row(cell, "  - ", items, () => list.NotifyRowTapped(groupIndex, inGroupIndex, cell));
+                        }
+                    }
+                }
+            }
+            else
+            {
+                for (int i = 0; i < templated.Count; i++)
+                {
+                    if (rows++ < MaxRows)
+                    {
+                        int index = i;
+                        Cell cell = templated[i];
+                        Row(cell, "  - ", items, () => list.NotifyRowTapped(index, cell));
+                    }
+                }
+            }
+
+            if (rows > MaxRows)
+            {
+                items.Add(new Item { Line = $"  ... ({rows - MaxRows} more rows)" });
+            }
+        }
+
+        private static void Table(TableView table, List<Item> items)
+        {
+            for (int s = 0; s < table.Root.Count; s++)
+            {
+                TableSection section = table.Root[s];
+                if (!string.IsNullOrEmpty(section.Title))
+                {
+                    items.Add(new Item { Line = $"  # {section.Title}" });
+                }
+
+                for (int r = 0; r < section.Count; r++)
+                {
+                    int sectionIndex = s;
+                    int row = r;
+                    Row(section[r], "  - ", items, () => table.Model.RowSelected(sectionIndex, row));
+                }
+            }
+        }
+
+        private static void Row(Cell cell, string prefix, List<Item> items, Action tap)
+        {
+            string text;
+            switch (cell)
+            {
+                case TextCell textCell:
+                    text = Join(new[] { textCell.Text, textCell.Detail });
+                    break;
+                case SwitchCell switchCell:
+                    text = Join(new[] { switchCell.Text, switchCell.On ? "on" : "off" });
+                    break;
+                case EntryCell entryCell:
+                    text = Join(new[] { entryCell.Label, entryCell.Text });
+                    break;
+                case ViewCell viewCell when viewCell.View != null:
+                    if (!viewCell.View.IsVisible)
+                    {
+                        return;
+                    }
+
+                    text = Texts(viewCell.View);
+                    Walk(viewCell.View, items, false, null);
+                    break;
+                default:
+                    text = string.Empty;
+                    break;
+            }
+
+            items.Add(new Item { Line = prefix + text + (cell.IsEnabled ? string.Empty : " (disabled)"), Key = text, Tap = cell.IsEnabled ? tap : null });
+        }
+
+        /// <summary>
+        /// The texts shown inside an element, in order, as one line.
+        /// </summary>
+        private static string Texts(Element element)
+        {
+            var texts = new List<string>();
+            Collect(element, texts);
+            return Join(texts);
+        }
+
+        private static void Collect(Element element, List<string> texts)
+        {
+            if (element is VisualElement visual && !visual.IsVisible)
+            {
+                return;
+            }
+
+            switch (element)
+            {
+                case Label label:
+                    texts.Add(LabelText(label));
+                    return;
+                case Button button:
+                    texts.Add(button.Text);
+                    return;
+                case Entry entry:
+                    texts.Add(entry.Text);
+                    return;
+                case Switch toggle:
+                    texts.Add(toggle.IsToggled ? "on" : "off");
+                    return;
+                case Image image when image.Source is FileImageSource || image.Source is UriImageSource:
+                    texts.Add(ImageName(image.Source));
+                    return;
+            }
+
+            foreach (Element child in ((IElementController)element).LogicalChildren)
+            {
+                Collect(child, texts);
+            }
+        }
+
+        /// <summary>
+        /// An image by its file name.
+        /// </summary>
+        private static string ImageName(ImageSource source)
+        {
+            switch (source)
+            {
+                case FileImageSource file:
+                    return file.File;
+                case UriImageSource uri:
+                    return uri.Uri?.Segments.LastOrDefault(s => s != "/")?.Trim('/');
+                default:
+                    return "image";
+            }
+        }
+
+        private static string Join(IEnumerable<string> texts)
+        {
+            return string.Join(" | ", texts.Where(t => !string.IsNullOrWhiteSpace(t)).Select(t => t.Trim().Replace("\r", string.Empty).Replace("\n", " / ")));
+        }
+
+        private static string LabelText(Label label)
+        {
+            string text = label.FormattedText != null ? string.Concat(label.FormattedText.Spans.Select(s => s.Text)) : label.Text;
+            return text?.Trim().Replace("\r", string.Empty).Replace("\n", " / ");
+        }
+
+        private static string Disabled(VisualElement element)
+        {
+            return element.IsEnabled ? string.Empty : " (disabled)";
+        }
+
+        /// <summary>
+        /// Whether the element has the x:Name name in its XAML.
+        /// </summary>
+        public static bool HasName(Element element, string name)
+        {
+            for (Element scope = element; scope != null; scope = scope.Parent)
+            {
+                if (NameScope.GetNameScope(scope)?.FindByName(name) == element)
+                {
+                    return true;
+                }
+            }
+
+            return false;
+        }
+    }
+}

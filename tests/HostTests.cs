@@ -1,0 +1,69 @@
+using System;
+using System.IO;
+using AndroidHost;
+using Xunit;
+
+// The app keeps static state (ServiceProvider, Application.Current): tests that start it run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace CYLATRO.WMS.MobileApp.Tests
+{
+    /// <summary>
+    /// The app as a person runs it in demo mode, started through the host with a fresh data folder.
+    /// </summary>
+    public class HostTests : IDisposable
+    {
+        private readonly string dataFolder = Path.Combine(Path.GetTempPath(), "host-tests-" + Guid.NewGuid().ToString("N"));
+        private readonly Host host = new Host();
+
+        public HostTests()
+        {
+            host.Start(dataFolder);
+        }
+
+        public void Dispose()
+        {
+            host.Stop();
+            Directory.Delete(dataFolder, true);
+        }
+
+        [Fact]
+        public void DemoServerLoginShowsDashboardAndMenu()
+        {
+            ConfigureDemoServer();
+
+            Assert.True(host.Type("Passwort", "pass"));
+            Assert.True(host.WaitFor("[DashboardPage]"));
+            host.Menu();
+            Assert.Contains("-- menu", host.Screen());
+            Assert.Contains("[Abmelden]", host.Screen());
+            Assert.Empty(host.Crashes);
+        }
+
+        [Fact]
+        public void WrongPasswordShowsTheAlert()
+        {
+            ConfigureDemoServer();
+
+            Assert.True(host.Type("Passwort", "falsch"));
+            Assert.True(host.WaitFor("-- alert: Anmeldung fehlgeschlagen"));
+            Assert.True(host.Tap("OK"));
+            Assert.DoesNotContain("-- alert", host.Screen());
+            Assert.Contains("[LoginPage]", host.Screen());
+            Assert.Empty(host.Crashes);
+        }
+
+        /// <summary>
+        /// First start: the server page; the URL Fake, its test and save lead to the login with the demo users.
+        /// </summary>
+        private void ConfigureDemoServer()
+        {
+            Assert.True(host.WaitFor("[EnterMobileServerPage]"));
+            Assert.True(host.Type("Adresse", "Fake"));
+            Assert.True(host.WaitFor("-- alert: Test erfolgreich"));
+            Assert.True(host.Tap("Speichern"));
+            Assert.True(host.WaitFor("[LoginPage]"));
+            Assert.Contains("admin - Admin", host.Screen());
+        }
+    }
+}
