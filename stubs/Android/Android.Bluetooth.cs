@@ -137,11 +137,17 @@ namespace Android.Bluetooth
 
     public class BluetoothSocket : Java.Lang.Object
     {
+        private static readonly List<BluetoothSocket> Created = new List<BluetoothSocket>();
+
         private readonly BluetoothDevice device;
 
         internal BluetoothSocket(BluetoothDevice device)
         {
             this.device = device;
+            lock (Created)
+            {
+                Created.Add(this);
+            }
         }
 
         public bool IsConnected { get; private set; }
@@ -163,6 +169,24 @@ namespace Android.Bluetooth
 
             this.IsConnected = true;
             return Task.CompletedTask;
+        }
+
+        /// <summary>
+        /// The app's process ended: its sockets close with it.
+        /// </summary>
+        internal static void CloseAll()
+        {
+            List<BluetoothSocket> sockets;
+            lock (Created)
+            {
+                sockets = Created.ToList();
+                Created.Clear();
+            }
+
+            foreach (var socket in sockets)
+            {
+                socket.Close();
+            }
         }
 
         public void Close()

@@ -106,11 +106,12 @@ namespace Android.OS
 
         /// <summary>
         /// Ends the app's process: what it kept in memory (registered receivers, loaded
-        /// preferences) is dropped, so the next start begins as after a restart.
+        /// preferences) is dropped and its Bluetooth sockets close, so the next start begins as after a restart.
         /// </summary>
         public static void KillProcess(int pid)
         {
             Android.Content.Context.DropProcessState();
+            Android.Bluetooth.BluetoothSocket.CloseAll();
         }
     }
 

@@ -137,9 +137,10 @@ namespace Java.IO
                 return true;
             }
 
+            // A closed socket's stream fails, as Java's reader does on a closed stream.
             if (this.stream is PipeStream pipe)
             {
-                return pipe.Available > 0;
+                return pipe.IsClosed ? throw new IOException("Stream closed") : pipe.Available > 0;
             }
 
             return this.stream.CanSeek && this.stream.Position < this.stream.Length;
@@ -279,6 +280,17 @@ namespace Java.IO
                 lock (this.gate)
                 {
                     return (int)(this.buffer.Length - this.readPosition);
+                }
+            }
+        }
+
+        public bool IsClosed
+        {
+            get
+            {
+                lock (this.gate)
+                {
+                    return this.closed;
                 }
             }
         }

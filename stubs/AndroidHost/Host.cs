@@ -8,6 +8,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Threading;
+using Android.Bluetooth;
 using Android.Content;
 using Android.OS;
 using Android.Runtime;
@@ -283,6 +284,21 @@ namespace AndroidHost
         }
 
         /// <summary>
+        /// The back key held down: its first down, the repeat Android flags as a long press, then its up.
+        /// </summary>
+        public void LongBack()
+        {
+            this.Input(() =>
+            {
+                var down = new KeyEvent(KeyEventActions.Down, Keycode.Back);
+                this.activity.DispatchKeyEvent(down);
+                this.activity.DispatchKeyEvent(KeyEvent.ChangeTimeRepeat(down, 0, 1, KeyEventFlags.LongPress));
+                this.activity.DispatchKeyEvent(new KeyEvent(KeyEventActions.Up, Keycode.Back));
+                return true;
+            });
+        }
+
+        /// <summary>
         /// The screen as text: page, menu when open, popups, dialogs, and the toasts since the last input.
         /// </summary>
         public string Screen()
@@ -366,7 +382,7 @@ namespace AndroidHost
                 for (int waited = 0; waited < quietMs; waited += 50)
                 {
                     Thread.Sleep(50);
-                    poolBusy |= PoolThreadsAtWork() > this.poolThreadsBefore;
+                    poolBusy |= PoolThreadsAtWork() > this.poolThreadsBefore + BluetoothReaders(out bool unread) || unread;
                 }
 
                 int after = this.OnMain(() => this.idleCount);
@@ -378,6 +394,17 @@ namespace AndroidHost
                     return;
                 }
             }
+        }
+
+        /// <summary>
+        /// A connected Bluetooth scanner's reader keeps a pool thread polling its socket; bytes the scanner sent and
+        /// the reader has not taken yet are work still to come (unread).
+        /// </summary>
+        private static int BluetoothReaders(out bool unread)
+        {
+            List<BluetoothDevice> devices = BluetoothAdapter.DefaultAdapter?.BondedDevices.ToList() ?? new List<BluetoothDevice>();
+            unread = devices.Any(d => d.HasUnreadInput);
+            return devices.Count(d => d.IsConnected);
         }
 
         /// <summary>

@@ -53,10 +53,13 @@ namespace AndroidHost
             if (element is View view && view.GestureRecognizers.OfType<TapGestureRecognizer>().Any() && view.IsEnabled)
             {
                 string texts = Texts(view);
+
+                // A tapped box in a grid (a cell to choose) is found by its place, cell column,row, and shows its colour.
+                string cell = view is BoxView && view.Parent is Grid ? $"cell {Grid.GetColumn(view)},{Grid.GetRow(view)}" : null;
                 items.Add(new Item
                 {
-                    Line = lines && view is Image image ? $"  [{ImageName(image.Source)}] (image)" : null,
-                    Key = texts != string.Empty ? texts : view is Image tapped ? ImageName(tapped.Source) : null,
+                    Line = lines && view is Image image ? $"  [{ImageName(image.Source)}] (image)" : lines && cell != null ? $"  [{cell}] {view.BackgroundColor.ToHex()}" : null,
+                    Key = texts != string.Empty ? texts : view is Image tapped ? ImageName(tapped.Source) : cell,
                     Tap = () =>
                     {
                         foreach (TapGestureRecognizer tap in view.GestureRecognizers.OfType<TapGestureRecognizer>().ToList())
@@ -115,6 +118,12 @@ namespace AndroidHost
                     break;
                 case CheckBox check:
                     line = check.IsChecked ? "[x]" : "[ ]";
+                    if (check.IsEnabled && before != null)
+                    {
+                        // A check box is tapped by "check" and the text beside it (in a list row: the row's text).
+                        items.Add(new Item { Key = "check " + Texts(before), Tap = () => check.IsChecked = !check.IsChecked });
+                    }
+
                     break;
                 case Stepper stepper:
                     line = $"stepper {stepper.Value}";
@@ -272,6 +281,12 @@ namespace AndroidHost
             }
 
             items.Add(new Item { Line = prefix + text + (cell.IsEnabled ? string.Empty : " (disabled)"), Key = text, Tap = cell.IsEnabled ? tap : null });
+
+            // A long press on the row offers its context actions; one is tapped by its text and the row's.
+            foreach (MenuItem action in cell.HasContextActions ? cell.ContextActions : new List<MenuItem>())
+            {
+                items.Add(new Item { Line = $"    [{action.Text}] (long press)", Key = $"{action.Text} {text}", Tap = () => ((IMenuItemController)action).Activate() });
+            }
         }
 
         /// <summary>
@@ -304,6 +319,12 @@ namespace AndroidHost
                     return;
                 case Switch toggle:
                     texts.Add(toggle.IsToggled ? "on" : "off");
+                    return;
+                case CheckBox check:
+                    texts.Add(check.IsChecked ? "[x]" : "[ ]");
+                    return;
+                case Picker picker:
+                    texts.Add(picker.SelectedIndex >= 0 && picker.SelectedIndex < picker.Items.Count ? picker.Items[picker.SelectedIndex] : null);
                     return;
                 case Image image when image.Source is FileImageSource || image.Source is UriImageSource:
                     texts.Add(ImageName(image.Source));

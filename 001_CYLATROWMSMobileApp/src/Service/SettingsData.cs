@@ -506,6 +506,7 @@ namespace CYLATRO.WMS.MobileApp.Service
         {
             connectionTimeout = storage.LoadInt("ConnectionTimeout", defaultValue: 30000);
             boxenBestaetigungDuration = storage.LoadInt("BoxenBestaetigungDuration", defaultValue: 5000);
+            autoBoxenBestaetigungEnabled = storage.LoadBool("AutoBoxenBestaetigung", defaultValue: false);
             latestBluetoothDevice = storage.LoadObject<BluetoothDeviceDescription>("LatestBluetoothDevice");
             bluetoothAutoConnectionEnabled = storage.LoadBool("BluetoothAutoConnectionEnabled", defaultValue: false);
 

@@ -34,7 +34,7 @@ namespace CYLATRO.WMS.MobileApp.Model.Picklisten
         /// A box counts as occupied as soon as it holds any article, so the two counts always add
         /// up to the number of boxes.
         /// </summary>
-        private void UpdateBoxValues()
+        public void UpdateBoxValues()
         {
             int belegteBoxen = 0;
             int freieBoxen = 0;

@@ -112,6 +112,7 @@ namespace CYLATRO.WMS.MobileApp.ViewModel.Inventur
             base.OnAppearing(isPushed);            
             this.UpdateInstruction();
             this.UpdateListTitle();
+            this.SetInventurGezaehltCommand.OnCanExecuteChanged();
             this.RefreshLagerPlatzList();            
             // Domain events are attached only while the page is visible and detached in
             // OnDisappearing.

@@ -15,7 +15,7 @@ namespace CYLATRO.WMS.MobileApp.ViewModel.Wareneingang
 		{
 			// Overwrites the Name set by the base constructor, so this runs after the base has
 			// initialized it.
-			Name = $"{platz.Name} ({platz.AnzahlArtikel})";
+			Name = $"{platz.Name} ({platz.AnzahlGesammt})";
 		}
 	}
 }

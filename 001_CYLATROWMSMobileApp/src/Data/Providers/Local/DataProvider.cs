@@ -388,6 +388,7 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
 				pickliste = this.PicklisteFromVorlage(vorlage.Name);
 				pickliste.Zeitstempel = new DateTime(2017, 10, 28, 14, 3, 39);
 				this.AddBestellungToPickliste(pickliste, "AU201003245");
+				this.AddPickliste(pickliste);
 			}
 			else if (vorlage.Name == "Boxen")
 			{
@@ -398,9 +399,9 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
 				pickliste.Zeitstempel = new DateTime(2018, 1, 02, 12, 00, 30);
 				this.AddBestellungToPickliste(pickliste, "AU201003246");
 				this.AddBestellungToPickliste(pickliste, "AU201003251");
+				this.AddPickliste(pickliste);
 			}
 
-			this.AddPickliste(pickliste);
 			return pickliste;
 		}
 

@@ -340,6 +340,7 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
 				}
 
 				KommissionierwagenForFake kommissionierwagen = DataProvider.Kommissionierwagen.First(k => k.Key == kommissionierwagenId);
+				kommissionierwagen.UpdateBoxValues();
 				List<BoxPlatzUmlagern> boxUmlagern = DataProvider.GetBoxUmpackenListe(kommissionierwagen);
 				PickDaten daten = new PickDaten();
 			    if (boxUmlagern.Any())

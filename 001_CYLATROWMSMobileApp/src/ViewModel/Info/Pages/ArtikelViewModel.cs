@@ -74,7 +74,7 @@ namespace CYLATRO.WMS.MobileApp.ViewModel.Info.Pages
             };
 
             this.ArtikelImageViews =
-                this.CreateSubViewModel<ServiceListRequestListViewModel<Image, ImageViewModel, IImageServiceRequest>>();
+                this.CreateSubViewModel<ServiceListRequestListViewModel<Image, BaseViewModels.ImageViewModel, IImageServiceRequest>>();
 
             this.Title = this.LocalizationProvider.Localize("Info_Artikel_Title");
         }
@@ -85,7 +85,7 @@ namespace CYLATRO.WMS.MobileApp.ViewModel.Info.Pages
 
         public ObservableRangeCollection<BaseViewModel> ArtikelInfoViews { get; set; }
 
-        public ServiceListRequestListViewModel<Image, ImageViewModel, IImageServiceRequest> ArtikelImageViews
+        public ServiceListRequestListViewModel<Image, BaseViewModels.ImageViewModel, IImageServiceRequest> ArtikelImageViews
         {
             get;
             set;

@@ -1,0 +1,222 @@
+using System;
+using System.IO;
+using AndroidHost;
+using Xunit;
+
+namespace CYLATRO.WMS.MobileApp.Tests
+{
+    /// <summary>
+    /// Inventur, Artikelzustand and Informationen as a person runs them in demo mode through the host.
+    /// </summary>
+    public class InventurInfoJobTests : IDisposable
+    {
+        private readonly string dataFolder = Path.Combine(Path.GetTempPath(), "inventur-info-tests-" + Guid.NewGuid().ToString("N"));
+        private readonly Host host = new Host();
+
+        public InventurInfoJobTests()
+        {
+            host.Start(dataFolder);
+        }
+
+        public void Dispose()
+        {
+            host.Stop();
+            Directory.Delete(dataFolder, true);
+        }
+
+        [Fact]
+        public void InventurCountsTheLastPlaceAndMarksTheStocktakeCounted()
+        {
+            StartJob("admin", "Inventur", "[SelectInventurPage]");
+            Assert.Contains("Inventur 3 | 6/13/2018 / 1 Plätze ungezählt", host.Screen());
+
+            Assert.True(host.Tap("Inventur 3"));
+            See("[SelectLagerPlatzPage]");
+            Assert.True(host.Type("Lagerplatz", "12.01.01"));
+            See("Artikel auf 12.01.01 zählen.");
+            host.Scan("123456705119");
+            host.Scan("123456705119");
+            See("- 2 x 123456705119");
+
+            Assert.True(host.Tap("Fertig (2 von 0)"));
+            See("-- alert: Inventur gezählt");
+            Assert.Contains("toast: 12.01.01: 2 Artikel gezählt.", host.Screen());
+            Assert.True(host.Tap("Ja"));
+            See("Inventur 3 | 6/13/2018 / 0 Plätze ungezählt");
+            Assert.Contains("[SelectInventurPage]", host.Screen());
+            Assert.Empty(host.Crashes);
+        }
+
+        [Fact]
+        public void InventurDeclinedAlertLeavesTheCountedButtonToMarkIt()
+        {
+            StartJob("admin", "Inventur", "[SelectInventurPage]");
+            Assert.True(host.Tap("Inventur 3"));
+            See("[SelectLagerPlatzPage]");
+            Assert.Contains("[Inventur gezählt] (disabled)", host.Screen());
+            Assert.True(host.Type("Lagerplatz", "12.01.01"));
+            See("[Platz ist leer]");
+
+            Assert.True(host.Tap("Platz ist leer"));
+            See("-- alert: Inventur gezählt");
+            Assert.True(host.Tap("Nein"));
+            See("Ungezählte Plätze (0)");
+            Assert.True(host.Tap("Inventur gezählt"));
+            See("Inventur 3 | 6/13/2018 / 0 Plätze ungezählt");
+            Assert.Empty(host.Crashes);
+        }
+
+        [Fact]
+        public void InventurRefusesAPlaceOutOfOrderWithoutTheRight()
+        {
+            StartJob("basisRechte", "Inventur", "[SelectInventurPage]");
+            Assert.True(host.Tap("Inventur 1"));
+            See("[SelectLagerPlatzPage]");
+
+            Assert.True(host.Type("Lagerplatz", "10.01.03"));
+            See("toast: Inventur muss nach der Reihenfolge bearbeitet werden");
+            Assert.Contains("[SelectLagerPlatzPage]", host.Screen());
+            Assert.True(host.Type("Lagerplatz", "10.01.01"));
+            See("Artikel auf 10.01.01 zählen.");
+            Assert.Empty(host.Crashes);
+        }
+
+        [Fact]
+        public void ArtikelzustandBooksOneArticleAsDefect()
+        {
+            StartJob("admin", "Artikelzustand", "[SelectLagerPlatzPage]");
+            Assert.True(host.Type("Lagerplatz", "10.01.01"));
+            See("- 100 x Lacoste L.12.12. White Eau de Toilette 50 ml");
+
+            host.Scan("737052895956");
+            See("[SelectZustandPage]");
+            Assert.True(host.Tap("Defekt"));
+            See("AN10220 - Defekt auf 10.01.01 gebucht");
+            Assert.Contains("- 99 x Lacoste L.12.12. White Eau de Toilette 50 ml | 737052895956 AN10220 | Neu", host.Screen());
+            Assert.Contains("- 1 x Lacoste L.12.12. White Eau de Toilette 50 ml | 737052895956 AN10220 - Defekt | Defekt", host.Screen());
+            Assert.Empty(host.Crashes);
+        }
+
+        [Fact]
+        public void ArtikelzustandOffersTheStoredSerialsForAnUnknownOne()
+        {
+            StartJob("admin", "Artikelzustand", "[SelectLagerPlatzPage]");
+            Assert.True(host.Type("Lagerplatz", "1"));
+            See("- 5 x Laufband");
+            host.Scan("123456700105");
+            See("EnterSeriennummernPage");
+
+            host.Scan("99999");
+            See("-- action sheet: Seriennummer 99999 existiert nicht.");
+            Assert.True(host.Tap("12345-2"));
+            See("[SelectZustandPage]");
+            Assert.True(host.Tap("Gebraucht"));
+            See("AR201604113-SN-VK - Gebraucht auf 1 gebucht");
+            Assert.Contains("- 4 x Laufband", host.Screen());
+            Assert.Empty(host.Crashes);
+        }
+
+        [Fact]
+        public void ArtikelzustandAsksForTheMandatoryComment()
+        {
+            StartJob("kommentarPflicht", "Artikelzustand", "[SelectLagerPlatzPage]");
+            Assert.True(host.Type("Lagerplatz", "10.01.01"));
+            See("- 100 x Lacoste");
+
+            host.Scan("737052895956");
+            See("toast: Bitte einen Kommentar eingeben.");
+            Assert.Contains("[SelectArtikelPage]", host.Screen());
+            Assert.True(host.Type("Kommentar", "beschädigt"));
+            See("[SelectZustandPage]");
+            Assert.Empty(host.Crashes);
+        }
+
+        [Fact]
+        public void InfoShowsTheScannedArticleAndOneOfItsPlaces()
+        {
+            StartJob("admin", "Info", "[SearchPage]");
+            host.Scan("737052895956");
+            See("- Artikelname | Lacoste L.12.12. White Eau de Toilette 50 ml");
+            Assert.Contains("[ArtikelPage]", host.Screen());
+
+            Assert.True(host.Tap("Lagerplätze"));
+            See("- 100 auf 10.01.01");
+            Assert.True(host.Tap("100 auf 10.01.01"));
+            See("[LagerPlatzPage]");
+            Assert.Contains("- 100 x Lacoste L.12.12. White Eau de Toilette 50 ml", host.Screen());
+            Assert.Empty(host.Crashes);
+        }
+
+        [Fact]
+        public void InfoArticleImageTapOpensTheImagePage()
+        {
+            StartJob("admin", "Info", "[SearchPage]");
+            host.Scan("737052895956");
+            See("[ArtikelPage]");
+
+            Assert.True(host.Tap("image"));
+            See("== Bild [ImagePage]");
+            Assert.Empty(host.Crashes);
+        }
+
+        [Fact]
+        public void InfoChangesOnlyTheChangeableArticleDetails()
+        {
+            StartJob("admin", "Info", "[SearchPage]");
+            host.Scan("737052895956");
+            See("- EAN | 737052895956");
+
+            Assert.True(host.Tap("Artikelnummer"));
+            See("toast: Dieses Artikeldetail kann nicht geändert werden.");
+            Assert.True(host.Tap("EAN"));
+            See("-- popup ChangeArtikelDetail");
+            Assert.True(host.Type("737052895956", "4000000000001"));
+            See("- EAN | 4000000000001");
+            Assert.Contains("toast: Artikeldetail geändert.", host.Screen());
+            Assert.DoesNotContain("-- popup", host.Screen());
+            Assert.Empty(host.Crashes);
+        }
+
+        [Fact]
+        public void InfoSetsAndRemovesTheDefaultPlace()
+        {
+            StartJob("admin", "Info", "[SearchPage]");
+            host.Scan("737052895956");
+            See("[ArtikelPage]");
+            Assert.True(host.Tap("Vorgabeplatz"));
+
+            Assert.True(host.Type("Vorgabeplatz", "10.01.02"));
+            See("toast: Vorgabeplatz geändert.");
+            Assert.DoesNotContain("[Entfernen] (disabled)", host.Screen());
+            Assert.True(host.Tap("Entfernen"));
+            See("[Entfernen] (disabled)");
+            Assert.Empty(host.Crashes);
+        }
+
+        /// <summary>
+        /// Waits for the text on the screen; a failure shows the screen.
+        /// </summary>
+        private void See(string text)
+        {
+            Assert.True(host.WaitFor(text), host.Screen());
+        }
+
+        /// <summary>
+        /// First start with the demo server, login of the user and the job from the side menu.
+        /// </summary>
+        private void StartJob(string user, string menuEntry, string firstPage)
+        {
+            See("[EnterMobileServerPage]");
+            Assert.True(host.Type("Adresse", "Fake"));
+            See("-- alert: Test erfolgreich");
+            Assert.True(host.Tap("Speichern"));
+            See("[LoginPage]");
+            Assert.True(host.Tap(user + " - "));
+            Assert.True(host.Type("Passwort", "pass"));
+            See("[DashboardPage]");
+            host.Menu();
+            Assert.True(host.Tap(menuEntry));
+            See(firstPage);
+        }
+    }
+}

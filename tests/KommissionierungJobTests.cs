@@ -1,0 +1,198 @@
+using System;
+using System.IO;
+using AndroidHost;
+using Xunit;
+
+namespace CYLATRO.WMS.MobileApp.Tests
+{
+    /// <summary>
+    /// Batch picking, rolling picking onto a cart of boxes and filling shipping boxes, run in demo mode through the
+    /// host.
+    /// </summary>
+    public class KommissionierungJobTests : IDisposable
+    {
+        private readonly string dataFolder = Path.Combine(Path.GetTempPath(), "kommissionierung-tests-" + Guid.NewGuid().ToString("N"));
+        private readonly Host host = new Host();
+
+        public void Dispose()
+        {
+            host.Stop();
+            Directory.Delete(dataFolder, true);
+        }
+
+        [Fact]
+        public void SammelkommissionierungPicksAListToTheEnd()
+        {
+            Open("admin", "Sammelkommissionierung", "[SelectPicklistePage]");
+            Assert.True(host.Tap("1 - Zone A-D Fitness"));
+            Assert.True(host.WaitFor("Pickliste 1 [PickArtikelPage]"));
+            Assert.Contains("Laufband", host.Screen());
+
+            host.Scan("123456700105");
+            Assert.True(host.WaitFor("Crosstrainer"));
+            host.Scan("123456706127");
+
+            Assert.True(host.WaitFor("toast: Pickliste 1 abgeschlossen."));
+            Assert.Contains("Zuletzt gepickt: Pickliste 1", host.Screen());
+            Assert.DoesNotContain("1 - Zone A-D Fitness", host.Screen());
+            Assert.Empty(host.Crashes);
+        }
+
+        [Fact]
+        public void SammelkommissionierungRefusesMoreThanThePickQuantity()
+        {
+            Open("admin", "Sammelkommissionierung", "[SelectPicklistePage]");
+            Assert.True(host.Tap("1 - Zone A-D Fitness"));
+            Assert.True(host.WaitFor("[PickArtikelPage]"));
+
+            Assert.True(host.Tap("+"));
+            Assert.True(host.Type("Artikelnummer", "123456700105"));
+
+            Assert.True(host.WaitFor("toast: Die Menge ist größer als die Pickmenge."));
+            Assert.Contains("Laufband", host.Screen());
+            Assert.Empty(host.Crashes);
+        }
+
+        [Fact]
+        public void SammelkommissionierungTemplateWithoutOrdersCreatesNoList()
+        {
+            Open("admin", "Sammelkommissionierung", "[SelectPicklistePage]");
+            Assert.True(host.Tap("Neue Pickliste"));
+            Assert.True(host.WaitFor("Zone20 - Fitness (0)"));
+
+            Assert.True(host.Tap("Zone20 - Fitness (0)"));
+
+            Assert.True(host.WaitFor("toast: Nicht gefunden."));
+            Assert.Contains("[SelectPicklistePage]", host.Screen());
+            Assert.Empty(host.Crashes);
+        }
+
+        [Fact]
+        public void RollendeKommissionierungPutsThePickIntoTheBoxOfTheOrder()
+        {
+            StartRoKoList("admin");
+
+            host.Scan("123456703532");
+            Assert.True(host.WaitFor("1 × AR20160463-MHD in Box 1 legen und Box scannen."));
+            host.Scan("1");
+            Assert.True(host.WaitFor("Proteinriegel, Nougat"));
+
+            Assert.True(host.Tap("Boxen"));
+            Assert.True(host.WaitFor("Box 1 – Bestellung AU201003246 | Ist: 1, Soll: 5"));
+            Assert.Empty(host.Crashes);
+        }
+
+        [Fact]
+        public void RollendeKommissionierungSwapsTwoMarkedBoxes()
+        {
+            StartRoKoList("admin");
+            host.Scan("123456703532");
+            Assert.True(host.WaitFor("[SelectBoxPage]"));
+            host.Scan("1");
+            Assert.True(host.WaitFor("Proteinriegel, Nougat"));
+            Assert.True(host.Tap("Boxen"));
+            Assert.True(host.WaitFor("[BoxenPage]"));
+
+            Assert.True(host.Tap("check Box 1 – Bestellung"));
+            Assert.True(host.Tap("check Box 3"));
+            Assert.True(host.WaitFor("Artikel in Box 1"));
+            Assert.True(host.Tap("Tauschen"));
+            Assert.True(host.Tap("Tauschen"));
+
+            Assert.True(host.WaitFor("Boxen getauscht: Inhalt von Box 1 und Box 3 tauschen."));
+            Assert.Contains("Box 3 – Bestellung AU201003246 | Ist: 1, Soll: 5", host.Screen());
+            Assert.Empty(host.Crashes);
+        }
+
+        /// <summary>
+        /// With shipping boxes after rolling picking, a finished cart is repacked box by box into the shipping boxes
+        /// and is empty again.
+        /// </summary>
+        [Fact]
+        public void RollendeKommissionierungRepacksTheFinishedCart()
+        {
+            StartRoKoList("versandBoxenMitRoKo");
+            foreach (var (artikel, box, next) in new[]
+            {
+                ("123456703532", "1", "Proteinriegel, Nougat"), ("123456703528", "1", "Müsliriegel"),
+                ("123456703519", "1", "Erdbeer-Smoothie"), ("123456703591", "2", "Kiwi-Smoothie"), ("123456703546", "2", "In Box 101")
+            })
+            {
+                host.Scan(artikel);
+                Assert.True(host.WaitFor("[SelectBoxPage]"));
+                host.Scan(box);
+                Assert.True(host.WaitFor(next));
+            }
+
+            Assert.Contains("Von Box 1", host.Screen());
+            Assert.True(host.Tap("Fertig"));
+            Assert.True(host.WaitFor("Von Box 2"));
+            Assert.True(host.Tap("Fertig"));
+
+            Assert.True(host.WaitFor("-- alert: Kommissionierung beendet"));
+            Assert.Contains("RoKo | 10 frei, 0 belegt", host.Screen());
+            Assert.Empty(host.Crashes);
+        }
+
+        [Fact]
+        public void BoxenFuellenFillsTheBoxOfTheOrder()
+        {
+            Open("admin", "Boxen füllen", "[SelectPicklistePage]");
+            Assert.True(host.Tap("3 - Boxen"));
+            Assert.True(host.WaitFor("# 4 | Box 101 | Bestellung AU201003243 | 0"));
+
+            host.Scan("123456703532");
+            Assert.True(host.WaitFor("1 × AR20160463-MHD in die Box legen und Box scannen."));
+            host.Scan("101");
+
+            Assert.True(host.WaitFor("# 3 | Box 101 | Bestellung AU201003243 | 1"));
+            Assert.Contains("- 0 | Proteinriegel, Müsli, 4er Pack | 1", host.Screen());
+            Assert.Empty(host.Crashes);
+        }
+
+        [Fact]
+        public void BoxenFuellenRefusesAnotherBoxWithoutDirectSwap()
+        {
+            Open("versandBoxenMitRoKo", "Boxen füllen", "[SelectPicklistePage]");
+            Assert.True(host.Tap("3 - Boxen"));
+            Assert.True(host.WaitFor("[FillBoxesPage]"));
+            host.Scan("123456703532");
+            Assert.True(host.WaitFor("in die Box legen und Box scannen."));
+
+            host.Scan("102");
+
+            Assert.True(host.WaitFor("toast: Falsche Box."));
+            Assert.Contains("# 4 | Box 101 | Bestellung AU201003243 | 0", host.Screen());
+            Assert.Empty(host.Crashes);
+        }
+
+        private void StartRoKoList(string user)
+        {
+            Open(user, "Rollende Kommissionierung", "[SelectPickwagenPage]");
+            Assert.True(host.Tap("RoKo"));
+            Assert.True(host.WaitFor("[CreatePicklistePage]"));
+            Assert.True(host.Tap("Boxen (5)"));
+            Assert.True(host.WaitFor("toast: 2 Bestellungen reserviert."));
+            Assert.Contains("[PickArtikelPage]", host.Screen());
+        }
+
+        /// <summary>
+        /// First start with the demo server, login as the user and the job from the side menu.
+        /// </summary>
+        private void Open(string user, string menuButton, string page)
+        {
+            host.Start(dataFolder);
+            Assert.True(host.WaitFor("[EnterMobileServerPage]"));
+            Assert.True(host.Type("Adresse", "Fake"));
+            Assert.True(host.WaitFor("-- alert: Test erfolgreich"));
+            Assert.True(host.Tap("Speichern"));
+            Assert.True(host.WaitFor("[LoginPage]"));
+            Assert.True(host.Tap(user + " - "));
+            Assert.True(host.Type("Passwort", "pass"));
+            Assert.True(host.WaitFor("[DashboardPage]"));
+            host.Menu();
+            Assert.True(host.Tap(menuButton));
+            Assert.True(host.WaitFor(page));
+        }
+    }
+}

@@ -1,0 +1,194 @@
+using System;
+using System.IO;
+using Android.Bluetooth;
+using Android.Content;
+using Android.Media;
+using Android.OS;
+using Android.Speech.Tts;
+using AndroidHost;
+using CYLATRO.WMS.MobileApp.Xamarin.Android;
+using Xunit;
+
+namespace CYLATRO.WMS.MobileApp.Tests
+{
+    /// <summary>
+    /// Dashboard, workflows, settings, scanners and keys, run in demo mode through the host.
+    /// </summary>
+    public class PlatformJobTests : IDisposable
+    {
+        private const string SerialPortProfile = "00001101-0000-1000-8000-00805f9b34fb";
+
+        private readonly string dataFolder = Path.Combine(Path.GetTempPath(), "platform-tests-" + Guid.NewGuid().ToString("N"));
+        private readonly Host host = new Host();
+
+        public void Dispose()
+        {
+            host.Stop();
+            BluetoothAdapter.DefaultAdapter = new BluetoothAdapter();
+            Directory.Delete(dataFolder, true);
+        }
+
+        [Fact]
+        public void DashboardWidgetMovesToTheTappedCell()
+        {
+            LogIn("admin");
+
+            Assert.True(host.Tap("Picklisten"));
+            Assert.Contains("-- popup SelectDashboardWidgetPosition", host.Screen());
+            Assert.Contains("[cell 0,0] #FFA1CDA8", host.Screen());
+            Assert.True(host.Tap("cell 1,0"));
+            Assert.True(host.Tap("Übernehmen"));
+            Assert.DoesNotContain("-- popup", host.Screen());
+
+            // Picklisten took Pakete's cell and Pakete the old one.
+            Assert.True(host.Tap("Picklisten"));
+            Assert.Contains("[cell 1,0] #FFA1CDA8", host.Screen());
+            Assert.Contains("[cell 0,0] #FFC2C2C2", host.Screen());
+            Assert.Empty(host.Crashes);
+        }
+
+        [Fact]
+        public void WorkflowOfTheShownArticleIsExecuted()
+        {
+            LogIn("admin");
+            host.Menu();
+            Assert.True(host.Tap("Info"));
+            host.Scan("01-02-08");
+            Assert.True(host.WaitFor("[ArtikelPage]"));
+
+            Assert.True(host.Tap("Workflows"));
+            Assert.Contains("-- popup WorkflowPage", host.Screen());
+            Assert.True(host.Tap("Artikel_Ereignis_manuell"));
+            Assert.True(host.WaitFor("toast: Workflow ausgeführt."));
+            Assert.DoesNotContain("-- popup", host.Screen());
+            Assert.Empty(host.Crashes);
+        }
+
+        [Fact]
+        public void UserWithoutTheWorkflowRightGetsNoWorkflowButton()
+        {
+            LogIn("keineWorkflows");
+            host.Menu();
+            Assert.True(host.Tap("Info"));
+            host.Scan("01-02-08");
+            Assert.True(host.WaitFor("[ArtikelPage]"));
+
+            Assert.DoesNotContain("[Workflows]", host.Screen());
+            Assert.Empty(host.Crashes);
+        }
+
+        [Fact]
+        public void SettingsStayAfterARestart()
+        {
+            LogIn("admin");
+            host.Menu();
+            Assert.True(host.Tap("Einstellungen"));
+            Assert.True(host.Tap("Eingabe"));
+            Assert.True(host.Tap("Boxenbestätigung"));
+            Assert.True(host.Tap("Lagerplatzsortierung"));
+            Assert.True(host.Tap("Absteigend"));
+            host.Back();
+            Assert.True(host.Tap("Dashboard"));
+            Assert.True(host.Tap("Anzeigen"));
+
+            // The stored token logs in again at the start.
+            host.Stop();
+            host.Start(dataFolder);
+            Assert.True(host.WaitFor("[DashboardPage]"));
+            Assert.DoesNotContain("Picklisten", host.Screen());
+            host.Menu();
+            Assert.True(host.Tap("Einstellungen"));
+            Assert.True(host.Tap("Eingabe"));
+            Assert.Contains("- Boxenbestätigung | Box nach Ablauf der Zeit automatisch bestätigen. | on", host.Screen());
+            Assert.Contains("- Nachschub | Sortierung | Lagerplatzsortierung", host.Screen());
+            Assert.Contains("- Reihenfolge | Absteigend", host.Screen());
+            Assert.Empty(host.Crashes);
+        }
+
+        [Fact]
+        public void ScannerBroadcastsAndKeysReachTheCurrentPage()
+        {
+            LogIn("admin");
+            host.Menu();
+            Assert.Contains("-- menu", host.Screen());
+            host.Menu();
+            Assert.DoesNotContain("-- menu", host.Screen());
+            host.LongBack();
+            Assert.Contains("-- menu", host.Screen());
+            Assert.True(host.Tap("Info"));
+
+            host.Scan("01-02-08");
+            Assert.True(host.WaitFor("- Artikelname | Crosstrainer"));
+            host.Back();
+            Assert.True(host.WaitFor("[SearchPage]"));
+
+            // The Newland scanner's broadcast, sent only with the status ok.
+            SendNewlandScan("01-02-09", "fail");
+            Assert.Contains("[SearchPage]", host.Screen());
+            SendNewlandScan("01-02-09", "ok");
+            Assert.True(host.WaitFor("- Artikelname | Fitnesstracker"));
+            Assert.Empty(host.Crashes);
+        }
+
+        [Fact]
+        public void UnknownArticleIsReportedWithErrorToneAndSpeech()
+        {
+            LogIn("admin");
+            host.Menu();
+            Assert.True(host.Tap("Info"));
+            int tones = ToneGenerator.PlayedTones.Count;
+            int spoken = TextToSpeech.SpokenTexts.Count;
+
+            host.Scan("gibt-es-nicht");
+            Assert.True(host.WaitFor("toast:"));
+            string error = host.Screen().Split("toast: ")[1].Trim();
+            Assert.Contains(Tone.PropNack, ToneGenerator.PlayedTones.GetRange(tones, ToneGenerator.PlayedTones.Count - tones));
+            Assert.Contains(error, TextToSpeech.SpokenTexts.GetRange(spoken, TextToSpeech.SpokenTexts.Count - spoken));
+            Assert.Empty(host.Crashes);
+        }
+
+        [Fact]
+        public void PairedBluetoothScannerSendsBarcodesToTheCurrentPage()
+        {
+            var scanner = new BluetoothDevice("00:11:22:33:44:55", "Handscanner", new ParcelUuid(Java.Util.UUID.FromString(SerialPortProfile)));
+            BluetoothAdapter.DefaultAdapter = new BluetoothAdapter();
+            BluetoothAdapter.DefaultAdapter.BondedDevices.Add(scanner);
+            LogIn("admin");
+            host.Menu();
+            Assert.True(host.Tap("Einstellungen"));
+            Assert.True(host.Tap("Bluetooth"));
+            Assert.True(host.Tap("Handscanner"));
+            Assert.True(host.Tap("Verbinden"));
+            Assert.True(host.WaitFor("- Handscanner | Verbunden"));
+
+            host.Menu();
+            Assert.True(host.Tap("Info"));
+            scanner.Send("01-02-08\r\n");
+            Assert.True(host.WaitFor("- Artikelname | Crosstrainer"));
+            Assert.Empty(host.Crashes);
+        }
+
+        private void SendNewlandScan(string barcode, string state)
+        {
+            Android.App.Application.Context.SendBroadcast(new Intent(NewlandBarcodeScanReceiver.ReceiverIntentAction)
+                .PutExtra("SCAN_BARCODE1", barcode).PutExtra("SCAN_STATE", state));
+            host.WaitIdle();
+        }
+
+        /// <summary>
+        /// First start in a fresh data folder: the URL Fake, its test and save, then the user's login.
+        /// </summary>
+        private void LogIn(string user)
+        {
+            host.Start(dataFolder);
+            Assert.True(host.WaitFor("[EnterMobileServerPage]"));
+            Assert.True(host.Type("Adresse", "Fake"));
+            Assert.True(host.WaitFor("-- alert: Test erfolgreich"));
+            Assert.True(host.Tap("Speichern"));
+            Assert.True(host.WaitFor("[LoginPage]"));
+            Assert.True(host.Tap(user + " - "));
+            Assert.True(host.Type("Passwort", "pass"));
+            Assert.True(host.WaitFor("[DashboardPage]"));
+        }
+    }
+}

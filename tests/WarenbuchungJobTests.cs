@@ -1,0 +1,184 @@
+using System;
+using System.IO;
+using AndroidHost;
+using Xunit;
+
+namespace CYLATRO.WMS.MobileApp.Tests
+{
+    /// <summary>
+    /// Goods receipt (with and without an order), stock plus and stock minus, as a person runs them in demo mode.
+    /// </summary>
+    public class WarenbuchungJobTests : IDisposable
+    {
+        private readonly string dataFolder = Path.Combine(Path.GetTempPath(), "warenbuchung-tests-" + Guid.NewGuid().ToString("N"));
+        private readonly Host host = new Host();
+
+        public WarenbuchungJobTests()
+        {
+            host.Start(dataFolder);
+        }
+
+        public void Dispose()
+        {
+            host.Stop();
+            Directory.Delete(dataFolder, true);
+        }
+
+        /// <summary>
+        /// User weEkEingabe is asked for the purchase price of a new article; the booking lands on the place.
+        /// </summary>
+        [Fact]
+        public void WareneingangWithPurchasePriceBooksOntoThePlace()
+        {
+            LogIn("weEkEingabe");
+            OpenOrderForCrosstrainer("Wareneingang");
+
+            Assert.True(host.Type("Artikelnummer", "01-02-08"));
+            Assert.True(host.WaitFor("-- popup Einkaufspreis"));
+            Assert.True(host.Tap("1"));
+            Assert.True(host.Tap("2"));
+            Assert.True(host.Tap("OK"));
+            Assert.True(host.WaitFor("[SelectLagerPlatzPage]"));
+            Assert.DoesNotContain("-- popup", host.Screen());
+            Assert.Contains("1/3 x Crosstrainer", host.Screen());
+
+            Assert.True(host.Type("Lagerplatz", "5"));
+            Assert.True(host.WaitFor("toast: 1 Stück auf 5 eingelagert."));
+            Assert.True(host.WaitFor("[SelectArtikelPage]"));
+            Assert.True(host.WaitFor("- 1 auf 5"));
+            Assert.Empty(host.Crashes);
+        }
+
+        /// <summary>
+        /// The demo refuses place 20: the error shows and the article stays on the place page.
+        /// </summary>
+        [Fact]
+        public void WareneingangOnARefusedPlaceShowsTheError()
+        {
+            LogIn("admin");
+            OpenOrderForCrosstrainer("Wareneingang");
+            Assert.True(host.Type("Artikelnummer", "01-02-08"));
+            Assert.True(host.WaitFor("[SelectLagerPlatzPage]"));
+
+            Assert.True(host.Type("Lagerplatz", "20"));
+            Assert.True(host.WaitFor("toast: Lagerplatz existiert nicht"));
+            Assert.Contains("[SelectLagerPlatzPage]", host.Screen());
+            Assert.Contains("1/3 x Crosstrainer", host.Screen());
+            Assert.Empty(host.Crashes);
+        }
+
+        /// <summary>
+        /// A receipt without an order creates a new order for the supplier, which is then completed.
+        /// </summary>
+        [Fact]
+        public void FreierWareneingangBooksANewOrderAndCompletesIt()
+        {
+            LogIn("admin");
+            OpenFromMenu("Freier Wareneingang");
+            Assert.True(host.WaitFor("Alpenblick Sporthandel"));
+            Assert.True(host.Tap("Alpenblick Sporthandel"));
+            Assert.True(host.Tap("Weiter"));
+            Assert.True(host.WaitFor("[SelectArtikelPage]"));
+
+            Assert.True(host.Type("Artikelnummer", "01-02-08"));
+            Assert.True(host.WaitFor("[SelectLagerPlatzPage]"));
+            Assert.True(host.Type("Lagerplatz", "5"));
+            Assert.True(host.WaitFor("toast: 1 Stück auf 5 eingelagert."));
+            Assert.True(host.WaitFor("abschließen]"));
+            Assert.Contains("- 1 auf 5", host.Screen());
+
+            Assert.True(host.Tap("abschließen"));
+            Assert.True(host.WaitFor("komplett oder nur teilweise abschließen?"));
+            Assert.True(host.Tap("Komplett"));
+            Assert.True(host.WaitFor("abgeschlossen."));
+            Assert.True(host.WaitFor("[SelectLieferantPage]"));
+            Assert.Empty(host.Crashes);
+        }
+
+        [Fact]
+        public void PlusbuchungRaisesTheStockOnThePlace()
+        {
+            LogIn("admin");
+            OpenFromMenu("Plusbuchung");
+            Assert.True(host.Type("Artikelnummer", "01-02-08"));
+            Assert.True(host.WaitFor("[SelectLagerPlatzPage]"));
+            Assert.True(host.WaitFor("- 8 (2)"));
+
+            Assert.True(host.Type("Lagerplatz", "8"));
+            Assert.True(host.WaitFor("toast: 01-02-08 auf 8 gebucht, Bestand: 3."));
+            Assert.Contains("[SelectArtikelPage]", host.Screen());
+            Assert.Empty(host.Crashes);
+        }
+
+        [Fact]
+        public void MinusbuchungLowersTheStockOnThePlace()
+        {
+            LogIn("admin");
+            OpenFromMenu("Minusbuchung");
+            Assert.True(host.Type("Lagerplatz", "8"));
+            Assert.True(host.WaitFor("2 x Crosstrainer"));
+
+            Assert.True(host.Type("Artikelnummer", "01-02-08"));
+            Assert.True(host.WaitFor("toast: 01-02-08 von 8 abgebucht, Bestand: 1."));
+            Assert.Contains("[SelectLagerPlatzPage]", host.Screen());
+            Assert.True(host.Tap("Weiter"));
+            Assert.True(host.WaitFor("1 x Crosstrainer"));
+            Assert.Empty(host.Crashes);
+        }
+
+        /// <summary>
+        /// User kommentarPflicht must give a comment: without one nothing is booked.
+        /// </summary>
+        [Fact]
+        public void MinusbuchungWithoutTheMandatoryCommentIsRefused()
+        {
+            LogIn("kommentarPflicht");
+            OpenFromMenu("Minusbuchung");
+            Assert.True(host.Type("Lagerplatz", "8"));
+            Assert.True(host.WaitFor("2 x Crosstrainer"));
+
+            Assert.True(host.Type("Artikelnummer", "01-02-08"));
+            Assert.True(host.WaitFor("toast: Bitte einen Kommentar eingeben."));
+            Assert.Contains("[SelectArtikelPage]", host.Screen());
+
+            Assert.True(host.Type("Kommentar", "beschädigt"));
+            Assert.True(host.WaitFor("toast: 01-02-08 von 8 abgebucht, Bestand: 1."));
+            Assert.Empty(host.Crashes);
+        }
+
+        /// <summary>
+        /// Scans the Crosstrainer to find its open orders and continues with order BE2017111023.
+        /// </summary>
+        private void OpenOrderForCrosstrainer(string menuButton)
+        {
+            OpenFromMenu(menuButton);
+            Assert.True(host.WaitFor("[SelectBestellungOrLieferantPage]"));
+            Assert.True(host.Type("Artikelnummer", "01-02-08"));
+            Assert.True(host.WaitFor("BE2017111023"));
+            Assert.True(host.Tap("BE2017111023"));
+            Assert.True(host.Tap("Weiter"));
+            Assert.True(host.WaitFor("[SelectArtikelPage]"));
+        }
+
+        private void OpenFromMenu(string button)
+        {
+            host.Menu();
+            Assert.True(host.Tap(button));
+        }
+
+        /// <summary>
+        /// First start: the server page with the URL Fake, then the login as user with the demo password.
+        /// </summary>
+        private void LogIn(string user)
+        {
+            Assert.True(host.WaitFor("[EnterMobileServerPage]"));
+            Assert.True(host.Type("Adresse", "Fake"));
+            Assert.True(host.WaitFor("-- alert: Test erfolgreich"));
+            Assert.True(host.Tap("Speichern"));
+            Assert.True(host.WaitFor("[LoginPage]"));
+            Assert.True(host.Tap(user + " - "));
+            Assert.True(host.Type("Passwort", "pass"));
+            Assert.True(host.WaitFor("[DashboardPage]"));
+        }
+    }
+}
