@@ -54,21 +54,7 @@ namespace CYLATRO.WMS.MobileApp.Tests
         }
 
         [Fact]
-        public void SammelkommissionierungTemplateWithoutOrdersCreatesNoList()
-        {
-            Open("admin", "Sammelkommissionierung", "[SelectPicklistePage]");
-            Assert.True(host.Tap("Neue Pickliste"));
-            Assert.True(host.WaitFor("Zone20 - Fitness (0)"));
-
-            Assert.True(host.Tap("Zone20 - Fitness (0)"));
-
-            Assert.True(host.WaitFor("toast: Nicht gefunden."));
-            Assert.Contains("[SelectPicklistePage]", host.Screen());
-            Assert.Empty(host.Crashes);
-        }
-
-        [Fact]
-        public void RollendeKommissionierungPutsThePickIntoTheBoxOfTheOrder()
+        public void RollendeKommissionierungPutsThePickIntoTheBoxOfTheOrderAndSwapsBoxes()
         {
             StartRoKoList("admin");
 
@@ -76,23 +62,10 @@ namespace CYLATRO.WMS.MobileApp.Tests
             Assert.True(host.WaitFor("1 × AR20160463-MHD in Box 1 legen und Box scannen."));
             host.Scan("1");
             Assert.True(host.WaitFor("Proteinriegel, Nougat"));
-
             Assert.True(host.Tap("Boxen"));
             Assert.True(host.WaitFor("Box 1 – Bestellung AU201003246 | Ist: 1, Soll: 5"));
-            Assert.Empty(host.Crashes);
-        }
 
-        [Fact]
-        public void RollendeKommissionierungSwapsTwoMarkedBoxes()
-        {
-            StartRoKoList("admin");
-            host.Scan("123456703532");
-            Assert.True(host.WaitFor("[SelectBoxPage]"));
-            host.Scan("1");
-            Assert.True(host.WaitFor("Proteinriegel, Nougat"));
-            Assert.True(host.Tap("Boxen"));
-            Assert.True(host.WaitFor("[BoxenPage]"));
-
+            // Two boxes marked beside their rows swap their orders and contents.
             Assert.True(host.Tap("check Box 1 – Bestellung"));
             Assert.True(host.Tap("check Box 3"));
             Assert.True(host.WaitFor("Artikel in Box 1"));

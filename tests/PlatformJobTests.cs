@@ -140,10 +140,9 @@ namespace CYLATRO.WMS.MobileApp.Tests
             int spoken = TextToSpeech.SpokenTexts.Count;
 
             host.Scan("gibt-es-nicht");
-            Assert.True(host.WaitFor("toast:"));
-            string error = host.Screen().Split("toast: ")[1].Trim();
+            Assert.True(host.WaitFor("toast: Nicht gefunden."));
             Assert.Contains(Tone.PropNack, ToneGenerator.PlayedTones.GetRange(tones, ToneGenerator.PlayedTones.Count - tones));
-            Assert.Contains(error, TextToSpeech.SpokenTexts.GetRange(spoken, TextToSpeech.SpokenTexts.Count - spoken));
+            Assert.Contains("Nicht gefunden.", TextToSpeech.SpokenTexts.GetRange(spoken, TextToSpeech.SpokenTexts.Count - spoken));
             Assert.Empty(host.Crashes);
         }
 
@@ -160,8 +159,10 @@ namespace CYLATRO.WMS.MobileApp.Tests
             Assert.True(host.Tap("Handscanner"));
             Assert.True(host.Tap("Verbinden"));
             Assert.True(host.WaitFor("- Handscanner | Verbunden"));
+            Assert.True(host.WaitFor("toast: Verbunden mit Handscanner."));
 
             host.Menu();
+            Assert.Contains("Bluetooth\n  Verbunden", host.Screen());
             Assert.True(host.Tap("Info"));
             scanner.Send("01-02-08\r\n");
             Assert.True(host.WaitFor("- Artikelname | Crosstrainer"));

@@ -169,11 +169,15 @@ namespace AndroidHost
                     this.Menu();
                     reply = null;
                     break;
+                case "longback":
+                    this.LongBack();
+                    reply = null;
+                    break;
                 case "quit":
                     this.Stop();
                     return null;
                 default:
-                    return $"Unknown command: {line.Trim()} (tap <text>, type <field> <text>, scan <code>, back, menu, quit)";
+                    return $"Unknown command: {line.Trim()} (tap <text>, type <field> <text>, scan <code>, back, longback, menu, quit)";
             }
 
             return reply == null ? this.Screen() : reply + System.Environment.NewLine + this.Screen();

@@ -58,8 +58,8 @@ namespace AndroidHost
                 string cell = view is BoxView && view.Parent is Grid ? $"cell {Grid.GetColumn(view)},{Grid.GetRow(view)}" : null;
                 items.Add(new Item
                 {
-                    Line = lines && view is Image image ? $"  [{ImageName(image.Source)}] (image)" : lines && cell != null ? $"  [{cell}] {view.BackgroundColor.ToHex()}" : null,
-                    Key = texts != string.Empty ? texts : view is Image tapped ? ImageName(tapped.Source) : cell,
+                    Line = lines && view is Image image ? $"  [{ImageName(image.Source, true)}] (image)" : lines && cell != null ? $"  [{cell}] {view.BackgroundColor.ToHex()}" : null,
+                    Key = texts != string.Empty ? texts : view is Image tapped ? ImageName(tapped.Source, true) : cell,
                     Tap = () =>
                     {
                         foreach (TapGestureRecognizer tap in view.GestureRecognizers.OfType<TapGestureRecognizer>().ToList())
@@ -340,14 +340,15 @@ namespace AndroidHost
         /// <summary>
         /// An image by its file name.
         /// </summary>
-        private static string ImageName(ImageSource source)
+        private static string ImageName(ImageSource source, bool tapped = false)
         {
             switch (source)
             {
                 case FileImageSource file:
                     return file.File;
                 case UriImageSource uri:
-                    return uri.Uri?.Segments.LastOrDefault(s => s != "/")?.Trim('/');
+                    // A tapped embedded resource (resource://Assembly.Folder.info.png) by its file name.
+                    return uri.Uri?.Segments.LastOrDefault(s => s != "/")?.Trim('/') ?? (tapped ? string.Join(".", uri.Uri?.OriginalString.Split('.').TakeLast(2) ?? Array.Empty<string>()) : null);
                 default:
                     return "image";
             }

@@ -28,7 +28,7 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
                 // Only counts whose status value is at or below Gezaehlt are listed, so this
                 // relies on the order of the enum values.
                 foreach (var inventur in DataProvider.Inventuren.Where(i => (int)i.Status <= (int)InventurStatus.Gezaehlt))
-                    result.Add(inventur);
+                    result.Add(Copy(inventur));
 
                 CheckResult(result);
                 return result;
@@ -42,7 +42,7 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
                 var inventur = DataProvider.Inventuren.FirstOrDefault(i => i.Key == inventurId && (int)i.Status <= (int)InventurStatus.Gezaehlt);
 
                 CheckResult(inventur);
-                return inventur;
+                return Copy(inventur);
             });
         }
 
@@ -189,7 +189,7 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
 
                     //Runterzählen, wenn der Platz bisher noch nicht fertig war
                     if (!vorhdnerGezaehlt)
-                        result.VerbliebenePlaetze = Math.Max(0, inventur.VerbliebenePlaetze - 1);
+                        result.VerbliebenePlaetze = inventur.VerbliebenePlaetze = Math.Max(0, inventur.VerbliebenePlaetze - 1);
 
                     // nächsten LagerPlatz ermitteln und im Result zurück geben
                     var nextPlatz = GetNextLagerPlatz(inventur);
@@ -245,6 +245,21 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
 
             if (belegtPlatz == null)
                 throw new DataProviderException("Die Auswahl des eingegebenen Lagerplatzes ist nicht erlaubt. Sie haben nicht die erforderlichen Rechte und es sind noch nicht alle Plätze gezählt.");
+        }
+
+        /// <summary>
+        /// The caller gets its own copy, as from the server, so its changes stay out of the demo data.
+        /// </summary>
+        private static Model.Inventur.Inventur Copy(InventurForFake inventur)
+        {
+            return new Model.Inventur.Inventur
+            {
+                Key = inventur.Key,
+                AngelegtAm = inventur.AngelegtAm,
+                Kommentar = inventur.Kommentar,
+                Status = inventur.Status,
+                VerbliebenePlaetze = inventur.VerbliebenePlaetze
+            };
         }
 
         private WarenLagerPlatzForFake GetNextLagerPlatz(InventurForFake inventur)
