@@ -53,6 +53,16 @@ namespace CYLATRO.WMS.MobileApp.Tests
             Assert.Empty(host.Crashes);
         }
 
+        [Fact]
+        public void LoginPageRightAfterTheFirstStartOpensTheServerList()
+        {
+            ConfigureDemoServer();
+
+            Assert.True(host.Tap("Server hinzufügen"));
+            Assert.True(host.WaitFor("[MobileServerListPage]"));
+            Assert.Empty(host.Crashes);
+        }
+
         /// <summary>
         /// First start: the server page; the URL Fake, its test and save lead to the login with the demo users.
         /// </summary>

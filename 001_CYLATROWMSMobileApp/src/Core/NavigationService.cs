@@ -22,6 +22,7 @@ namespace CYLATRO.WMS.MobileApp.Core
         /// view model, page and process controller.
         /// </summary>
         private readonly List<NavigationServiceInstanceContainer> stack = new List<NavigationServiceInstanceContainer>();
+        private IProcessController navigatingProcessController;
 
         /// <summary>
         /// Having more than one navigation stack is not implemented
@@ -106,7 +107,12 @@ namespace CYLATRO.WMS.MobileApp.Core
                 var page = GetPageByKey(pageKey, viewModel);
                 // ClearStack stops at the first view model that refuses disposal, so the stack can
                 // be left partly cleared and the navigation is then dropped.
-                if (replaceRoot && !ClearStack())
+                // The controller that replaces the root keeps running: clearing its own pages does not
+                // remove it.
+                navigatingProcessController = processController;
+                bool cleared = !replaceRoot || ClearStack();
+                navigatingProcessController = null;
+                if (!cleared)
                 {
                     if (viewModelContainerPresenter?.IsMenuOverlayPresented() == true)
                     {
@@ -365,7 +371,7 @@ namespace CYLATRO.WMS.MobileApp.Core
 
                 // The event fires only once the last container of that controller has left the
                 // stack.
-                if (!ContainsProcessController(container.ProcessController))
+                if (!ContainsProcessController(container.ProcessController) && container.ProcessController != navigatingProcessController)
                     OnProcessControllerRemoved?.Invoke(container.ProcessController);
 
                 if (container.Page?.CoreViewModel != null)
