@@ -68,10 +68,11 @@ namespace CYLATRO.WMS.MobileApp.Tests
         }
 
         /// <summary>
-        /// A receipt without an order creates a new order for the supplier, which is then completed.
+        /// A receipt without an order creates a new order for the supplier, which is then completed in part
+        /// and offered again.
         /// </summary>
         [Fact]
-        public void FreierWareneingangBooksANewOrderAndCompletesIt()
+        public void FreierWareneingangBooksANewOrderAndOffersItAgain()
         {
             LogIn("admin");
             OpenFromMenu("Freier Wareneingang");
@@ -89,9 +90,15 @@ namespace CYLATRO.WMS.MobileApp.Tests
 
             Assert.True(host.Tap("abschließen"));
             Assert.True(host.WaitFor("komplett oder nur teilweise abschließen?"));
-            Assert.True(host.Tap("Komplett"));
-            Assert.True(host.WaitFor("abgeschlossen."));
+            Assert.True(host.Tap("Teilweise"));
+            Assert.True(host.WaitFor("teilweise abgeschlossen."));
             Assert.True(host.WaitFor("[SelectLieferantPage]"));
+
+            // the order of today is offered again to the same supplier
+            Assert.True(host.Tap("Alpenblick Sporthandel"));
+            Assert.True(host.Tap("Weiter"));
+            Assert.True(host.WaitFor("-- action sheet: Bestellung wählen"));
+            Assert.Contains("[BE", host.Screen());
             Assert.Empty(host.Crashes);
         }
 

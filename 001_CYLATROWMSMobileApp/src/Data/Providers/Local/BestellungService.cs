@@ -66,9 +66,8 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
         {
             return DelayedTask(cancellationToken, () =>
             {
-                // Today is midnight of the current date, so only orders whose Erstellt equals that
-                // exact value match; one carrying a time of day is left out.
-                var result = DataProvider.LieferantenBestellungen.Where(b => b.LieferantenKey == lieferantKey && b.Erstellt == System.DateTime.Today).Select(b => (LieferantenBestellung)b).ToList();
+                // Every order created today matches, whatever its time of day.
+                var result = DataProvider.LieferantenBestellungen.Where(b => b.LieferantenKey == lieferantKey && b.Erstellt.Date == System.DateTime.Today).Select(b => (LieferantenBestellung)b).ToList();
                 CheckResult(result);
                 return result;
             });
