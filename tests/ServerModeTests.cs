@@ -185,6 +185,22 @@ namespace CYLATRO.WMS.MobileApp.Tests
         }
 
         /// <summary>
+        /// The licence server's stand-in refuses every licence, so a serial-tracked article stops at the app's
+        /// licence check.
+        /// </summary>
+        [Fact]
+        public void SerialArticleStopsAtTheRefusedLicence()
+        {
+            ConfigureServer();
+            Login();
+            host.Menu();
+            Assert.True(host.Tap("Plusbuchung"));
+            Assert.True(host.Type("Artikelnummer", "AR201604113-SN-VK"));
+            Assert.True(host.WaitFor("toast: Keine Lizenz für MHD und Charge."));
+            Assert.Contains("[SelectArtikelPage]", host.Screen());
+        }
+
+        /// <summary>
         /// Job 3: logout leads to the login page; a stored token opens the dashboard at the next start; a token
         /// the server no longer knows (401) leads back to the login page with the session-expired message.
         /// </summary>
