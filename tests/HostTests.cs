@@ -11,21 +11,8 @@ namespace CYLATRO.WMS.MobileApp.Tests
     /// <summary>
     /// The app as a person runs it in demo mode, started through the host with a fresh data folder.
     /// </summary>
-    public class HostTests : IDisposable
+    public class HostTests : AppTests
     {
-        private readonly string dataFolder = Path.Combine(Path.GetTempPath(), "host-tests-" + Guid.NewGuid().ToString("N"));
-        private readonly Host host = new Host();
-
-        public HostTests()
-        {
-            host.Start(dataFolder);
-        }
-
-        public void Dispose()
-        {
-            host.Stop();
-            Directory.Delete(dataFolder, true);
-        }
 
         [Fact]
         public void DemoServerLoginShowsDashboardAndMenu()
@@ -68,11 +55,7 @@ namespace CYLATRO.WMS.MobileApp.Tests
         /// </summary>
         private void ConfigureDemoServer()
         {
-            Assert.True(host.WaitFor("[EnterMobileServerPage]"));
-            Assert.True(host.Type("Adresse", "Fake"));
-            Assert.True(host.WaitFor("-- alert: Test erfolgreich"));
-            Assert.True(host.Tap("Speichern"));
-            Assert.True(host.WaitFor("[LoginPage]"));
+            ConfigureServer("Fake");
             Assert.Contains("admin - Admin", host.Screen());
         }
     }

@@ -9,21 +9,13 @@ namespace CYLATRO.WMS.MobileApp.Tests
     /// Batch picking, rolling picking onto a cart of boxes and filling shipping boxes, run in demo mode through the
     /// host.
     /// </summary>
-    public class KommissionierungJobTests : IDisposable
+    public class KommissionierungJobTests : AppTests
     {
-        private readonly string dataFolder = Path.Combine(Path.GetTempPath(), "kommissionierung-tests-" + Guid.NewGuid().ToString("N"));
-        private readonly Host host = new Host();
-
-        public void Dispose()
-        {
-            host.Stop();
-            Directory.Delete(dataFolder, true);
-        }
 
         [Fact]
         public void SammelkommissionierungPicksAListToTheEnd()
         {
-            Open("admin", "Sammelkommissionierung", "[SelectPicklistePage]");
+            StartJob("admin", "Sammelkommissionierung", "[SelectPicklistePage]");
             Assert.True(host.Tap("1 - Zone A-D Fitness"));
             Assert.True(host.WaitFor("Pickliste 1 [PickArtikelPage]"));
             Assert.Contains("Laufband", host.Screen());
@@ -41,7 +33,7 @@ namespace CYLATRO.WMS.MobileApp.Tests
         [Fact]
         public void SammelkommissionierungRefusesMoreThanThePickQuantity()
         {
-            Open("admin", "Sammelkommissionierung", "[SelectPicklistePage]");
+            StartJob("admin", "Sammelkommissionierung", "[SelectPicklistePage]");
             Assert.True(host.Tap("1 - Zone A-D Fitness"));
             Assert.True(host.WaitFor("[PickArtikelPage]"));
 
@@ -110,7 +102,7 @@ namespace CYLATRO.WMS.MobileApp.Tests
         [Fact]
         public void BoxenFuellenFillsTheBoxOfTheOrder()
         {
-            Open("admin", "Boxen füllen", "[SelectPicklistePage]");
+            StartJob("admin", "Boxen füllen", "[SelectPicklistePage]");
             Assert.True(host.Tap("3 - Boxen"));
             Assert.True(host.WaitFor("# 4 | Box 101 | Bestellung AU201003243 | 0"));
 
@@ -126,7 +118,7 @@ namespace CYLATRO.WMS.MobileApp.Tests
         [Fact]
         public void BoxenFuellenRefusesAnotherBoxWithoutDirectSwap()
         {
-            Open("versandBoxenMitRoKo", "Boxen füllen", "[SelectPicklistePage]");
+            StartJob("versandBoxenMitRoKo", "Boxen füllen", "[SelectPicklistePage]");
             Assert.True(host.Tap("3 - Boxen"));
             Assert.True(host.WaitFor("[FillBoxesPage]"));
             host.Scan("123456703532");
@@ -141,31 +133,12 @@ namespace CYLATRO.WMS.MobileApp.Tests
 
         private void StartRoKoList(string user)
         {
-            Open(user, "Rollende Kommissionierung", "[SelectPickwagenPage]");
+            StartJob(user, "Rollende Kommissionierung", "[SelectPickwagenPage]");
             Assert.True(host.Tap("RoKo"));
             Assert.True(host.WaitFor("[CreatePicklistePage]"));
             Assert.True(host.Tap("Boxen (5)"));
             Assert.True(host.WaitFor("toast: 2 Bestellungen reserviert."));
             Assert.Contains("[PickArtikelPage]", host.Screen());
-        }
-
-        /// <summary>
-        /// First start with the demo server, login as the user and the job from the side menu.
-        /// </summary>
-        private void Open(string user, string menuButton, string page)
-        {
-            host.Start(dataFolder);
-            Assert.True(host.WaitFor("[EnterMobileServerPage]"));
-            Assert.True(host.Type("Adresse", "Fake"));
-            Assert.True(host.WaitFor("-- alert: Test erfolgreich"));
-            Assert.True(host.Tap("Speichern"));
-            Assert.True(host.WaitFor("[LoginPage]"));
-            Assert.True(host.Tap(user + " - "));
-            Assert.True(host.Type("Passwort", "pass"));
-            Assert.True(host.WaitFor("[DashboardPage]"));
-            host.Menu();
-            Assert.True(host.Tap(menuButton));
-            Assert.True(host.WaitFor(page));
         }
     }
 }

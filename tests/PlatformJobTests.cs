@@ -14,24 +14,25 @@ namespace CYLATRO.WMS.MobileApp.Tests
     /// <summary>
     /// Dashboard, workflows, settings, scanners and keys, run in demo mode through the host.
     /// </summary>
-    public class PlatformJobTests : IDisposable
+    public class PlatformJobTests : AppTests
     {
         private const string SerialPortProfile = "00001101-0000-1000-8000-00805f9b34fb";
 
-        private readonly string dataFolder = Path.Combine(Path.GetTempPath(), "platform-tests-" + Guid.NewGuid().ToString("N"));
-        private readonly Host host = new Host();
 
-        public void Dispose()
+        public PlatformJobTests() : base(start: false)
         {
-            host.Stop();
+        }
+
+        public override void Dispose()
+        {
+            base.Dispose();
             BluetoothAdapter.DefaultAdapter = new BluetoothAdapter();
-            Directory.Delete(dataFolder, true);
         }
 
         [Fact]
         public void DashboardWidgetMovesToTheTappedCell()
         {
-            LogIn("admin");
+            StartAndLogIn("admin");
 
             Assert.True(host.Tap("Picklisten"));
             Assert.Contains("-- popup SelectDashboardWidgetPosition", host.Screen());
@@ -50,7 +51,7 @@ namespace CYLATRO.WMS.MobileApp.Tests
         [Fact]
         public void WorkflowOfTheShownArticleIsExecuted()
         {
-            LogIn("admin");
+            StartAndLogIn("admin");
             host.Menu();
             Assert.True(host.Tap("Info"));
             host.Scan("01-02-08");
@@ -67,7 +68,7 @@ namespace CYLATRO.WMS.MobileApp.Tests
         [Fact]
         public void UserWithoutTheWorkflowRightGetsNoWorkflowButton()
         {
-            LogIn("keineWorkflows");
+            StartAndLogIn("keineWorkflows");
             host.Menu();
             Assert.True(host.Tap("Info"));
             host.Scan("01-02-08");
@@ -80,7 +81,7 @@ namespace CYLATRO.WMS.MobileApp.Tests
         [Fact]
         public void SettingsStayAfterARestart()
         {
-            LogIn("admin");
+            StartAndLogIn("admin");
             host.Menu();
             Assert.True(host.Tap("Einstellungen"));
             Assert.True(host.Tap("Eingabe"));
@@ -108,7 +109,7 @@ namespace CYLATRO.WMS.MobileApp.Tests
         [Fact]
         public void ScannerBroadcastsAndKeysReachTheCurrentPage()
         {
-            LogIn("admin");
+            StartAndLogIn("admin");
             host.Menu();
             Assert.Contains("-- menu", host.Screen());
             host.Menu();
@@ -133,7 +134,7 @@ namespace CYLATRO.WMS.MobileApp.Tests
         [Fact]
         public void UnknownArticleIsReportedWithErrorToneAndSpeech()
         {
-            LogIn("admin");
+            StartAndLogIn("admin");
             host.Menu();
             Assert.True(host.Tap("Info"));
             int tones = ToneGenerator.PlayedTones.Count;
@@ -152,7 +153,7 @@ namespace CYLATRO.WMS.MobileApp.Tests
             var scanner = new BluetoothDevice("00:11:22:33:44:55", "Handscanner", new ParcelUuid(Java.Util.UUID.FromString(SerialPortProfile)));
             BluetoothAdapter.DefaultAdapter = new BluetoothAdapter();
             BluetoothAdapter.DefaultAdapter.BondedDevices.Add(scanner);
-            LogIn("admin");
+            StartAndLogIn("admin");
             host.Menu();
             Assert.True(host.Tap("Einstellungen"));
             Assert.True(host.Tap("Bluetooth"));
@@ -177,19 +178,12 @@ namespace CYLATRO.WMS.MobileApp.Tests
         }
 
         /// <summary>
-        /// First start in a fresh data folder: the URL Fake, its test and save, then the user's login.
+        /// First start in the fresh data folder, then the user's login.
         /// </summary>
-        private void LogIn(string user)
+        private void StartAndLogIn(string user)
         {
             host.Start(dataFolder);
-            Assert.True(host.WaitFor("[EnterMobileServerPage]"));
-            Assert.True(host.Type("Adresse", "Fake"));
-            Assert.True(host.WaitFor("-- alert: Test erfolgreich"));
-            Assert.True(host.Tap("Speichern"));
-            Assert.True(host.WaitFor("[LoginPage]"));
-            Assert.True(host.Tap(user + " - "));
-            Assert.True(host.Type("Passwort", "pass"));
-            Assert.True(host.WaitFor("[DashboardPage]"));
+            LogIn(user);
         }
     }
 }

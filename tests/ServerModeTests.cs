@@ -113,22 +113,13 @@ namespace CYLATRO.WMS.MobileApp.Tests
     /// Jobs 1–3 in server mode: the app started through the host with a fresh data folder, against the mobile
     /// server stand-in.
     /// </summary>
-    public class ServerModeTests : IClassFixture<MobileServerFixture>, IDisposable
+    public class ServerModeTests : AppTests, IClassFixture<MobileServerFixture>
     {
-        private readonly string dataFolder = Path.Combine(Path.GetTempPath(), "server-tests-" + Guid.NewGuid().ToString("N"));
         private readonly MobileServerFixture server;
-        private Host host = new Host();
 
         public ServerModeTests(MobileServerFixture server)
         {
             this.server = server;
-            host.Start(dataFolder);
-        }
-
-        public void Dispose()
-        {
-            host.Stop();
-            Directory.Delete(dataFolder, true);
         }
 
         /// <summary>
@@ -139,7 +130,7 @@ namespace CYLATRO.WMS.MobileApp.Tests
         public void ConfigureServerAndEditTheServerList()
         {
             ConfigureServer();
-            Login();
+            EnterPassword();
             host.Menu();
             Assert.True(host.Tap("Einstellungen"));
             Assert.True(host.Tap("Server verwalten"));
@@ -177,7 +168,7 @@ namespace CYLATRO.WMS.MobileApp.Tests
             Assert.True(host.WaitFor("toast: Benutzername oder Passwort ist falsch."));
             Assert.Contains("[LoginPage]", host.Screen());
 
-            Login();
+            EnterPassword();
             Assert.True(host.WaitFor("Inventur: "));
             host.Menu();
             Assert.Contains("[Abmelden]", host.Screen());
@@ -192,7 +183,7 @@ namespace CYLATRO.WMS.MobileApp.Tests
         public void SerialArticleStopsAtTheRefusedLicence()
         {
             ConfigureServer();
-            Login();
+            EnterPassword();
             host.Menu();
             Assert.True(host.Tap("Plusbuchung"));
             Assert.True(host.Type("Artikelnummer", "AR201604113-SN-VK"));
@@ -208,12 +199,12 @@ namespace CYLATRO.WMS.MobileApp.Tests
         public void LogoutStoredTokenAndExpiredSession()
         {
             ConfigureServer();
-            Login();
+            EnterPassword();
             host.Menu();
             Assert.True(host.Tap("Abmelden"));
             Assert.True(host.WaitFor("[LoginPage]"));
 
-            Login();
+            EnterPassword();
             host.Stop();
             host = new Host();
             host.Start(dataFolder);
@@ -233,19 +224,9 @@ namespace CYLATRO.WMS.MobileApp.Tests
         /// </summary>
         private void ConfigureServer()
         {
-            Assert.True(host.WaitFor("[EnterMobileServerPage]"));
-            Assert.True(host.Type("Adresse", server.Url));
-            Assert.True(host.WaitFor("-- alert: Test erfolgreich"));
-            Assert.True(host.Tap("Speichern"));
-            Assert.True(host.WaitFor("[LoginPage]"));
+            ConfigureServer(server.Url);
             Assert.True(host.WaitFor("admin - Admin"));
             Assert.Contains("basisRechte - BasisRechte", host.Screen());
-        }
-
-        private void Login()
-        {
-            Assert.True(host.Type("Passwort", "pass"));
-            Assert.True(host.WaitFor("[DashboardPage]"));
         }
     }
 }

@@ -9,21 +9,8 @@ namespace CYLATRO.WMS.MobileApp.Tests
     /// Moves between places, put-away from the goods-receipt place, collective moves via a transfer place and
     /// replenishment, as a person runs them in demo mode.
     /// </summary>
-    public class UmlagerungJobTests : IDisposable
+    public class UmlagerungJobTests : AppTests
     {
-        private readonly string dataFolder = Path.Combine(Path.GetTempPath(), "umlagerung-tests-" + Guid.NewGuid().ToString("N"));
-        private readonly Host host = new Host();
-
-        public UmlagerungJobTests()
-        {
-            host.Start(dataFolder);
-        }
-
-        public void Dispose()
-        {
-            host.Stop();
-            Directory.Delete(dataFolder, true);
-        }
 
         /// <summary>
         /// One of the two Crosstrainers on place 22 goes to place 5; back on the source page, 22 holds one.
@@ -226,27 +213,6 @@ namespace CYLATRO.WMS.MobileApp.Tests
             Assert.True(host.Type("Lagerplatz", "22"));
             Assert.True(host.WaitFor("[SelectArtikelForUmlagerungsPlatzPage]"));
             Assert.True(host.WaitFor("2 x Crosstrainer"));
-        }
-
-        private void OpenFromMenu(string button)
-        {
-            host.Menu();
-            Assert.True(host.Tap(button));
-        }
-
-        /// <summary>
-        /// First start: the server page with the URL Fake, then the login as user with the demo password.
-        /// </summary>
-        private void LogIn(string user)
-        {
-            Assert.True(host.WaitFor("[EnterMobileServerPage]"));
-            Assert.True(host.Type("Adresse", "Fake"));
-            Assert.True(host.WaitFor("-- alert: Test erfolgreich"));
-            Assert.True(host.Tap("Speichern"));
-            Assert.True(host.WaitFor("[LoginPage]"));
-            Assert.True(host.Tap(user + " - "));
-            Assert.True(host.Type("Passwort", "pass"));
-            Assert.True(host.WaitFor("[DashboardPage]"));
         }
     }
 }

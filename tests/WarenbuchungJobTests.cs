@@ -8,21 +8,8 @@ namespace CYLATRO.WMS.MobileApp.Tests
     /// <summary>
     /// Goods receipt (with and without an order), stock plus and stock minus, as a person runs them in demo mode.
     /// </summary>
-    public class WarenbuchungJobTests : IDisposable
+    public class WarenbuchungJobTests : AppTests
     {
-        private readonly string dataFolder = Path.Combine(Path.GetTempPath(), "warenbuchung-tests-" + Guid.NewGuid().ToString("N"));
-        private readonly Host host = new Host();
-
-        public WarenbuchungJobTests()
-        {
-            host.Start(dataFolder);
-        }
-
-        public void Dispose()
-        {
-            host.Stop();
-            Directory.Delete(dataFolder, true);
-        }
 
         /// <summary>
         /// User weEkEingabe is asked for the purchase price of a new article; the booking lands on the place.
@@ -165,27 +152,6 @@ namespace CYLATRO.WMS.MobileApp.Tests
             Assert.True(host.Tap("BE2017111023"));
             Assert.True(host.Tap("Weiter"));
             Assert.True(host.WaitFor("[SelectArtikelPage]"));
-        }
-
-        private void OpenFromMenu(string button)
-        {
-            host.Menu();
-            Assert.True(host.Tap(button));
-        }
-
-        /// <summary>
-        /// First start: the server page with the URL Fake, then the login as user with the demo password.
-        /// </summary>
-        private void LogIn(string user)
-        {
-            Assert.True(host.WaitFor("[EnterMobileServerPage]"));
-            Assert.True(host.Type("Adresse", "Fake"));
-            Assert.True(host.WaitFor("-- alert: Test erfolgreich"));
-            Assert.True(host.Tap("Speichern"));
-            Assert.True(host.WaitFor("[LoginPage]"));
-            Assert.True(host.Tap(user + " - "));
-            Assert.True(host.Type("Passwort", "pass"));
-            Assert.True(host.WaitFor("[DashboardPage]"));
         }
     }
 }
