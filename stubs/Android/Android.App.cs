@@ -106,12 +106,6 @@ namespace Android.App
             this.OnStart();
         }
 
-        public void PerformRestart()
-        {
-            this.OnRestart();
-            this.OnStart();
-        }
-
         public void PerformResume()
         {
             this.OnResume();
@@ -221,10 +215,6 @@ namespace Android.App
         }
 
         protected virtual void OnStart()
-        {
-        }
-
-        protected virtual void OnRestart()
         {
         }
 

@@ -26,29 +26,9 @@ namespace Android.Bluetooth
 
         public static BluetoothAdapter DefaultAdapter { get; set; } = new BluetoothAdapter();
 
-        public bool IsEnabled { get; private set; } = true;
+        public bool IsEnabled { get; } = true;
 
         public ICollection<BluetoothDevice> BondedDevices { get; } = new List<BluetoothDevice>();
-
-        /// <summary>
-        /// Switches the adapter on and tells the app's receivers.
-        /// </summary>
-        public bool Enable()
-        {
-            return this.SetEnabled(true);
-        }
-
-        public bool Disable()
-        {
-            return this.SetEnabled(false);
-        }
-
-        private bool SetEnabled(bool enabled)
-        {
-            this.IsEnabled = enabled;
-            global::Android.App.Application.Context?.SendBroadcast(new Android.Content.Intent(ActionStateChanged));
-            return true;
-        }
     }
 
     public class BluetoothDevice : Java.Lang.Object, IParcelable

@@ -210,17 +210,6 @@ namespace Android.OS
             bool QueueIdle();
         }
 
-        public bool IsIdle
-        {
-            get
-            {
-                lock (this.gate)
-                {
-                    return this.messages.Count == 0 || this.messages[0].When > System.Environment.TickCount64;
-                }
-            }
-        }
-
         public void AddIdleHandler(IIdleHandler handler)
         {
             lock (this.gate)

@@ -117,12 +117,6 @@ namespace Android.Views
             outRect.Bottom = this.Height;
         }
 
-        public bool RequestFocus()
-        {
-            this.SetFocus(true);
-            return true;
-        }
-
         public void ClearFocus()
         {
             this.SetFocus(false);

@@ -85,7 +85,6 @@ namespace HockeyApp.Android.Objects
 {
     public sealed class FeedbackUserDataElement : Java.Lang.Object
     {
-        public static readonly FeedbackUserDataElement DontShow = new FeedbackUserDataElement();
         public static readonly FeedbackUserDataElement Optional = new FeedbackUserDataElement();
         public static readonly FeedbackUserDataElement Required = new FeedbackUserDataElement();
 

@@ -65,7 +65,6 @@ namespace Xamarin.Forms.Platform.Android
             None,
             Create,
             Start,
-            Restart,
             Resume,
             Pause,
             Stop,
@@ -108,12 +107,6 @@ namespace Xamarin.Forms.Platform.Android
             this.SetState(LifecycleState.Start);
         }
 
-        protected override void OnRestart()
-        {
-            base.OnRestart();
-            this.SetState(LifecycleState.Restart);
-        }
-
         protected override void OnResume()
         {
             base.OnResume();
@@ -139,7 +132,7 @@ namespace Xamarin.Forms.Platform.Android
         }
 
         /// <summary>
-        /// Start after create, resume after restart, sleep after pause.
+        /// Start after create, sleep after pause.
         /// </summary>
         private void SetState(LifecycleState state)
         {
@@ -153,10 +146,6 @@ namespace Xamarin.Forms.Platform.Android
             if (this.previousState == LifecycleState.Create && this.currentState == LifecycleState.Start)
             {
                 this.application.SendStart();
-            }
-            else if (this.previousState == LifecycleState.Restart && this.currentState == LifecycleState.Start)
-            {
-                this.application.SendResume();
             }
             else if (this.previousState == LifecycleState.Pause && this.currentState == LifecycleState.Stop)
             {

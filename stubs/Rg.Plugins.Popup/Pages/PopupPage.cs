@@ -18,17 +18,6 @@ namespace Rg.Plugins.Popup.Pages
         }
 
         /// <summary>
-        /// A tap beside the popup: it closes when OnBackgroundClicked says so.
-        /// </summary>
-        public void SendBackgroundClick()
-        {
-            if (OnBackgroundClicked())
-            {
-                PopupNavigation.Remove(this);
-            }
-        }
-
-        /// <summary>
         /// By default a tap beside the popup closes it.
         /// </summary>
         protected virtual bool OnBackgroundClicked()

@@ -15,11 +15,6 @@ namespace Rg.Plugins.Popup.Services
 
         public static IPopupNavigation Instance => instance;
 
-        internal static void Remove(PopupPage page)
-        {
-            instance.Remove(page);
-        }
-
         private class PopupStackNavigation : IPopupNavigation
         {
             private readonly List<PopupPage> popupStack = new List<PopupPage>();
