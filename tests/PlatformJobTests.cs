@@ -1,12 +1,9 @@
 using System;
 using System.IO;
 using Android.Bluetooth;
-using Android.Content;
 using Android.Media;
-using Android.OS;
 using Android.Speech.Tts;
 using AndroidHost;
-using CYLATRO.WMS.MobileApp.Xamarin.Android;
 using Xunit;
 
 namespace CYLATRO.WMS.MobileApp.Tests
@@ -16,9 +13,6 @@ namespace CYLATRO.WMS.MobileApp.Tests
     /// </summary>
     public class PlatformJobTests : AppTests
     {
-        private const string SerialPortProfile = "00001101-0000-1000-8000-00805f9b34fb";
-
-
         public PlatformJobTests() : base(start: false)
         {
         }
@@ -124,9 +118,9 @@ namespace CYLATRO.WMS.MobileApp.Tests
             Assert.True(host.WaitFor("[SearchPage]"));
 
             // The Newland scanner's broadcast, sent only with the status ok.
-            SendNewlandScan("01-02-09", "fail");
+            host.ScanNewland("01-02-09", "fail");
             Assert.Contains("[SearchPage]", host.Screen());
-            SendNewlandScan("01-02-09", "ok");
+            host.ScanNewland("01-02-09", "ok");
             Assert.True(host.WaitFor("- Artikelname | Fitnesstracker"));
             Assert.Empty(host.Crashes);
         }
@@ -150,10 +144,8 @@ namespace CYLATRO.WMS.MobileApp.Tests
         [Fact]
         public void PairedBluetoothScannerSendsBarcodesToTheCurrentPage()
         {
-            var scanner = new BluetoothDevice("00:11:22:33:44:55", "Handscanner", new ParcelUuid(Java.Util.UUID.FromString(SerialPortProfile)));
-            BluetoothAdapter.DefaultAdapter = new BluetoothAdapter();
-            BluetoothAdapter.DefaultAdapter.BondedDevices.Add(scanner);
             StartAndLogIn("admin");
+            host.Pair("00:11:22:33:44:55", "Handscanner");
             host.Menu();
             Assert.True(host.Tap("Einstellungen"));
             Assert.True(host.Tap("Bluetooth"));
@@ -165,16 +157,9 @@ namespace CYLATRO.WMS.MobileApp.Tests
             host.Menu();
             Assert.Contains("Bluetooth\n  Verbunden", host.Screen());
             Assert.True(host.Tap("Info"));
-            scanner.Send("01-02-08\r\n");
+            Assert.True(host.ScanBluetooth("01-02-08"));
             Assert.True(host.WaitFor("- Artikelname | Crosstrainer"));
             Assert.Empty(host.Crashes);
-        }
-
-        private void SendNewlandScan(string barcode, string state)
-        {
-            Android.App.Application.Context.SendBroadcast(new Intent(NewlandBarcodeScanReceiver.ReceiverIntentAction)
-                .PutExtra("SCAN_BARCODE1", barcode).PutExtra("SCAN_STATE", state));
-            host.WaitIdle();
         }
 
         /// <summary>

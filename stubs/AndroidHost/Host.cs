@@ -1,6 +1,7 @@
 // Stands in for Android starting the app and for its window: the process with its main thread and loop,
 // MainApplication and the launcher MainActivity with their lifecycle, the screen (shown as text) and a person's
-// input (taps, typing, hardware keys, scanner broadcasts). Calls from other threads run on the main thread.
+// input (taps, swipes, typing, hardware keys, scanner broadcasts, a paired Bluetooth scanner). Calls from other
+// threads run on the main thread.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -25,6 +26,8 @@ namespace AndroidHost
 {
     public sealed class Host : MessageQueue.IIdleHandler
     {
+        private const string SerialPortProfile = "00001101-0000-1000-8000-00805f9b34fb";
+
         private readonly TextWriter output;
         private readonly List<object> dialogs = new List<object>();
         private List<Page> attachedPages = new List<Page>();
@@ -150,10 +153,36 @@ namespace AndroidHost
                 case "type":
                     // A field of several words is quoted: type "Adresse (URL)" Fake
                     string[] field = rest.StartsWith('"') ? rest.Substring(1).Split('"', 2) : rest.Split(' ', 2);
-                    reply = this.Type(field[0], field.Length > 1 ? field[1].Trim() : string.Empty) ? null : $"No entry: {field[0]}";
+                    reply = this.Type(field[0], field.Length > 1 ? field[1].Trim() : string.Empty) ? null : this.Refused(field[0]);
                     break;
                 case "scan":
-                    this.Scan(rest);
+                    // scan <code>, scan newland <status> <code>, scan bluetooth <code>
+                    string[] scanner = rest.Split(' ', 3);
+                    if (scanner[0] == "newland" && scanner.Length == 3)
+                    {
+                        this.ScanNewland(scanner[2], scanner[1]);
+                        reply = null;
+                    }
+                    else if (scanner[0] == "bluetooth" && scanner.Length > 1)
+                    {
+                        reply = this.ScanBluetooth(rest.Substring(scanner[0].Length + 1)) ? null : "No Bluetooth scanner is connected";
+                    }
+                    else
+                    {
+                        this.Scan(rest);
+                        reply = null;
+                    }
+
+                    break;
+                case "scroll":
+                    reply = this.Scroll() ? null : "No list to scroll";
+                    break;
+                case "slide":
+                    reply = int.TryParse(rest, out int number) && this.Slide(number) ? null : $"No slide: {rest}";
+                    break;
+                case "pair":
+                    string[] device = rest.Split(' ', 2);
+                    this.Pair(device[0], device.Length > 1 ? device[1].Trim() : null);
                     reply = null;
                     break;
                 case "back":
@@ -177,7 +206,7 @@ namespace AndroidHost
                     this.Stop();
                     return null;
                 default:
-                    return $"Unknown command: {line.Trim()} (tap <text>, type <field> <text>, scan <code>, back, longback, menu, quit)";
+                    return $"Unknown command: {line.Trim()} (tap <text>, type <field> <text>, scan <code>, scroll, slide <n>, pair <address> <name>, back, longback, menu, quit)";
             }
 
             return reply == null ? this.Screen() : reply + System.Environment.NewLine + this.Screen();
@@ -209,7 +238,7 @@ namespace AndroidHost
 
         /// <summary>
         /// Types text into the entry found by its placeholder, label or name and completes it as the Enter key
-        /// does.
+        /// does. False when there is none, or a view laid over it takes the taps (a person can't type into it).
         /// </summary>
         public bool Type(string field, string text)
         {
@@ -220,9 +249,8 @@ namespace AndroidHost
                     return false;
                 }
 
-                List<Item> entries = this.Items(false).Where(i => i.Entry != null).ToList();
-                Item item = Find(entries, field) ?? entries.FirstOrDefault(i => Screens.HasName(i.Entry, field));
-                if (item == null)
+                Item item = this.FindEntry(field);
+                if (item == null || Screens.Cover(item.Entry) != null)
                 {
                     return false;
                 }
@@ -243,6 +271,75 @@ namespace AndroidHost
                 this.activity.SendBroadcast(new Intent(DefaultBarcodeScanReceiver.IntentAction).PutExtra("barcode_string", code));
                 return true;
             });
+        }
+
+        /// <summary>
+        /// The Newland scanner's broadcast (NewlandBarcodeScanReceiver), with the scan's status.
+        /// </summary>
+        public void ScanNewland(string code, string status)
+        {
+            this.Input(() =>
+            {
+                this.activity.SendBroadcast(new Intent(NewlandBarcodeScanReceiver.ReceiverIntentAction).PutExtra("SCAN_BARCODE1", code).PutExtra("SCAN_STATE", status));
+                return true;
+            });
+        }
+
+        /// <summary>
+        /// A paired Bluetooth scanner sends the barcode and a line end over the app's connection; false when no
+        /// scanner is connected.
+        /// </summary>
+        public bool ScanBluetooth(string code)
+        {
+            return this.Input(() =>
+            {
+                List<BluetoothDevice> connected = BluetoothAdapter.DefaultAdapter?.BondedDevices.Where(d => d.IsConnected).ToList() ?? new List<BluetoothDevice>();
+                connected.ForEach(d => d.Send(code + "\r\n"));
+                return connected.Count > 0;
+            });
+        }
+
+        /// <summary>
+        /// Pairs a serial-port Bluetooth scanner as Android's Bluetooth settings do: the adapter bonds it and
+        /// announces the bond.
+        /// </summary>
+        public void Pair(string address, string name)
+        {
+            this.Input(() =>
+            {
+                var device = new BluetoothDevice(address, name, new ParcelUuid(Java.Util.UUID.FromString(SerialPortProfile)));
+                BluetoothAdapter.DefaultAdapter.BondedDevices.Add(device);
+                this.activity.SendBroadcast(new Intent(BluetoothDevice.ActionBondStateChanged).PutExtra(BluetoothDevice.ExtraBondState, (int)Bond.Bonded).PutExtra(BluetoothDevice.ExtraDevice, device));
+                return true;
+            });
+        }
+
+        /// <summary>
+        /// A swipe up on the lists that take input: their last rows come into view. False when there is none.
+        /// </summary>
+        public bool Scroll()
+        {
+            return this.Input(() =>
+            {
+                if (this.dialogs.Count > 0 || AndHUD.Shared.ShownStatus != null)
+                {
+                    return false;
+                }
+
+                List<Item> lists = this.Items(false).Where(i => i.Scroll != null).ToList();
+                lists.ForEach(i => i.Scroll());
+                return lists.Count > 0;
+            });
+        }
+
+        /// <summary>
+        /// A swipe on the slide view that takes input, to the slide with the number (from 1). False when there is
+        /// none.
+        /// </summary>
+        public bool Slide(int number)
+        {
+            return this.Input(() => this.dialogs.Count == 0 && AndHUD.Shared.ShownStatus == null
+                && this.Items(false).FirstOrDefault(i => i.Slide != null)?.Slide(number) == true);
         }
 
         /// <summary>
@@ -433,7 +530,8 @@ namespace AndroidHost
         }
 
         /// <summary>
-        /// The first item whose key is text, else the first (by rank) whose key contains it.
+        /// The first item whose key is text, else the first (by rank) whose key contains it; with text#n the n-th
+        /// of the items equal to that one.
         /// </summary>
         private static Item Find(IEnumerable<Item> items, string text)
         {
@@ -442,9 +540,31 @@ namespace AndroidHost
                 return null;
             }
 
+            int hash = text.LastIndexOf('#');
+            int nth = hash > 0 && int.TryParse(text.Substring(hash + 1), out int n) && n > 0 ? n : 0;
+            text = nth > 0 ? text.Substring(0, hash) : text;
             List<Item> list = items.Where(i => i.Key != null).ToList();
-            return list.FirstOrDefault(i => string.Equals(i.Key.Trim(), text, StringComparison.OrdinalIgnoreCase))
+            Item first = list.FirstOrDefault(i => string.Equals(i.Key.Trim(), text, StringComparison.OrdinalIgnoreCase))
                 ?? list.OrderBy(i => i.Rank).FirstOrDefault(i => i.Key.Contains(text, StringComparison.OrdinalIgnoreCase));
+            return first == null || nth <= 1 ? first : list.Where(i => i.Key == first.Key && i.Rank == first.Rank).ElementAtOrDefault(nth - 1);
+        }
+
+        /// <summary>
+        /// The entry that takes input found by its placeholder, label or name.
+        /// </summary>
+        private Item FindEntry(string field)
+        {
+            List<Item> entries = this.Items(false).Where(i => i.Entry != null).ToList();
+            return Find(entries, field) ?? entries.FirstOrDefault(i => Screens.HasName(i.Entry, field));
+        }
+
+        /// <summary>
+        /// Why text can't be typed into the field: there is no entry, or a view laid over it takes the taps.
+        /// </summary>
+        private string Refused(string field)
+        {
+            Xamarin.Forms.View cover = this.OnMain(() => this.FindEntry(field) is Item item ? Screens.Cover(item.Entry) : null);
+            return cover == null ? $"No entry: {field}" : $"{field} can't be typed into: {cover.AutomationId} lies over it; tap {cover.AutomationId} instead";
         }
 
         private static string Describe(Page page)

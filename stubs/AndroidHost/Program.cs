@@ -1,5 +1,6 @@
 // Stands in for Android starting the app from the launcher: starts it through the host, shows the screen as text
-// and passes one command a line on (tap <text>, type <field> <text>, scan <code>, back, longback, menu, quit).
+// and passes one command a line on (tap <text>, type <field> <text>, scan <code>, scroll, slide <n>,
+// pair <address> <name>, back, longback, menu, quit).
 // The data folder is --data DIR, else ANDROID_DATA, else a folder under the user's home.
 using System;
 
@@ -12,7 +13,7 @@ namespace AndroidHost
             int data = Array.IndexOf(args, "--data");
             var host = new Host(Console.Out);
             host.Start(data >= 0 && data + 1 < args.Length ? args[data + 1] : null);
-            Console.WriteLine("Commands: tap <text>, type <field> <text>, scan <code>, back, longback, menu, quit");
+            Console.WriteLine("Commands: tap <text>, type <field> <text>, scan <code> (newland <status> <code>, bluetooth <code>), scroll, slide <n>, pair <address> <name>, back, longback, menu, quit");
             Console.WriteLine(host.Screen());
             string line;
             while ((line = Console.ReadLine()) != null)

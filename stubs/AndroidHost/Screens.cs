@@ -4,7 +4,9 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using Telerik.XamarinForms.Input;
+using Telerik.XamarinForms.Primitives;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 
@@ -24,6 +26,16 @@ namespace AndroidHost
         public Entry Entry { get; set; }
 
         /// <summary>
+        /// A list's: a swipe brings the rows below into view.
+        /// </summary>
+        public Action Scroll { get; set; }
+
+        /// <summary>
+        /// A slide view's: a swipe moves it to the slide with this number (from 1); false when there is none.
+        /// </summary>
+        public Func<int, bool> Slide { get; set; }
+
+        /// <summary>
         /// Among texts that contain what is looked for, the lower rank wins (an entry's label after its
         /// placeholder).
         /// </summary>
@@ -33,6 +45,11 @@ namespace AndroidHost
     internal static class Screens
     {
         private const int MaxRows = 40;
+
+        /// <summary>
+        /// The first row shown of each list that was scrolled.
+        /// </summary>
+        private static readonly ConditionalWeakTable<ListView, object> Scrolled = new ConditionalWeakTable<ListView, object>();
 
         public static void Walk(Element element, List<Item> items)
         {
@@ -54,12 +71,17 @@ namespace AndroidHost
             {
                 string texts = Texts(view);
 
-                // A tapped box in a grid (a cell to choose) is found by its place, cell column,row, and shows its colour.
+                // A tapped box in a grid (a cell to choose) is found by its place, cell column,row, and shows its colour;
+                // a tapped view without text or image (an overlay) by its AutomationId.
                 string cell = view is BoxView && view.Parent is Grid ? $"cell {Grid.GetColumn(view)},{Grid.GetRow(view)}" : null;
+                string key = texts != string.Empty ? texts : view is Image tapped ? ImageName(tapped.Source, true) : cell ?? view.AutomationId;
+
+                // A second equal image shows as name#2, as it is tapped.
+                int same = items.Count(i => i.Line != null && i.Key == key);
                 items.Add(new Item
                 {
-                    Line = lines && view is Image image ? $"  [{ImageName(image.Source, true)}] (image)" : lines && cell != null ? $"  [{cell}] {view.BackgroundColor.ToHex()}" : null,
-                    Key = texts != string.Empty ? texts : view is Image tapped ? ImageName(tapped.Source, true) : cell,
+                    Line = lines && view is Image ? $"  [{key}{(same > 0 ? $"#{same + 1}" : string.Empty)}] (image)" : lines && cell != null ? $"  [{cell}] {view.BackgroundColor.ToHex()}" : null,
+                    Key = key,
                     Tap = () =>
                     {
                         foreach (TapGestureRecognizer tap in view.GestureRecognizers.OfType<TapGestureRecognizer>().ToList())
@@ -96,7 +118,9 @@ namespace AndroidHost
                 case Entry entry:
                     Label labelBefore = before as Label ?? (before as ContentView)?.Content as Label;
                     string label = labelBefore != null ? LabelText(labelBefore) : null;
-                    line = $"entry \"{(string.IsNullOrEmpty(entry.Placeholder) ? label : entry.Placeholder)}\": {(entry.IsPassword ? new string('*', entry.Text?.Length ?? 0) : entry.Text)}" + Disabled(entry);
+                    View cover = Cover(entry);
+                    line = $"entry \"{(string.IsNullOrEmpty(entry.Placeholder) ? label : entry.Placeholder)}\": {(entry.IsPassword ? new string('*', entry.Text?.Length ?? 0) : entry.Text)}" + Disabled(entry)
+                        + (cover != null ? $" (covered: tap {cover.AutomationId})" : string.Empty);
                     if (entry.IsEnabled)
                     {
                         items.Add(new Item { Key = entry.Placeholder, Entry = entry });
@@ -126,7 +150,14 @@ namespace AndroidHost
 
                     break;
                 case Stepper stepper:
-                    line = $"stepper {stepper.Value}";
+                    line = $"stepper {stepper.Value}" + Disabled(stepper);
+                    if (stepper.IsEnabled && before != null)
+                    {
+                        // Its buttons are tapped by + or - and the text beside it (in a list row: the row's text).
+                        items.Add(new Item { Key = "+ " + Texts(before), Tap = () => stepper.Value += stepper.Increment, Rank = 1 });
+                        items.Add(new Item { Key = "- " + Texts(before), Tap = () => stepper.Value -= stepper.Increment, Rank = 1 });
+                    }
+
                     break;
                 case ActivityIndicator indicator:
                     line = indicator.IsRunning ? "(busy)" : null;
@@ -161,6 +192,24 @@ namespace AndroidHost
                 case TableView table:
                     Table(table, items);
                     return;
+                case RadSlideView slides:
+                    // The current slide's content follows.
+                    int count = slides.ItemsSource?.Cast<object>().Count() ?? 0;
+                    items.Add(new Item
+                    {
+                        Line = lines ? $"  slide {slides.SelectedIndex + 1} of {count}" : null,
+                        Slide = number =>
+                        {
+                            if (number < 1 || number > count)
+                            {
+                                return false;
+                            }
+
+                            slides.SelectedIndex = number - 1;
+                            return true;
+                        }
+                    });
+                    break;
             }
 
             if (line != null || element is View && !(element is Layout))
@@ -186,25 +235,34 @@ namespace AndroidHost
 
         /// <summary>
         /// The rows as the list's adapter makes them: a cell from the template for each item, a header cell for
-        /// each group; a tap on a row reaches the list as Android's item click does.
+        /// each group; a tap on a row reaches the list as Android's item click does. At most MaxRows show, from the
+        /// first one a scroll brought into view.
         /// </summary>
         private static void Rows(ListView list, List<Item> items)
         {
             ITemplatedItemsList<Cell> templated = ((ITemplatedItemsView<Cell>)list).TemplatedItems;
+            int count = list.IsGroupingEnabled ? Enumerable.Range(0, templated.Count).Sum(g => (templated.GetGroup(g).HeaderContent != null ? 1 : 0) + templated.GetGroup(g).Count) : templated.Count;
+            int first = Scrolled.TryGetValue(list, out object scrolled) ? Math.Min((int)scrolled, Math.Max(0, count - MaxRows)) : 0;
             int rows = 0;
+            Cell last = null;
+            if (first > 0)
+            {
+                items.Add(new Item { Line = $"  ... ({first} rows above)" });
+            }
+
             if (list.IsGroupingEnabled)
             {
                 for (int g = 0; g < templated.Count; g++)
                 {
                     ITemplatedItemsList<Cell> group = templated.GetGroup(g);
-                    if (group.HeaderContent != null && rows++ < MaxRows)
+                    if (group.HeaderContent != null && Shown(rows++, first))
                     {
                         Row(group.HeaderContent, "  # ", items, null);
                     }
 
                     for (int i = 0; i < group.Count; i++)
                     {
-                        if (rows++ < MaxRows)
+                        if (Shown(rows++, first))
                         {
                             int groupIndex = g;
                             int inGroupIndex = i;
@@ -212,25 +270,47 @@ namespace AndroidHost
                             Row(cell, "  - ", items, () => list.NotifyRowTapped(groupIndex, inGroupIndex, cell));
                         }
                     }
+
+                    last = group.Count > 0 ? group[group.Count - 1] : last;
                 }
             }
             else
             {
                 for (int i = 0; i < templated.Count; i++)
                 {
-                    if (rows++ < MaxRows)
+                    if (Shown(rows++, first))
                     {
                         int index = i;
                         Cell cell = templated[i];
                         Row(cell, "  - ", items, () => list.NotifyRowTapped(index, cell));
                     }
                 }
+
+                last = templated.Count > 0 ? templated[templated.Count - 1] : null;
             }
 
-            if (rows > MaxRows)
+            // A swipe up brings the rows below into view down to the last, as Android's list reports it (ItemAppearing).
+            if (last != null)
             {
-                items.Add(new Item { Line = $"  ... ({rows - MaxRows} more rows)" });
+                items.Add(new Item
+                {
+                    Scroll = () =>
+                    {
+                        Scrolled.AddOrUpdate(list, Math.Max(0, count - MaxRows));
+                        list.SendCellAppearing(last);
+                    }
+                });
             }
+
+            if (count > first + MaxRows)
+            {
+                items.Add(new Item { Line = $"  ... ({count - first - MaxRows} more rows)" });
+            }
+        }
+
+        private static bool Shown(int row, int first)
+        {
+            return row >= first && row < first + MaxRows;
         }
 
         private static void Table(TableView table, List<Item> items)
@@ -280,7 +360,9 @@ namespace AndroidHost
                     break;
             }
 
-            items.Add(new Item { Line = prefix + text + (cell.IsEnabled ? string.Empty : " (disabled)"), Key = text, Tap = cell.IsEnabled ? tap : null });
+            // The list's selected row is marked, as Android highlights it.
+            bool selected = cell.Parent is ListView list && list.SelectedItem != null && Equals(cell.BindingContext, list.SelectedItem);
+            items.Add(new Item { Line = prefix + text + (cell.IsEnabled ? string.Empty : " (disabled)") + (selected ? " (selected)" : string.Empty), Key = text, Tap = cell.IsEnabled ? tap : null });
 
             // A long press on the row offers its context actions; one is tapped by its text and the row's.
             foreach (MenuItem action in cell.HasContextActions ? cell.ContextActions : new List<MenuItem>())
@@ -326,6 +408,9 @@ namespace AndroidHost
                 case Picker picker:
                     texts.Add(picker.SelectedIndex >= 0 && picker.SelectedIndex < picker.Items.Count ? picker.Items[picker.SelectedIndex] : null);
                     return;
+                case Stepper stepper:
+                    texts.Add(stepper.Value.ToString());
+                    return;
                 case Image image when image.Source is FileImageSource || image.Source is UriImageSource:
                     texts.Add(ImageName(image.Source));
                     return;
@@ -368,6 +453,20 @@ namespace AndroidHost
         private static string Disabled(VisualElement element)
         {
             return element.IsEnabled ? string.Empty : " (disabled)";
+        }
+
+        /// <summary>
+        /// The view laid over the element that takes its taps instead: a later one in the same grid cell that fills
+        /// it and has a tap gesture (an overlay); null when there is none.
+        /// </summary>
+        public static View Cover(View element)
+        {
+            return element.Parent is Grid grid
+                ? grid.Children.SkipWhile(c => c != element).Skip(1).FirstOrDefault(c => c.IsVisible && !c.InputTransparent
+                    && Grid.GetRow(c) == Grid.GetRow(element) && Grid.GetColumn(c) == Grid.GetColumn(element)
+                    && c.HorizontalOptions.Alignment == LayoutAlignment.Fill && c.VerticalOptions.Alignment == LayoutAlignment.Fill
+                    && c.GestureRecognizers.OfType<TapGestureRecognizer>().Any())
+                : null;
         }
 
         /// <summary>
