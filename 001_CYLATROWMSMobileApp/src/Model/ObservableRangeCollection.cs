@@ -13,7 +13,7 @@ namespace CYLATRO.WMS.MobileApp.Model
     public class ObservableRangeCollection<T> : ObservableCollection<T>
     {
         /// <summary>
-        /// Adds the items; Add reports them in one Add notification, Reset in one Reset.
+        /// Adds the items and reports them in one Add notification.
         /// </summary>
         public void AddRange(IEnumerable<T> collection, NotifyCollectionChangedAction notificationMode = NotifyCollectionChangedAction.Add)
         {
@@ -30,44 +30,20 @@ namespace CYLATRO.WMS.MobileApp.Model
                 Items.Add(item);
             }
 
-            if (notificationMode == NotifyCollectionChangedAction.Reset)
-            {
-                RaiseReset();
-                return;
-            }
-
             OnPropertyChanged(new PropertyChangedEventArgs(nameof(Count)));
             OnPropertyChanged(new PropertyChangedEventArgs("Item[]"));
             OnCollectionChanged(new NotifyCollectionChangedEventArgs(NotifyCollectionChangedAction.Add, added, startIndex));
         }
 
         /// <summary>
-        /// Removes the items; Remove reports each removed item, Reset sends one Reset.
+        /// Removes the items and reports each removed item.
         /// </summary>
-        public void RemoveRange(IEnumerable<T> collection, NotifyCollectionChangedAction notificationMode = NotifyCollectionChangedAction.Reset)
+        public void RemoveRange(IEnumerable<T> collection, NotifyCollectionChangedAction notificationMode = NotifyCollectionChangedAction.Remove)
         {
             CheckReentrancy();
-            var toRemove = collection.ToList();
-
-            if (notificationMode == NotifyCollectionChangedAction.Remove)
+            foreach (var item in collection.ToList())
             {
-                foreach (var item in toRemove)
-                {
-                    Remove(item);
-                }
-
-                return;
-            }
-
-            bool changed = false;
-            foreach (var item in toRemove)
-            {
-                changed |= Items.Remove(item);
-            }
-
-            if (changed)
-            {
-                RaiseReset();
+                Remove(item);
             }
         }
 
@@ -80,21 +56,12 @@ namespace CYLATRO.WMS.MobileApp.Model
         }
 
         /// <summary>
-        /// Replaces the whole content. With reset the change is reported as one Reset; without it
-        /// the clearing is reported first and the new items follow in one Add notification.
+        /// Replaces the whole content and reports the change as one Reset.
         /// </summary>
         public void ReplaceRange(IEnumerable<T> collection, bool reset)
         {
             CheckReentrancy();
             var newItems = collection.ToList();
-
-            if (!reset)
-            {
-                Clear();
-                AddRange(newItems, NotifyCollectionChangedAction.Add);
-                return;
-            }
-
             Items.Clear();
             foreach (var item in newItems)
             {
