@@ -32,8 +32,6 @@ namespace CYLATRO.Data.Contracts.TransferObjects.WMS.Mobile.WarenLagerPlatz
 
     public class MobileWarenLagerPlatzVorschlagDto : MobileWarenLagerPlatzDto
     {
-        public int AnzahlArtikel { get; set; }
-
         public double AnzahlGesammt { get; set; }
 
         public bool IsPlatzWoArtikelLag { get; set; }

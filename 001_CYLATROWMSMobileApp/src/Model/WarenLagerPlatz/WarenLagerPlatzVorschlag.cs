@@ -8,8 +8,6 @@ namespace CYLATRO.WMS.MobileApp.Model.WarenLagerPlatz
     {
         #region Properties
 
-        public int AnzahlArtikel { get; set; }
-
         public double AnzahlGesammt { get; set; }
 
         public bool IsPlatzWoArtikelLag { get; set; }
