@@ -40,13 +40,6 @@ namespace CYLATRO.WMS.MobileApp.Xamarin.Android
 
         public void OnInit(OperationResult status)
         {
-            if (status != OperationResult.Success)
-            {
-                // A failed engine is started again by the next text.
-                textToSpeech = null;
-                return;
-            }
-
             isInitialized = true;
             textToSpeech.SetLanguage(Java.Util.Locale.Default);
 
