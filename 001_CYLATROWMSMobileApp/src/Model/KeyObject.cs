@@ -1,7 +1,8 @@
 namespace CYLATRO.WMS.MobileApp.Model
 {
     /// <summary>
-    /// Model object identified by its database key; objects with the same key are equal.
+    /// Model object identified by its database key; objects with the same key are equal. An object
+    /// without a key (0) is equal only to itself.
     /// </summary>
     public class KeyObject : ObservableObject
     {
@@ -18,7 +19,7 @@ namespace CYLATRO.WMS.MobileApp.Model
 
         public override bool Equals(object obj)
         {
-            return obj is KeyObject other && other.Key == Key;
+            return obj is KeyObject other && other.Key == Key && (Key != 0 || ReferenceEquals(this, other));
         }
 
         public override int GetHashCode()

@@ -113,6 +113,20 @@ namespace CYLATRO.WMS.MobileApp.Model.Artikel
             IsLagerArtikel = other.IsLagerArtikel;
         }
 
+        /// <summary>
+        /// An article without a key is not resolved yet and is known by its number as entered.
+        /// </summary>
+        public override bool Equals(object obj)
+        {
+            return Key == 0 && obj is Artikel other && other.Key == 0 ? Nummer == other.Nummer : base.Equals(obj);
+        }
+
+        public override int GetHashCode()
+        {
+            // The key's hash, which equal articles share (0 for all unresolved ones).
+            return base.GetHashCode();
+        }
+
         #endregion Methods
     }
 }
