@@ -155,7 +155,6 @@ namespace CYLATRO.WMS.MobileApp.Domain.Inventur
                 if (SelectedArtikel != null)
                 {
                     AllChangesSaved = false;
-                    ArtikelList.Remove(SelectedArtikel);
 
                     // Deleting an error group's reference entry also removes all of its candidate
                     // rows from the list.
@@ -179,6 +178,9 @@ namespace CYLATRO.WMS.MobileApp.Domain.Inventur
                         }
                     }
 
+                    // Removed last: taking the row off the list clears the selection through the
+                    // list's binding.
+                    ArtikelList.Remove(SelectedArtikel);
                     SelectedArtikel = null;
                 }
             }
