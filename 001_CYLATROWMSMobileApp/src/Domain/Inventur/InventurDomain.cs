@@ -443,10 +443,10 @@ namespace CYLATRO.WMS.MobileApp.Domain.Inventur
                     // the server returned, so the toast names the bin that was just counted.
                     var counttedLagerPlatzName = inventurDaten.WarenLagerPlatzName;
                     // The toast shows the sum of MengeAktuell from the server's reply, and falls
-                    // back to CountedArtikel only when the reply has no list. Example: entries of
-                    // 3 and 4.5 give 7.5. CountedArtikel is reset afterwards whichever value was
-                    // shown.
-                    var countedArtikel = actInventurDaten.GezaehlteArtikelAufPlatz?.Sum(a => a.MengeAktuell) ?? CountedArtikel;
+                    // back to CountedArtikel when the reply lists no articles (the server
+                    // provider's maps give an empty list for none). Example: entries of 3 and 4.5
+                    // give 7.5. CountedArtikel is reset afterwards whichever value was shown.
+                    var countedArtikel = actInventurDaten.GezaehlteArtikelAufPlatz?.Count > 0 ? actInventurDaten.GezaehlteArtikelAufPlatz.Sum(a => a.MengeAktuell) : CountedArtikel;
                     CountedArtikel = 0;
                     inventurDaten.WarenLagerPlatzKey = actInventurDaten.WarenLagerPlatzKey;
                     inventurDaten.WarenLagerPlatzName = actInventurDaten.WarenLagerPlatzName;
