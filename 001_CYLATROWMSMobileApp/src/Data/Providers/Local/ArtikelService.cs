@@ -40,7 +40,7 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
         {
             return await DelayedTask(cancellationToken, () =>
             {
-                List<Artikel> result = DataProvider.FindArtikelByArtikelSpeicher(searchKeyWord);
+                List<Artikel> result = DataProvider.FindArtikelByArtikelSpeicher(searchKeyWord, true).Skip(start).Take(length).ToList();
                 CheckResult(result);
                 return result;
             });

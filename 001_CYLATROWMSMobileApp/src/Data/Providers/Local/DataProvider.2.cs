@@ -23,12 +23,13 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
         /// Finds all articles and gebinde that matches artikelspeicher
         /// </summary>
         /// <param name="artikelSpeicher">The Number, barcode or article name to search for</param>
+        /// <param name="unscharfeSuche">Also finds articles that contain it (see ArtikelMatchesKeyword)</param>
         /// <returns>A list of <see cref="Artikel"/> that match the given parameter</returns>
-        public List<Artikel> FindArtikelByArtikelSpeicher(string artikelSpeicher)
+        public List<Artikel> FindArtikelByArtikelSpeicher(string artikelSpeicher, bool unscharfeSuche = false)
         {
             // Each match is returned as a new Artikel filled from the stored one by
             // AssignValuesFrom, rather than the list entry itself.
-            var resultList = this.ArtikelList.Where(a => this.ArtikelMatchesKeyword(a, artikelSpeicher)).Select(a => { var artikel = new Artikel(); artikel.AssignValuesFrom(a); return artikel; }).ToList();
+            var resultList = this.ArtikelList.Where(a => this.ArtikelMatchesKeyword(a, artikelSpeicher, unscharfeSuche)).Select(a => { var artikel = new Artikel(); artikel.AssignValuesFrom(a); return artikel; }).ToList();
             // A gebinde is found only by an exact barcode match. It yields its single article with
             // the gebinde's Faktor, so an article matched directly and through a gebinde appears
             // once for each match.
@@ -61,10 +62,10 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
                 return true;
             }
 
-            // A partial name match needs unscharfeSuche and more than 3 characters: "milk"
-            // searches, "mil" does not. The null check above has already returned, so Length is
-            // safe here.
-            if (unscharfeSuche && keyword.Length > 3 && a.Name.ToLower().Contains(keyword.ToLower()))
+            // A partial match of number, name or barcode needs unscharfeSuche and more than 3
+            // characters: "milk" searches, "mil" does not. The null check above has already
+            // returned, so Length is safe here.
+            if (unscharfeSuche && keyword.Length > 3 && new[] { a.Nummer, a.Name, a.Barcode }.Any(t => t?.ToLower().Contains(keyword.ToLower()) == true))
             {
                 return true;
             }

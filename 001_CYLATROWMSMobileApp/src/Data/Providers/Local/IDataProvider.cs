@@ -74,7 +74,7 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
         void FuelleBox(PicklisteForFake pickliste, BoxenFuellenArtikelInfo artikelInfo);
         BoxenFuellenDaten GetBoxenFuellenDaten(PicklisteForFake pickliste);
 
-        List<Artikel> FindArtikelByArtikelSpeicher(string artikelSpeicher);
+        List<Artikel> FindArtikelByArtikelSpeicher(string artikelSpeicher, bool unscharfeSuche = false);
         /// <summary>
         /// By default both unscharfeSuche and includeGebinde are off, so matching is exact and
         /// packaging units are ignored.
