@@ -24,6 +24,14 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
         {
             return DelayedTask(cancellationToken, () =>
             {
+                // The place is looked up first, so an unknown one is reported as not found while
+                // the old assignment stays.
+                var lagerPlatz = DataProvider.Lagerplaetze.FirstOrDefault(l => l.Name == vorgabe.LagerPlatzName);
+                if (!string.IsNullOrEmpty(vorgabe.LagerPlatzName))
+                {
+                    CheckResult(lagerPlatz);
+                }
+
                 foreach (var item in DataProvider.Lagerplaetze)
                 {
                     foreach (var art in item.VorgabeArtikel)
@@ -46,7 +54,7 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
                 // old assignment.
                 if (!string.IsNullOrEmpty(vorgabe.LagerPlatzName))
                 {
-                    DataProvider.Lagerplaetze.First(l => l.Name == vorgabe.LagerPlatzName).VorgabeArtikel.Add(newArt);
+                    lagerPlatz.VorgabeArtikel.Add(newArt);
                 }
                 else if (vorgabe.LagerBereich != null && vorgabe.LagerBereich.Key != 0)
                 {
