@@ -152,7 +152,7 @@ namespace CYLATRO.WMS.MobileApp.ViewModel.Info.Pages
                 {
                     // Results of one search type do not fit another, so switching the type empties
                     // the list.
-                    ArtikelListViewModel.Items.Clear();
+                    ArtikelListViewModel.SetItems(new System.Collections.Generic.List<ArtikelPreviewModel<Artikel>>());
                 }
             }
         }
