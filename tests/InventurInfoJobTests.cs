@@ -23,7 +23,13 @@ namespace CYLATRO.WMS.MobileApp.Tests
             See("Artikel auf 12.01.01 zählen.");
             host.Scan("123456705119");
             host.Scan("123456705119");
-            See("- 2 x 123456705119");
+            host.Scan("4711XYZ");
+            See("- 1 x 4711XYZ");
+            Assert.Contains("- 2 x 123456705119", host.Screen());
+            Assert.True(host.Tap("4711XYZ"));
+            Assert.True(host.Tap("Löschen"));
+            See("[Fertig (2 von 0)]");
+            Assert.DoesNotContain("4711XYZ", host.Screen());
 
             Assert.True(host.Tap("Fertig (2 von 0)"));
             See("-- alert: Inventur gezählt");
@@ -119,10 +125,13 @@ namespace CYLATRO.WMS.MobileApp.Tests
         }
 
         [Fact]
-        public void InfoShowsTheScannedArticleAndOneOfItsPlaces()
+        public void InfoFindsAnArticleByPartOfItsNameAndShowsOneOfItsPlaces()
         {
             StartJob("admin", "Info", "[SearchPage]");
-            host.Scan("737052895956");
+            Assert.True(host.Tap("Enthält"));
+            Assert.True(host.Type("SearchKeyWordEntry", "Lacoste"));
+            See("- Lacoste pour Femme SET");
+            Assert.True(host.Tap("Lacoste L.12.12."));
             See("- Artikelname | Lacoste L.12.12. White Eau de Toilette 50 ml");
             Assert.Contains("[ArtikelPage]", host.Screen());
 
