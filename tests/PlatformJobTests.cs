@@ -145,10 +145,13 @@ namespace CYLATRO.WMS.MobileApp.Tests
         public void PairedBluetoothScannerSendsBarcodesToTheCurrentPage()
         {
             StartAndLogIn("admin");
-            host.Pair("00:11:22:33:44:55", "Handscanner");
             host.Menu();
             Assert.True(host.Tap("Einstellungen"));
             Assert.True(host.Tap("Bluetooth"));
+            See("Keine gekoppelten Geräte gefunden.");
+            host.Pair("00:11:22:33:44:55", "Handscanner");
+            See("- Handscanner");
+            Assert.DoesNotContain("Keine gekoppelten Geräte gefunden.", host.Screen());
             Assert.True(host.Tap("Handscanner"));
             Assert.True(host.Tap("Verbinden"));
             Assert.True(host.WaitFor("- Handscanner | Verbunden"));

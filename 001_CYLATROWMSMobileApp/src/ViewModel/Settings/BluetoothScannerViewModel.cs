@@ -30,6 +30,7 @@ namespace CYLATRO.WMS.MobileApp.ViewModel.Settings
             : base(parameters)
         {
             BoundedDeviceList = new ObservableCollection<BluetoothBoundedDeviceViewModel>();
+            BoundedDeviceList.CollectionChanged += (sender, e) => OnPropertyChanged(nameof(BoundedDeviceListIsEmpty));
 
             this.bluetoothService = bluetoothService ?? throw new ArgumentNullException(nameof(bluetoothService));
             this.bluetoothService.PropertyChanged += BluetoothService_PropertyChanged;
