@@ -117,6 +117,14 @@ namespace CYLATRO.WMS.MobileApp.Tests
             Assert.Contains("[SelectLagerPlatzPage]", host.Screen());
             Assert.True(host.Tap("Weiter"));
             Assert.True(host.WaitFor("1 x Crosstrainer"));
+
+            // place 19 holds the MHD article as 1, 1 and 7 units: the chosen date's row goes down
+            host.Back();
+            Assert.True(host.Type("Lagerplatz", "19"));
+            Assert.True(host.WaitFor("7 x MHD"));
+            Assert.True(host.Tap("7 x MHD"));
+            Assert.True(host.Tap("OK"));
+            Assert.True(host.WaitFor("toast: 01039922-0001 von 19 abgebucht, Bestand: 6."));
             Assert.Empty(host.Crashes);
         }
 
