@@ -56,7 +56,7 @@ namespace CYLATRO.WMS.MobileApp.Tests
 
         /// <summary>
         /// A receipt without an order creates a new order for the supplier, which is then completed in part
-        /// and offered again.
+        /// and offered again, then completed in full and no longer offered.
         /// </summary>
         [Fact]
         public void FreierWareneingangBooksANewOrderAndOffersItAgain()
@@ -86,6 +86,17 @@ namespace CYLATRO.WMS.MobileApp.Tests
             Assert.True(host.Tap("Weiter"));
             Assert.True(host.WaitFor("-- action sheet: Bestellung wählen"));
             Assert.Contains("[BE", host.Screen());
+
+            // completed in full, it is no longer offered
+            Assert.True(host.Tap("BE2"));
+            Assert.True(host.WaitFor("abschließen]"));
+            Assert.True(host.Tap("abschließen"));
+            Assert.True(host.Tap("Komplett"));
+            Assert.True(host.WaitFor("abgeschlossen."));
+            Assert.True(host.Tap("Alpenblick Sporthandel"));
+            Assert.True(host.Tap("Weiter"));
+            Assert.True(host.WaitFor("[SelectArtikelPage]"));
+            Assert.DoesNotContain("Bestellung wählen", host.Screen());
             Assert.Empty(host.Crashes);
         }
 

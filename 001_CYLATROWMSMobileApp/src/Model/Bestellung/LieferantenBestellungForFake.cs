@@ -19,6 +19,11 @@ namespace CYLATRO.WMS.MobileApp.Model.Bestellung
             set => artikel = value;
         }
 
+        /// <summary>
+        /// Set when the order is completed; it is then no longer offered as open.
+        /// </summary>
+        public bool IsAbgeschlossen { get; set; }
+
         #endregion Properties
     }
 }

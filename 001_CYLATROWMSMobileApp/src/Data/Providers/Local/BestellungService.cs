@@ -56,18 +56,19 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
         {
             return DelayedTask<Task>(cancellationToken, () =>
             {
+                DataProvider.LieferantenBestellungen.First(b => b.Key == bestellungKey).IsAbgeschlossen = true;
                 return null;
             });
         }
         /// <summary>
-        /// Gibt die heute erstellten Lieferantenbestellungen eines Lieferanten zurück
+        /// Gibt die heute erstellten, nicht abgeschlossenen Lieferantenbestellungen eines Lieferanten zurück
         /// </summary>
         public Task<List<LieferantenBestellung>> FindOffeneBestellungen(CancellationToken cancellationToken, int lieferantKey)
         {
             return DelayedTask(cancellationToken, () =>
             {
-                // Every order created today matches, whatever its time of day.
-                var result = DataProvider.LieferantenBestellungen.Where(b => b.LieferantenKey == lieferantKey && b.Erstellt.Date == System.DateTime.Today).Select(b => (LieferantenBestellung)b).ToList();
+                // Every order created today and not completed matches, whatever its time of day.
+                var result = DataProvider.LieferantenBestellungen.Where(b => b.LieferantenKey == lieferantKey && b.Erstellt.Date == System.DateTime.Today && !b.IsAbgeschlossen).Select(b => (LieferantenBestellung)b).ToList();
                 CheckResult(result);
                 return result;
             });
