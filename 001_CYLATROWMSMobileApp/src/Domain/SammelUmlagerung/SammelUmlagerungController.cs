@@ -25,6 +25,7 @@ namespace CYLATRO.WMS.MobileApp.Domain.SammelUmlagerung
         /// can return to that page and not to the source bin page.
         /// </summary>
         private Guid selectArtikelForZielPlatzPageId;
+        private SelectArtikelForZielPlatzViewModel selectArtikelForZielPlatzViewModel;
         /// <summary>
         /// Kept so the controller can detach from its lookup request later, and to read the lookup
         /// result.
@@ -248,6 +249,7 @@ namespace CYLATRO.WMS.MobileApp.Domain.SammelUmlagerung
                 // false: only articles were moved, so the flow returns to the article selection
                 // for the same target step.
                 CurrentSammelUmlagerung.ResetAfterUmlagerungAufZielPlatz(false);
+                selectArtikelForZielPlatzViewModel.Reset();
                 NavigationService.GoBackTo(selectArtikelForZielPlatzPageId);
             }
             else
@@ -417,8 +419,8 @@ namespace CYLATRO.WMS.MobileApp.Domain.SammelUmlagerung
 
         private void NavigateToSelectArtikelForZielPlatz()
         {
-            var viewModel = ViewModelFactory.CreateViewModel<SelectArtikelForZielPlatzViewModel>(CurrentSammelUmlagerung);
-            selectArtikelForZielPlatzPageId = NavigateTo("SammelUmlagerung.SelectArtikelForZielPlatz", viewModel);
+            selectArtikelForZielPlatzViewModel = ViewModelFactory.CreateViewModel<SelectArtikelForZielPlatzViewModel>(CurrentSammelUmlagerung);
+            selectArtikelForZielPlatzPageId = NavigateTo("SammelUmlagerung.SelectArtikelForZielPlatz", selectArtikelForZielPlatzViewModel);
         }
 
         private void NavigateToSelectLager()
