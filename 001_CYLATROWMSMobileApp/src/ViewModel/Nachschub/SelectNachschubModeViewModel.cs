@@ -52,6 +52,7 @@ namespace CYLATRO.WMS.MobileApp.ViewModel.Nachschub
                 // mode does nothing.
                 if (Set(ref mode, value, false, nameof(Mode)))
                 {
+                    OnPropertyChanged(nameof(ModeIndex));
                     OnPropertyChanged(nameof(IsModeKonfiguriert));
                     OnPropertyChanged(nameof(IsModeFrei));
                     ActiveSubViewModel = value == NachschubSelectArtikelMode.Konfiguriert
