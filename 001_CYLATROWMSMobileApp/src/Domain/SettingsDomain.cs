@@ -122,8 +122,9 @@ namespace CYLATRO.WMS.MobileApp.Domain
         public void SelectMobileServerInList(CYLATRO.WMS.MobileApp.Model.MobileServer mobileServer)
         {
             // Must be assigned before the event fires, because the handler opens the edit page,
-            // which reads this property.
-            MobileServerInProcess = mobileServer;
+            // which reads this property. The page edits a copy, which replaces the list's entry
+            // (same Identifier) only when saved.
+            MobileServerInProcess = mobileServer.Copy();
             OnMobileServerInListSelected?.Invoke(mobileServer);
 
         }

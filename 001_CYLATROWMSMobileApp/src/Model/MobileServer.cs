@@ -33,5 +33,10 @@ namespace CYLATRO.WMS.MobileApp.Model
         public string LastLoginUserAuthId { get; set; }
 
         #endregion Properties
+
+        /// <summary>
+        /// A copy with the same values and Identifier, to be edited apart from the stored entry.
+        /// </summary>
+        public MobileServer Copy() => (MobileServer)MemberwiseClone();
     }
 }
