@@ -199,19 +199,14 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
         
 		/// <summary>
 		/// Assumes the bin and the article exist, since First throws otherwise. The row is the
-		/// one with the booking's batch and best-before date; without one it throws as PickArtikel
-		/// does. The returned MengeAktuell is read after the removal.
+		/// one with the booking's batch and best-before date, as in PickArtikel. The returned
+		/// MengeAktuell is read after the removal.
 		/// </summary>
 		public WarenBuchungSuccessfull PerformMinusbuchung(int lagerPlatzKey, SingleWarenBuchung warenBuchung)
 		{
 			WarenLagerPlatzForFake lagerPlatz = this.lagerplaetze.First(l => l.Key.Equals(lagerPlatzKey));
 			var artikelInfo = warenBuchung.ArtikelInfo;
 			ArtikelAufWarenLagerPlatzItemForFake artikel = this.GetArtikelAufWarenLagerPlatz(lagerPlatz, this.artikelList.First(a => a.Key.Equals(artikelInfo.Key)), artikelInfo.Charge, artikelInfo.Mhd);
-			if (artikel == null)
-			{
-				throw new DataProviderException("Artikel auf Lagerplatz nicht gefunden!");
-			}
-
 			lagerPlatz.RemoveArtikel(artikel, artikelInfo.Menge, true);
 			return new WarenBuchungSuccessfull
 			{
