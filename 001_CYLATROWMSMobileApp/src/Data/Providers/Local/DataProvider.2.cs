@@ -102,6 +102,14 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
             tmp.AssignBoxenTauschenValuesFrom(toBox);
             toBox.AssignBoxenTauschenValuesFrom(fromBox);
             fromBox.AssignBoxenTauschenValuesFrom(tmp);
+            // The list positions follow their orders into the other box.
+            foreach (var position in this.picklisten.SelectMany(p => p.Positionen).Where(p => p.BoxPlatzKey == fromBox.Key || p.BoxPlatzKey == toBox.Key))
+            {
+                var box = position.BoxPlatzKey == fromBox.Key ? toBox : fromBox;
+                position.BoxPlatzKey = box.Key;
+                position.BoxPlatzName = box.Name;
+            }
+
             return new BoxenTauschenActionResult(
                     new BoxenTauschenResult
                     {
