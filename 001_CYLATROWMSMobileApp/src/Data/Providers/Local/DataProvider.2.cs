@@ -175,7 +175,8 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
             var artikel = defaultPickwagen.Artikel.FirstOrDefault(a => a.Key == position.Artikel.Key && a.ChargeNummer == artikelInfo.Charge && a.Mhd.Equals(artikelInfo.Mhd) && a.MengeAktuell > 0);
             // The amount returned by RemoveArtikel is booked into the box, not artikelInfo.Menge.
             var removedMenge = defaultPickwagen.RemoveArtikel(artikel, artikelInfo.Menge);
-            var platzArtikel = defaultBoxenPlatz.GetBox(position.BoxPlatzKey).GetOrCreateArtikel(position.Artikel, artikelInfo.Charge, artikelInfo.Mhd);
+            // The box comes with the request, since a swap may have given the order another box.
+            var platzArtikel = defaultBoxenPlatz.GetBox(artikelInfo.BoxPlatzKey).GetOrCreateArtikel(position.Artikel, artikelInfo.Charge, artikelInfo.Mhd);
             // The box row takes its order key from the cart row it was filled from.
             platzArtikel.BestellungKey = artikel.BestellungKey;
             platzArtikel.MengeAktuell += removedMenge;
