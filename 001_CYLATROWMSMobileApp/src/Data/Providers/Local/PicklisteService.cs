@@ -81,7 +81,7 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
 		{
 			return DelayedTask(cancellationToken, () =>
 			{
-				PicklisteForFake pickliste = DataProvider.Picklisten.FirstOrDefault(p => p.Key.ToString().Equals(idOrNumber));
+				PicklisteForFake pickliste = DataProvider.Picklisten.FirstOrDefault(p => p.Key.ToString().Equals(idOrNumber) && IsBoxenFuellenPickliste(p));
 				CheckResult(pickliste);
 
 				return DataProvider.GetBoxenFuellenDaten(pickliste);
@@ -214,8 +214,7 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
 
 				foreach (PicklisteForFake pickliste in DataProvider.Picklisten)
 				{
-					// Only fully picked lists with EinArtikelPickliste 0 have boxes to finish.
-					if (pickliste.Status == PicklistenStatus.Gepickt && pickliste.EinArtikelPickliste == 0)
+					if (IsBoxenFuellenPickliste(pickliste))
 					{
 						result.Add(pickliste);
 					}
@@ -356,6 +355,15 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
 		{
 			// Always reports success and changes no data.
 			return DelayedTask(cancellationToken, () => true);
+		}
+
+		/// <summary>
+		/// Only fully picked lists with EinArtikelPickliste 0 that went onto the default pickwagen,
+		/// not onto a pick cart, have boxes to finish.
+		/// </summary>
+		private static bool IsBoxenFuellenPickliste(PicklisteForFake pickliste)
+		{
+			return pickliste.Status == PicklistenStatus.Gepickt && pickliste.EinArtikelPickliste == 0 && pickliste.Kommissionierwagen == null;
 		}
 
 		private PickDaten GetDatenWithNextPick(PicklisteForFake pickliste,
