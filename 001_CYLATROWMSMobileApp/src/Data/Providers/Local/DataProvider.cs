@@ -376,18 +376,19 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
 		}
 
 		/// <summary>
-		/// Only the templates "Zone10-Parfum" and "Boxen" build a list. For any other name,
-		/// pickliste stays null and that null is passed to AddPickliste.
+		/// With an order (auftrag) every template builds a list of that order; without one, only
+		/// the templates "Zone10-Parfum" and "Boxen" build a list. For any other name, pickliste
+		/// stays null and that null is passed to AddPickliste.
 		/// </summary>
-		public PicklisteForFake CreatePickliste(int picklistenVorlageId, int kommissionierwagenId = 0)
+		public PicklisteForFake CreatePickliste(int picklistenVorlageId, int kommissionierwagenId = 0, int auftrag = 0)
 		{
 			var vorlage = this.PicklistenVorlagen.First(v => v.Key == picklistenVorlageId);
 			PicklisteForFake pickliste = null;
-			if (vorlage.Name == "Zone10-Parfum")
+			if (vorlage.Name == "Zone10-Parfum" || auftrag > 0)
 			{
 				pickliste = this.PicklisteFromVorlage(vorlage.Name);
 				pickliste.Zeitstempel = new DateTime(2017, 10, 28, 14, 3, 39);
-				this.AddBestellungToPickliste(pickliste, "AU201003245");
+				this.AddBestellungToPickliste(pickliste, auftrag > 0 ? this.bestellungen.First(b => b.Key == auftrag).BestellNr : "AU201003245");
 				this.AddPickliste(pickliste);
 			}
 			else if (vorlage.Name == "Boxen")

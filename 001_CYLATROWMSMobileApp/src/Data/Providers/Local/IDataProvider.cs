@@ -66,9 +66,10 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
         PickDaten PickDatenWithNextPick(PicklisteForFake pickliste);
         PicklistenVorlage GetPicklistenVorlagenAnzahl(int picklistenVorlageId);
         /// <summary>
-        /// A kommissionierwagenId of 0 is the default and means no picking cart was passed.
+        /// A kommissionierwagenId of 0 is the default and means no picking cart was passed; an
+        /// auftrag of 0 means no order was passed.
         /// </summary>
-        PicklisteForFake CreatePickliste(int picklistenVorlageId, int kommissionierwagenId = 0);
+        PicklisteForFake CreatePickliste(int picklistenVorlageId, int kommissionierwagenId = 0, int auftrag = 0);
         List<ArtikelInventur> GetGezaehlteArtikelAufPlatz(InventurForFake inventur, WarenLagerPlatzForFake warenLagerPlatz);
 
         void FuelleBox(PicklisteForFake pickliste, BoxenFuellenArtikelInfo artikelInfo);

@@ -9,6 +9,7 @@ using CYLATRO.WMS.MobileApp.Data.Providers;
 using CYLATRO.WMS.MobileApp.Data.Providers.Server;
 using CYLATRO.WMS.MobileApp.Localization;
 using CYLATRO.WMS.MobileApp.Model.Artikel;
+using CYLATRO.WMS.MobileApp.Model.Bestellung;
 using CYLATRO.WMS.MobileApp.Model.BoxPlatz;
 using CYLATRO.WMS.MobileApp.Model.Picklisten;
 using CYLATRO.WMS.MobileApp.Model.Result;
@@ -33,8 +34,10 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
 		{
 			return DelayedTask(cancellationToken, () =>
 			{
-				// Matches the key's string form only, so "42" finds key 42 but "042" does not.
-				PicklisteForFake pickliste = DataProvider.Picklisten.FirstOrDefault(p => p.Key.ToString().Equals(idOrNumber));
+				// Matches the key's string form, so "42" finds key 42 but "042" does not, or the
+				// number of an order on an open list.
+				PicklisteForFake pickliste = DataProvider.Picklisten.FirstOrDefault(p => p.Key.ToString().Equals(idOrNumber)
+					|| p.Status < PicklistenStatus.Gepickt && p.Positionen.Any(pos => pos.Bestellung.BestellNr == idOrNumber));
 				CheckResult(pickliste);
 
 				return DataProvider.PickDatenWithNextPick(pickliste);
@@ -233,12 +236,18 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
 				// Rolling picking wants templates with EinArtikelPickliste 0, otherwise 1. Results
 				// come in QuickSlot order.
 				int einArtikel = rollendeKommissionierung ? 0 : 1;
+				// With an order number only templates whose areas hold every position of that order
+				// on one place are taken, and they carry the order; an unknown number takes none.
+				BestellungForFake bestellung = DataProvider.Bestellungen.FirstOrDefault(b => b.BestellNr == bestellNumber);
 
 				List<PicklistenVorlage> list = new List<PicklistenVorlage>();
 				foreach (PicklistenVorlageForFake vorlage in DataProvider.PicklistenVorlagen.OrderBy(v => v.QuickSlot))
 				{
-					if (vorlage.EinArtikelPickliste == einArtikel)
+					if (vorlage.EinArtikelPickliste == einArtikel && (bestellNumber == null || bestellung != null
+						&& bestellung.Positionen.All(pos => vorlage.LagerBereiche.Any(b => b.LagerPlaetze.Any(l =>
+							l.Artikel.Where(a => a.Key == pos.Artikel.Key).Sum(a => a.MengeAktuell) >= pos.Menge)))))
 					{
+						vorlage.AuftragKey = bestellung?.Key ?? 0;
 						list.Add(vorlage);
 					}
 				}
@@ -258,7 +267,7 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
 		{
 			return DelayedTask(cancellationToken, () =>
 			{
-				PicklisteForFake pickliste = DataProvider.CreatePickliste(picklistenVorlageId, 0);
+				PicklisteForFake pickliste = DataProvider.CreatePickliste(picklistenVorlageId, 0, auftrag);
 				CheckResult(pickliste);
 
 				return DataProvider.PickDatenWithNextPick(pickliste);
