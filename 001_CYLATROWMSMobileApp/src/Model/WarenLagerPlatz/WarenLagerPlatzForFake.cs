@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using CYLATRO.WMS.MobileApp.Model.Artikel;
+using CYLATRO.WMS.MobileApp.Model.Bestellung;
 using CYLATRO.WMS.MobileApp.Model.BoxPlatz;
 
 namespace CYLATRO.WMS.MobileApp.Model.WarenLagerPlatz
@@ -72,12 +73,12 @@ namespace CYLATRO.WMS.MobileApp.Model.WarenLagerPlatz
         }
 
         /// <summary>
-        /// Returns the box already bound to the order, or else binds the first free box; returns
-        /// null when no box is free.
+        /// Returns the box already bound to the order, or else binds the first free box with the
+        /// order's quantity as its target quantity; returns null when no box is free.
         /// </summary>
-        public WarenLagerPlatzForFake GetBoxForBestellung(int bestellungKey)
+        public WarenLagerPlatzForFake GetBoxForBestellung(BestellungForFake bestellung)
         {
-            var result = Boxen.FirstOrDefault(b => b.BestellungKey == bestellungKey);
+            var result = Boxen.FirstOrDefault(b => b.BestellungKey == bestellung.Key);
 
             if (result == null)
             {
@@ -85,8 +86,9 @@ namespace CYLATRO.WMS.MobileApp.Model.WarenLagerPlatz
 
                 if (result != null)
                 {
-                    result.BestellungKey = bestellungKey;
+                    result.BestellungKey = bestellung.Key;
                     result.BoxPlatzStatus = BoxPlatzStatus.BestellungZugewiesen;
+                    result.SollMengeInBox = bestellung.GetMenge();
                 }
             }
 

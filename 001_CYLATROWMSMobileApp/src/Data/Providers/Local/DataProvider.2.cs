@@ -192,7 +192,7 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
                                                                              b.BoxPlatzStatus == BoxPlatzStatus.BestellungZugewiesen && b.MengeAktuell() > 0);
             foreach (var sourceBox in boxenWithBestellungAndMenge)
             {
-                var targetBox = defaultBoxenPlatz.GetBoxForBestellung(sourceBox.BestellungKey);
+                var targetBox = defaultBoxenPlatz.GetBoxForBestellung(this.bestellungen.First(b => b.Key == sourceBox.BestellungKey));
                 var boxZuordnung = new BoxPlatzUmlagern()
                 {
                     QuellBox = BoxPlatzFromLagerPlatz(sourceBox),

@@ -445,7 +445,7 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
 				// back onto the position, so the assignment persists for later calls.
 				if (position.BoxPlatzKey == 0)
 				{
-                    WarenLagerPlatzForFake box = this.defaultBoxenPlatz.GetBoxForBestellung(position.Bestellung.Key);
+                    WarenLagerPlatzForFake box = this.defaultBoxenPlatz.GetBoxForBestellung(position.Bestellung);
                     position.BoxPlatzKey = box.Key;
 					position.BoxPlatzName = box.Name;
 				}
