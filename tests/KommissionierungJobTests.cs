@@ -66,6 +66,13 @@ namespace CYLATRO.WMS.MobileApp.Tests
 
             Assert.True(host.WaitFor("Boxen getauscht: Inhalt von Box 1 und Box 3 tauschen."));
             Assert.Contains("Box 3 – Bestellung AU201003246 | Ist: 1, Soll: 5", host.Screen());
+
+            // The order's next pick goes into the box that now holds the order.
+            Assert.True(host.Tap("OK"));
+            host.Back();
+            See("[PickArtikelPage]");
+            host.Scan("123456703528");
+            See("3 × AR20160464-MHD in Box 3 legen und Box scannen.");
             Assert.Empty(host.Crashes);
         }
 
@@ -96,6 +103,12 @@ namespace CYLATRO.WMS.MobileApp.Tests
 
             Assert.True(host.WaitFor("-- alert: Kommissionierung beendet"));
             Assert.Contains("RoKo | 10 frei, 0 belegt", host.Screen());
+
+            // A list picked onto a cart is no list for Boxen füllen.
+            Assert.True(host.Tap("OK"));
+            OpenFromMenu("Boxen füllen");
+            See("6 - Boxen");
+            Assert.DoesNotContain("9 - Boxen", host.Screen());
             Assert.Empty(host.Crashes);
         }
 
@@ -103,6 +116,9 @@ namespace CYLATRO.WMS.MobileApp.Tests
         public void BoxenFuellenFillsTheBoxOfTheOrder()
         {
             StartJob("admin", "Boxen füllen", "[SelectPicklistePage]");
+            // An open list is none to fill, and binds no box.
+            host.Scan("4");
+            See("toast: Nicht gefunden.");
             Assert.True(host.Tap("3 - Boxen"));
             Assert.True(host.WaitFor("# 4 | Box 101 | Bestellung AU201003243 | 0"));
 
@@ -112,6 +128,15 @@ namespace CYLATRO.WMS.MobileApp.Tests
 
             Assert.True(host.WaitFor("# 3 | Box 101 | Bestellung AU201003243 | 1"));
             Assert.Contains("- 0 | Proteinriegel, Müsli, 4er Pack | 1", host.Screen());
+
+            // Another box swapped in takes the order, its content and the next article.
+            host.Scan("123456703519");
+            See("in die Box legen und Box scannen.");
+            host.Scan("103");
+            Assert.True(host.Tap("Tauschen"));
+            See("Box 101 wurde mit Box 103 getauscht.");
+            Assert.True(host.Tap("OK"));
+            See("# 2 | Box 103 | Bestellung AU201003243 | 2");
             Assert.Empty(host.Crashes);
         }
 
