@@ -103,6 +103,14 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
             tmp.AssignBoxenTauschenValuesFrom(toBox);
             toBox.AssignBoxenTauschenValuesFrom(fromBox);
             fromBox.AssignBoxenTauschenValuesFrom(tmp);
+            // The list positions follow their orders into the other box.
+            foreach (var position in this.picklisten.SelectMany(p => p.Positionen).Where(p => p.BoxPlatzKey == fromBox.Key || p.BoxPlatzKey == toBox.Key))
+            {
+                var box = position.BoxPlatzKey == fromBox.Key ? toBox : fromBox;
+                position.BoxPlatzKey = box.Key;
+                position.BoxPlatzName = box.Name;
+            }
+
             return new BoxenTauschenActionResult(
                     new BoxenTauschenResult
                     {
@@ -168,7 +176,8 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
             var artikel = defaultPickwagen.Artikel.FirstOrDefault(a => a.Key == position.Artikel.Key && a.ChargeNummer == artikelInfo.Charge && a.Mhd.Equals(artikelInfo.Mhd) && a.MengeAktuell > 0);
             // The amount returned by RemoveArtikel is booked into the box, not artikelInfo.Menge.
             var removedMenge = defaultPickwagen.RemoveArtikel(artikel, artikelInfo.Menge);
-            var platzArtikel = defaultBoxenPlatz.GetBox(position.BoxPlatzKey).GetOrCreateArtikel(position.Artikel, artikelInfo.Charge, artikelInfo.Mhd);
+            // The box comes with the request, since a swap may have given the order another box.
+            var platzArtikel = defaultBoxenPlatz.GetBox(artikelInfo.BoxPlatzKey).GetOrCreateArtikel(position.Artikel, artikelInfo.Charge, artikelInfo.Mhd);
             // The box row takes its order key from the cart row it was filled from.
             platzArtikel.BestellungKey = artikel.BestellungKey;
             platzArtikel.MengeAktuell += removedMenge;
@@ -184,7 +193,7 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
                                                                              b.BoxPlatzStatus == BoxPlatzStatus.BestellungZugewiesen && b.MengeAktuell() > 0);
             foreach (var sourceBox in boxenWithBestellungAndMenge)
             {
-                var targetBox = defaultBoxenPlatz.GetBoxForBestellung(sourceBox.BestellungKey);
+                var targetBox = defaultBoxenPlatz.GetBoxForBestellung(this.bestellungen.First(b => b.Key == sourceBox.BestellungKey));
                 var boxZuordnung = new BoxPlatzUmlagern()
                 {
                     QuellBox = BoxPlatzFromLagerPlatz(sourceBox),

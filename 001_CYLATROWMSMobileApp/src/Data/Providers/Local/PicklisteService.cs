@@ -9,6 +9,7 @@ using CYLATRO.WMS.MobileApp.Data.Providers;
 using CYLATRO.WMS.MobileApp.Data.Providers.Server;
 using CYLATRO.WMS.MobileApp.Localization;
 using CYLATRO.WMS.MobileApp.Model.Artikel;
+using CYLATRO.WMS.MobileApp.Model.Bestellung;
 using CYLATRO.WMS.MobileApp.Model.BoxPlatz;
 using CYLATRO.WMS.MobileApp.Model.Picklisten;
 using CYLATRO.WMS.MobileApp.Model.Result;
@@ -33,8 +34,10 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
 		{
 			return DelayedTask(cancellationToken, () =>
 			{
-				// Matches the key's string form only, so "42" finds key 42 but "042" does not.
-				PicklisteForFake pickliste = DataProvider.Picklisten.FirstOrDefault(p => p.Key.ToString().Equals(idOrNumber));
+				// Matches the key's string form, so "42" finds key 42 but "042" does not, or the
+				// number of an order on an open list.
+				PicklisteForFake pickliste = DataProvider.Picklisten.FirstOrDefault(p => p.Key.ToString().Equals(idOrNumber)
+					|| p.Status < PicklistenStatus.Gepickt && p.Positionen.Any(pos => pos.Bestellung.BestellNr == idOrNumber));
 				CheckResult(pickliste);
 
 				return DataProvider.PickDatenWithNextPick(pickliste);
@@ -81,7 +84,7 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
 		{
 			return DelayedTask(cancellationToken, () =>
 			{
-				PicklisteForFake pickliste = DataProvider.Picklisten.FirstOrDefault(p => p.Key.ToString().Equals(idOrNumber));
+				PicklisteForFake pickliste = DataProvider.Picklisten.FirstOrDefault(p => p.Key.ToString().Equals(idOrNumber) && IsBoxenFuellenPickliste(p));
 				CheckResult(pickliste);
 
 				return DataProvider.GetBoxenFuellenDaten(pickliste);
@@ -214,8 +217,7 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
 
 				foreach (PicklisteForFake pickliste in DataProvider.Picklisten)
 				{
-					// Only fully picked lists with EinArtikelPickliste 0 have boxes to finish.
-					if (pickliste.Status == PicklistenStatus.Gepickt && pickliste.EinArtikelPickliste == 0)
+					if (IsBoxenFuellenPickliste(pickliste))
 					{
 						result.Add(pickliste);
 					}
@@ -234,12 +236,18 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
 				// Rolling picking wants templates with EinArtikelPickliste 0, otherwise 1. Results
 				// come in QuickSlot order.
 				int einArtikel = rollendeKommissionierung ? 0 : 1;
+				// With an order number only templates whose areas hold every position of that order
+				// on one place are taken, and they carry the order; an unknown number takes none.
+				BestellungForFake bestellung = DataProvider.Bestellungen.FirstOrDefault(b => b.BestellNr == bestellNumber);
 
 				List<PicklistenVorlage> list = new List<PicklistenVorlage>();
 				foreach (PicklistenVorlageForFake vorlage in DataProvider.PicklistenVorlagen.OrderBy(v => v.QuickSlot))
 				{
-					if (vorlage.EinArtikelPickliste == einArtikel)
+					if (vorlage.EinArtikelPickliste == einArtikel && (bestellNumber == null || bestellung != null
+						&& bestellung.Positionen.All(pos => vorlage.LagerBereiche.Any(b => b.LagerPlaetze.Any(l =>
+							l.Artikel.Where(a => a.Key == pos.Artikel.Key).Sum(a => a.MengeAktuell) >= pos.Menge)))))
 					{
+						vorlage.AuftragKey = bestellung?.Key ?? 0;
 						list.Add(vorlage);
 					}
 				}
@@ -259,7 +267,7 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
 		{
 			return DelayedTask(cancellationToken, () =>
 			{
-				PicklisteForFake pickliste = DataProvider.CreatePickliste(picklistenVorlageId, 0);
+				PicklisteForFake pickliste = DataProvider.CreatePickliste(picklistenVorlageId, 0, auftrag);
 				CheckResult(pickliste);
 
 				return DataProvider.PickDatenWithNextPick(pickliste);
@@ -356,6 +364,15 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
 		{
 			// Always reports success and changes no data.
 			return DelayedTask(cancellationToken, () => true);
+		}
+
+		/// <summary>
+		/// Only fully picked lists with EinArtikelPickliste 0 that went onto the default pickwagen,
+		/// not onto a pick cart, have boxes to finish.
+		/// </summary>
+		private static bool IsBoxenFuellenPickliste(PicklisteForFake pickliste)
+		{
+			return pickliste.Status == PicklistenStatus.Gepickt && pickliste.EinArtikelPickliste == 0 && pickliste.Kommissionierwagen == null;
 		}
 
 		private PickDaten GetDatenWithNextPick(PicklisteForFake pickliste,
