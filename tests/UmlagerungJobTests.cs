@@ -32,6 +32,19 @@ namespace CYLATRO.WMS.MobileApp.Tests
 
             Assert.True(host.Tap("Weiter"));
             Assert.True(host.WaitFor("1 x Crosstrainer"));
+
+            // place 19 holds the MHD article as 1, 1 and 7 units: the chosen date's row moves
+            host.Back();
+            Assert.True(host.Type("Lagerplatz", "19"));
+            Assert.True(host.WaitFor("7 x MHD"));
+            Assert.True(host.Tap("7 x MHD"));
+            Assert.True(host.Tap("7 x MHD: 1/3/2050"));
+            Assert.True(host.Tap("OK"));
+            Assert.True(host.Type("Lagerplatz", "14"));
+            Assert.True(host.WaitFor("toast: 1 Stück auf 14 umgelagert."));
+            Assert.True(host.Tap("Weiter"));
+            Assert.True(host.WaitFor("6 x MHD: 1/3/2050"));
+            Assert.Contains("1 x MHD: 1/1/2050", host.Screen());
             Assert.Empty(host.Crashes);
         }
 

@@ -344,8 +344,8 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
                     continue;
                 }
 
-                // The source row is matched by article key only, not by charge or MHD.
-                var artikelAufQuellPlatzFromDb = quellPlatzFromDb.Artikel.FirstOrDefault(a => a.Key.Equals(artikel.Key));
+                // The source row is the one with the booking's charge and MHD.
+                var artikelAufQuellPlatzFromDb = GetArtikelAufWarenLagerPlatz(quellPlatzFromDb, artikelFromDb, artikel.Charge, artikel.Mhd);
 
                 // Prüfen, ob der Artikel auf dem Lagerplatz liegt
                 if (artikelAufQuellPlatzFromDb == null)
@@ -365,8 +365,7 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
                 // Menge.
                 var menge = quellPlatzFromDb.RemoveArtikel(artikelAufQuellPlatzFromDb, artikel.Menge, true);
 
-                // The target row is keyed by the incoming charge and MHD, so these can differ from
-                // the source row's.
+                // The target row is keyed by the same charge and MHD.
                 var artikelAufZielPlatz = GetOrCreateArtikelAufWarenLagerPlatz(zielPlatzFromDb, artikelFromDb, 
                     artikel.Charge, artikel.Mhd);
                 artikelAufZielPlatz.MengeAktuell += menge;
