@@ -85,6 +85,7 @@ namespace CYLATRO.WMS.MobileApp.Tests
             host.Back();
             Assert.True(host.Tap("Dashboard"));
             Assert.True(host.Tap("Anzeigen"));
+            Assert.True(host.Tap("Kreis"));
 
             // The stored token logs in again at the start.
             host.Stop();
@@ -97,6 +98,9 @@ namespace CYLATRO.WMS.MobileApp.Tests
             Assert.Contains("- Boxenbestätigung | Box nach Ablauf der Zeit automatisch bestätigen. | on", host.Screen());
             Assert.Contains("- Nachschub | Sortierung | Lagerplatzsortierung", host.Screen());
             Assert.Contains("- Reihenfolge | Absteigend", host.Screen());
+            host.Back();
+            Assert.True(host.Tap("Dashboard"));
+            Assert.Contains("# Picklisten\n  - Anzeigen | Widget im Dashboard anzeigen. | off\n  - Diagrammtyp | Balken- oder Kreisdiagramm. | Kreis", host.Screen());
             Assert.Empty(host.Crashes);
         }
 
@@ -156,6 +160,13 @@ namespace CYLATRO.WMS.MobileApp.Tests
             Assert.True(host.Tap("Verbinden"));
             Assert.True(host.WaitFor("- Handscanner | Verbunden"));
             Assert.True(host.WaitFor("toast: Verbunden mit Handscanner."));
+            Assert.True(host.Tap("Handscanner"));
+            Assert.True(host.Tap("Trennen"));
+            Assert.True(host.WaitFor("- Handscanner\n"));
+
+            // Auto-connect takes the last-used scanner again.
+            Assert.True(host.Tap("Automatisch verbinden"));
+            Assert.True(host.WaitFor("- Handscanner | Verbunden"));
 
             host.Menu();
             Assert.Contains("Bluetooth\n  Verbunden", host.Screen());

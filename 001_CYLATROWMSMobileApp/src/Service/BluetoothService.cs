@@ -232,12 +232,9 @@ namespace CYLATRO.WMS.MobileApp.Service
                 return;
             }
 
-            // Only devices in the Bounded state count. With none, there is nothing to connect.
+            // Only devices in the Bounded state count for the choice below; the last-used device,
+            // once disconnected, is looked up on its own.
             var boundedDeviceCount = BoundedDeviceList.Count(d => d.ConnectionState == BluetoothBoundedDevice.DeviceConnectionState.Bounded);
-            if (boundedDeviceCount < 1)
-            {
-                return;
-            }
 
             BluetoothBoundedDevice device = null;
             if (settingsData.LatestBluetoothDevice != null)
@@ -249,14 +246,14 @@ namespace CYLATRO.WMS.MobileApp.Service
 
             // If nothing matches the stored device, it connects only when exactly one bounded
             // device exists. With two or more it reports an error and connects none, so the user
-            // must choose.
+            // must choose; with none there is nothing to connect.
             if (device == null)
             {
                 if (boundedDeviceCount == 1)
                 {
                     device = BoundedDeviceList.FirstOrDefault(d => d.ConnectionState == BluetoothBoundedDevice.DeviceConnectionState.Bounded);
                 }
-                else
+                else if (boundedDeviceCount > 1)
                 {
                     BroadcastLocalizedText(TextBroadcastType.Error, "Bluetooth_Multiple_Bounded_Devices");
                 }

@@ -37,11 +37,10 @@ namespace CYLATRO.WMS.MobileApp.Model.Dashboard
         {
             base.LoadFromStorage();
 
-            // A stored 0 means nothing saved yet, so the default type is used; the real enum value
-            // 0 can therefore never be restored.
-            var typeInInt = Storage.LoadInt($"{StorageKey}{WidgetTypeKey}", 0);
+            // Nothing saved yet gives the default type.
+            var typeInInt = Storage.LoadInt($"{StorageKey}{WidgetTypeKey}", (int) defaultWidgetTypeValue);
             // Sets the field directly so that loading raises no change and saves nothing again.
-            widgetType = typeInInt == 0 ? defaultWidgetTypeValue : (WidgetType) typeInInt;
+            widgetType = (WidgetType) typeInInt;
         }
     }
 }

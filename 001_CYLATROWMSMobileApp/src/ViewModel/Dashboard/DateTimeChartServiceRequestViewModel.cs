@@ -178,9 +178,8 @@ namespace CYLATRO.WMS.MobileApp.ViewModel.Dashboard
 			set
 			{
 				listViewModel = value;
-				// Needs a non-null value; assigning null throws here. The formatter is copied
-				// once, so a later step change is not picked up until the list view model is
-				// assigned again.
+				// Needs a non-null value; assigning null throws here. Refresh copies the formatter
+				// again, so a later step change is picked up.
 				listViewModel.DateTimeToStringFormatter = DateTimeToStringFormatter;
 			}
 		}
@@ -203,6 +202,7 @@ namespace CYLATRO.WMS.MobileApp.ViewModel.Dashboard
 				{
 					serviceListRequest.Interval = SettingsWidget.Interval;
 					serviceListRequest.Steps = SettingsWidget.Step;
+					ListViewModel.DateTimeToStringFormatter = DateTimeToStringFormatter;
 					ListViewModel?.Refresh();
 				}
 			}
