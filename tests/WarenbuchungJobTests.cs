@@ -65,7 +65,7 @@ namespace CYLATRO.WMS.MobileApp.Tests
             OpenFromMenu("Freier Wareneingang");
             Assert.True(host.WaitFor("Alpenblick Sporthandel"));
             Assert.True(host.Tap("Alpenblick Sporthandel"));
-            Assert.True(host.Tap("Weiter"));
+            Assert.True(host.Type("Lieferschein", "LS-1"));
             Assert.True(host.WaitFor("[SelectArtikelPage]"));
 
             Assert.True(host.Type("Artikelnummer", "01-02-08"));
@@ -75,11 +75,21 @@ namespace CYLATRO.WMS.MobileApp.Tests
             Assert.True(host.WaitFor("abschließen]"));
             Assert.Contains("- 1 auf 5", host.Screen());
 
+            // booked again onto the same place: one row holding both bookings
+            Assert.True(host.Type("Artikelnummer", "01-02-08"));
+            Assert.True(host.WaitFor("[SelectLagerPlatzPage]"));
+            Assert.True(host.Type("Lagerplatz", "5"));
+            Assert.True(host.WaitFor("- 2 auf 5"));
+            Assert.Contains("# 2 × Crosstrainer", host.Screen());
+            Assert.DoesNotContain("- 1 auf 5", host.Screen());
+
             Assert.True(host.Tap("abschließen"));
             Assert.True(host.WaitFor("komplett oder nur teilweise abschließen?"));
             Assert.True(host.Tap("Teilweise"));
             Assert.True(host.WaitFor("teilweise abgeschlossen."));
             Assert.True(host.WaitFor("[SelectLieferantPage]"));
+            // the delivery note was cleared with the receipt, and the entry shows it
+            Assert.DoesNotContain("LS-1", host.Screen());
 
             // the order of today is offered again to the same supplier
             Assert.True(host.Tap("Alpenblick Sporthandel"));

@@ -60,6 +60,7 @@ namespace CYLATRO.WMS.MobileApp.ViewModel.FreierWareneingang
             // Any earlier supplier and order choice is cleared each time the page appears, so the
             // Continue button starts disabled.
             Wareneingang.ResetLieferantBestellung();
+            OnPropertyChanged(nameof(Lieferschein));
 
             // Handlers are attached on appear and detached on disappear, so a hidden page does not
             // react to list events.

@@ -316,22 +316,21 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
         #region Helpers
 
         /// <summary>
-        /// For each article of the order and each bin that holds it, only the first Einlagerung of
-        /// that order to that bin containing the article is counted. MengeAktuell comes from that
-        /// booking's first matching item.
+        /// For each article of the order (once, however many order lines hold it) and each bin that
+        /// holds it, MengeAktuell is the sum of all the order's Einlagerungen of the article to that bin.
         /// </summary>
         private List<ArtikelWarehoused> FindAllWarehousedArtikelFromBestellungInternal(int bestellungId, int start, int length)
         {
             var result = new List<ArtikelWarehoused>();
             foreach (var bestellung in DataProvider.LieferantenBestellungen.Where(b => b.Key == bestellungId))
             {
-                foreach (var artikelFromBestellungDto in bestellung.Artikel)
+                foreach (var artikelFromBestellungDto in bestellung.Artikel.GroupBy(a => a.Key).Select(g => g.First()))
                 {
                     foreach (var lagerPlatz in DataProvider.Lagerplaetze)
                     {
                         if (lagerPlatz.Artikel.FirstOrDefault(a => a.Key.Equals(artikelFromBestellungDto.Key)) != null)
                         {
-                            var einlagerung = DataProvider.Einlagerungen.FirstOrDefault(e =>
+                            var einlagerungen = DataProvider.Einlagerungen.Where(e =>
                             {
                                 if (e.LieferantenBestellungKey.Equals(bestellung.Key))
                                 {
@@ -341,15 +340,13 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
                                     }
                                 }
                                 return false;
-                            });
+                            }).ToList();
 
-                            if (einlagerung != null)
+                            if (einlagerungen.Count > 0)
                             {
-                                var einlagerungsItem = einlagerung.Artikel.First(a => a.Key.Equals(artikelFromBestellungDto.Key));
-
                                 ArtikelWarehoused item = new ArtikelWarehoused();
                                 item.AssignValuesFrom(artikelFromBestellungDto);
-                                item.MengeAktuell = einlagerungsItem.Menge;
+                                item.MengeAktuell = einlagerungen.Sum(e => e.Artikel.Where(a => a.Key.Equals(artikelFromBestellungDto.Key)).Sum(a => a.Menge));
                                 item.LagerPlatzName = lagerPlatz.Name;
 
                                 result.Add(item);
