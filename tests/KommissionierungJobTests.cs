@@ -27,6 +27,18 @@ namespace CYLATRO.WMS.MobileApp.Tests
             Assert.True(host.WaitFor("toast: Pickliste 1 abgeschlossen."));
             Assert.Contains("Zuletzt gepickt: Pickliste 1", host.Screen());
             Assert.DoesNotContain("1 - Zone A-D Fitness", host.Screen());
+
+            // Another MHD for the rest of a partial pick books the unit and keeps the rest open.
+            Assert.True(host.Tap("4 - Zone"));
+            Assert.True(host.WaitFor("Pickliste 4 [PickArtikelPage]"));
+            Assert.True(host.Tap("1 x MHD"));
+            host.Scan("4260144929324");
+            See("-- action sheet: Mindermenge");
+            Assert.True(host.Tap("Anderes MHD"));
+            See("AS5130");
+            Assert.True(host.Tap("Übersicht"));
+            See("- 15 | 1 x 01039922-0001 (disabled)");
+            Assert.Contains(host.Screen().Split('\n'), line => line.EndsWith("- 15 | 1 x 01039922-0001"));
             Assert.Empty(host.Crashes);
         }
 
@@ -49,6 +61,9 @@ namespace CYLATRO.WMS.MobileApp.Tests
         public void RollendeKommissionierungPutsThePickIntoTheBoxOfTheOrderAndSwapsBoxes()
         {
             StartRoKoList("admin");
+            Assert.True(host.Tap("Workflows"));
+            Assert.True(host.Tap("Auftrag_Ereignis_manuell"));
+            See("toast: Workflow ausgeführt.");
 
             host.Scan("123456703532");
             Assert.True(host.WaitFor("1 × AR20160463-MHD in Box 1 legen und Box scannen."));
@@ -109,6 +124,36 @@ namespace CYLATRO.WMS.MobileApp.Tests
             OpenFromMenu("Boxen füllen");
             See("6 - Boxen");
             Assert.DoesNotContain("9 - Boxen", host.Screen());
+
+            // The same orders picked again are added to what the shipping box already holds.
+            OpenFromMenu("Rollende Kommissionierung");
+            See("[SelectPickwagenPage]");
+            Assert.True(host.Tap("RoKo"));
+            See("[CreatePicklistePage]");
+            Assert.True(host.Tap("Boxen (5)"));
+            foreach (var (artikel, box, next) in new[]
+            {
+                ("123456703532", "1", "Müsliriegel"), ("123456703519", "1", "Erdbeer-Smoothie"),
+                ("123456703591", "2", "Kiwi-Smoothie"), ("123456703546", "2", "In Box 101")
+            })
+            {
+                host.Scan(artikel);
+                See("[SelectBoxPage]");
+                host.Scan(box);
+                See(next);
+            }
+
+            Assert.True(host.Tap("Fertig"));
+            See("Von Box 2");
+            Assert.True(host.Tap("Fertig"));
+            See("-- alert: Kommissionierung beendet");
+            Assert.True(host.Tap("OK"));
+            OpenFromMenu("Info");
+            See("[SearchPage]");
+            Assert.True(host.Tap("Box"));
+            host.Scan("101");
+            See("- 3 x Proteinriegel, Nougat, 4er Pack");
+            Assert.Contains("- 2 x Proteinriegel, Müsli, 4er Pack", host.Screen());
             Assert.Empty(host.Crashes);
         }
 

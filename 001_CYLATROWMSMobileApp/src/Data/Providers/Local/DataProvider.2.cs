@@ -135,7 +135,13 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
 
             // The values are copied before the source is cleared. Reversing the two steps would
             // move an empty box.
+            // A repack keeps what the target box already held: those rows are added back.
+            var artikelInTargetBox = targetBox.Artikel.ToList();
             targetBox.AssignBoxenTauschenValuesFrom(sourceBox);
+            foreach (var artikel in artikelInTargetBox)
+            {
+                targetBox.GetOrCreateArtikel(artikel, artikel.ChargeNummer, artikel.Mhd).MengeAktuell += artikel.MengeAktuell;
+            }
             sourceBox.ClearBox();
             errorCode = InputErrorCode.None;
             return true;

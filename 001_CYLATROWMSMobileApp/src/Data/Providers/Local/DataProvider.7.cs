@@ -55,6 +55,7 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
                 WarenLagerPlatzName = lagerplatz.Name,
                 WarenLagerPlatzKey = lagerplatz.Key,
                 Bestellung = bestellung,
+                AuftragKey = bestellung.Key,
             };
             // A null box leaves BoxPlatzKey and BoxPlatzName at their defaults, giving a position
             // without a box assignment.

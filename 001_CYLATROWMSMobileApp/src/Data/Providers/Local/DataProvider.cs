@@ -255,9 +255,12 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
 		    // when the bin holds less. Status and the copy below use this amount, not the
 		    // requested one.
 		    var pickedMenge = lagerPlatz.RemoveArtikel(artikelAuafLp, artikelInfo.Menge, true);
+			// With another MHD/batch chosen for the rest, the position's whole PickMenge is due, so
+			// a partial pick splits off the rest as an open position.
+			var menge = artikelInfo.FehlmengenHandling == PickArtikelFehlmengenHandling.AnderesMhdCharge ? position.PickMenge : artikelInfo.Menge;
             // A short pick of a plain article leaves the position open with its old PickMenge, so
             // the next call finds it again.
-            if (MengenUtils.IsMengeEqualTo(pickedMenge, artikelInfo.Menge))
+            if (MengenUtils.IsMengeEqualTo(pickedMenge, menge))
 			{
 				position.Status = PicklistenPositionStatus.Gepickt;
 			}
@@ -266,7 +269,7 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
 				position.PickMenge = pickedMenge;
 				position.Status = PicklistenPositionStatus.Gepickt;
 				var boxPlatz = this.defaultBoxenPlatz.GetBox(position.BoxPlatzKey);
-				var offenePosition = this.CreatePicklistenPosition(position.Artikel, artikelInfo.Menge - pickedMenge, position.Bestellung, boxPlatz);
+				var offenePosition = this.CreatePicklistenPosition(position.Artikel, menge - pickedMenge, position.Bestellung, boxPlatz);
 				var index = pickliste.Positionen.IndexOf(position);
 				pickliste.Positionen.Insert(index + 1, offenePosition);
 			}
