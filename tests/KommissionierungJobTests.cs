@@ -39,6 +39,17 @@ namespace CYLATRO.WMS.MobileApp.Tests
             Assert.True(host.Tap("Übersicht"));
             See("- 15 | 1 x 01039922-0001 (disabled)");
             Assert.Contains(host.Screen().Split('\n'), line => line.EndsWith("- 15 | 1 x 01039922-0001"));
+            host.Back();
+            Assert.True(host.Tap("1 x Charge: 4711"));
+            host.Scan("4250031351305");
+            See("30637");
+            Assert.True(host.Tap("1 x Charge: 5048 MHD: 12/13/2027"));
+            host.Scan("4044782906903");
+            See("Energy Cake");
+
+            // The rest comes from the bin's only MHD left, which the page offers no choice of.
+            host.Scan("4260144929324");
+            See("toast: Pickliste 4 abgeschlossen.");
             Assert.Empty(host.Crashes);
         }
 

@@ -245,6 +245,12 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
 
 			var artikel = this.artikelList.First(a => a.Nummer == artikelInfo.Artikel);
 			var artikelAuafLp = this.GetArtikelAufWarenLagerPlatz(lagerPlatz, artikel, artikelInfo.Charge, artikelInfo.Mhd);
+			// With a single row of the article on the bin the pick page offers no choice and sends
+			// no batch or MHD (see PickDatenWithNextPick), so that row is taken.
+			if (artikelAuafLp == null && lagerPlatz.Artikel.Count(a => a.Key == artikel.Key) == 1)
+			{
+				artikelAuafLp = lagerPlatz.Artikel.First(a => a.Key == artikel.Key);
+			}
 
 			if (artikelAuafLp == null)
 			{
