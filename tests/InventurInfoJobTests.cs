@@ -19,6 +19,18 @@ namespace CYLATRO.WMS.MobileApp.Tests
 
             Assert.True(host.Tap("Inventur 3"));
             See("[SelectLagerPlatzPage]");
+            // a row tapped before Back is no selection on the reopened place: the scan is counted
+            Assert.True(host.Type("Lagerplatz", "12.01.02"));
+            See("- 2 x Kinder-Jogginghose");
+            Assert.True(host.Tap("Kinder-Jogginghose"));
+            See("AR20160420-003 (selected)");
+            host.Back();
+            Assert.True(host.Type("Lagerplatz", "12.01.02"));
+            See("Artikel auf 12.01.02 zählen.");
+            host.Scan("123456705119");
+            See("[Fertig (3 von 2)]");
+            Assert.True(host.Tap("Fertig (3 von 2)"));
+            See("toast: 12.01.02: 3 Artikel gezählt.");
             Assert.True(host.Type("Lagerplatz", "12.01.01"));
             See("Artikel auf 12.01.01 zählen.");
             host.Scan("123456705119");
@@ -170,6 +182,15 @@ namespace CYLATRO.WMS.MobileApp.Tests
             See("- EAN | 4000000000001");
             Assert.Contains("toast: Artikeldetail geändert.", host.Screen());
             Assert.DoesNotContain("-- popup", host.Screen());
+
+            // back on an article's page from another article's, the change goes to the article shown
+            host.Back();
+            OpenCrosstrainerBackFromLaufband();
+            Assert.True(host.Tap("Info"));
+            Assert.True(host.Tap("EAN"));
+            Assert.True(host.Type("123456706127", "4000000000777"));
+            See("- EAN | 4000000000777");
+            Assert.Contains("- Artikelname | Crosstrainer", host.Screen());
             Assert.Empty(host.Crashes);
         }
 
@@ -186,7 +207,37 @@ namespace CYLATRO.WMS.MobileApp.Tests
             Assert.DoesNotContain("[Entfernen] (disabled)", host.Screen());
             Assert.True(host.Tap("Entfernen"));
             See("[Entfernen] (disabled)");
+
+            // back on an article's page from another article's, the default place goes to the article shown
+            host.Back();
+            OpenCrosstrainerBackFromLaufband();
+            Assert.True(host.Tap("Vorgabeplatz"));
+            Assert.True(host.Type("Vorgabeplatz", "D.02.21"));
+            See("toast: Vorgabeplatz geändert.");
+            host.Back();
+            host.Scan("123456706127");
+            See("- Artikelname | Crosstrainer");
+            Assert.True(host.Tap("Vorgabeplatz"));
+            See("entry \"Vorgabeplatz\": D.02.21");
             Assert.Empty(host.Crashes);
+        }
+
+        /// <summary>
+        /// From the search page: Crosstrainer's page again, after Laufband's page opened from it via place 22.
+        /// </summary>
+        private void OpenCrosstrainerBackFromLaufband()
+        {
+            host.Scan("123456706127");
+            See("- Artikelname | Crosstrainer");
+            Assert.True(host.Tap("Lagerplätze"));
+            See("- 2 auf 22");
+            Assert.True(host.Tap("2 auf 22"));
+            See("- 2 x Laufband");
+            Assert.True(host.Tap("2 x Laufband"));
+            See("- Artikelname | Laufband");
+            host.Back();
+            host.Back();
+            See("- 2 auf 8 | Standard - Aktiv");
         }
     }
 

@@ -38,6 +38,7 @@ namespace CYLATRO.WMS.MobileApp.Tests
             Assert.True(host.Type("Lagerplatz", "19"));
             Assert.True(host.WaitFor("7 x MHD"));
             Assert.True(host.Tap("7 x MHD"));
+            Assert.True(host.WaitFor("picker \"MHD\": 7 x MHD: 1/3/2050"));
             Assert.True(host.Tap("7 x MHD: 1/3/2050"));
             Assert.True(host.Tap("OK"));
             Assert.True(host.Type("Lagerplatz", "14"));

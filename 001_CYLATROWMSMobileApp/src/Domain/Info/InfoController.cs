@@ -182,15 +182,15 @@ namespace CYLATRO.WMS.MobileApp.Domain.Info
             var message = LocalizationProvider.Localize("Info_ArtikelDetail_Changed_text");
 
             TextBroadcastService.Broadcast(TextBroadcastType.Success, message);
-            // Reloads the details of the item page opened last so the changed value is shown;
-            // nothing happens if no item page was opened.
+            // Reloads the details of the item page the detail was chosen on so the changed value
+            // is shown; nothing happens if no item page was opened.
             artikelViewModel?.ArtikelDetails.Refresh();
         }
 
         private void NavigateToArtikel(Artikel artikel)
         {
             // Kept in a field because the detail-change handlers use the item key and reload the
-            // details of this page.
+            // details of the item page; PopupChangeArtikelDetail sets it to the page shown.
             artikelViewModel = ViewModelFactory.CreateViewModel<ArtikelViewModel>(CurrentInfoDomain);
             artikelViewModel.CurrentArtikel = artikel;
             NavigateTo("Info.Artikel", artikelViewModel, false);
@@ -225,6 +225,9 @@ namespace CYLATRO.WMS.MobileApp.Domain.Info
             if(ChangeableStrings.Contains(artikelDetail.Name))
             {
                 CurrentInfoDomain.ChangeArtikelDetailServiceRequest.ArtikelDetail = artikelDetail;
+                // The detail was chosen on the item page shown, which need not be the one opened
+                // last.
+                artikelViewModel = NavigationService.GetCurrentViewModel() as ArtikelViewModel;
                 // If no item page has been opened yet, the request gets item id 0 instead of
                 // throwing.
                 CurrentInfoDomain.ChangeArtikelDetailServiceRequest.ArtikelId = artikelViewModel?.CurrentArtikel?.Key ?? 0;

@@ -413,8 +413,9 @@ namespace CYLATRO.WMS.MobileApp.Domain.Inventur
                     }
                 }
 
-                // The whole list is replaced in one step, so any entries not yet saved and any
-                // error groups are thrown away.
+                // The whole list is replaced in one step, so any entries not yet saved, any
+                // error groups and the selection are thrown away.
+                SelectedArtikel = null;
                 ArtikelList.ReplaceRange(artikelList, true);
             }
         }

@@ -830,7 +830,7 @@ namespace CYLATRO.WMS.MobileApp.ViewModel.Components
 
         private void SetSelectedMhdChargeCombinationInternal(MhdChargeCombinationViewModel<ArtikelAufWarenLagerPlatzItem> value)
         {
-            if (Set(ref this.selectedMhdChargeCombination, value))
+            if (Set(ref this.selectedMhdChargeCombination, value, false, nameof(SelectedMhdChargeCombination)))
             {
                 SetValuesFromMhdChargeCombination(value?.DefinedModel);
             }

@@ -118,8 +118,8 @@ namespace CYLATRO.WMS.MobileApp.ViewModel.Info.Pages
             get => this.currentArtikel;
             set
             {
-                // Request parameters are only updated when a different article is set; loading
-                // happens in OnAppearing.
+                // Request parameters are updated when a different article is set and again in
+                // OnAppearing, where loading happens.
                 if (this.Set(ref this.currentArtikel, value))
                 {
                     this.UpdateServiceRequestsWithArtikel();
@@ -148,6 +148,10 @@ namespace CYLATRO.WMS.MobileApp.ViewModel.Info.Pages
             this.GetWarenLagerBereichServiceRequest.OnSucceeded += this.GetWarenLagerBereichServiceRequestOnSucceeded;
             this.GetVorgabeplatzByArtikelServiceRequest.OnSucceeded +=
                 this.GetVorgabeplatzByArtikelServiceRequestOnSucceeded;
+
+            // The info domain's change and delete requests are shared by every item page, so the
+            // page that appears again takes them back.
+            this.UpdateServiceRequestsWithArtikel();
 
             // Handlers are attached first so they are in place even when no article is set; then
             // nothing is loaded.
