@@ -110,24 +110,8 @@ namespace CYLATRO.WMS.MobileApp.Tests
         public void RollendeKommissionierungRepacksTheFinishedCart()
         {
             StartRoKoList("versandBoxenMitRoKo");
-            foreach (var (artikel, box, next) in new[]
-            {
-                ("123456703532", "1", "Proteinriegel, Nougat"), ("123456703528", "1", "Müsliriegel"),
-                ("123456703519", "1", "Erdbeer-Smoothie"), ("123456703591", "2", "Kiwi-Smoothie"), ("123456703546", "2", "In Box 101")
-            })
-            {
-                host.Scan(artikel);
-                Assert.True(host.WaitFor("[SelectBoxPage]"));
-                host.Scan(box);
-                Assert.True(host.WaitFor(next));
-            }
-
-            Assert.Contains("Von Box 1", host.Screen());
-            Assert.True(host.Tap("Fertig"));
-            Assert.True(host.WaitFor("Von Box 2"));
-            Assert.True(host.Tap("Fertig"));
-
-            Assert.True(host.WaitFor("-- alert: Kommissionierung beendet"));
+            PickOntoTheCartAndRepack(("123456703532", "1", "Proteinriegel, Nougat"), ("123456703528", "1", "Müsliriegel"),
+                ("123456703519", "1", "Erdbeer-Smoothie"), ("123456703591", "2", "Kiwi-Smoothie"), ("123456703546", "2", "In Box 101"));
             Assert.Contains("RoKo | 10 frei, 0 belegt", host.Screen());
 
             // A list picked onto a cart is no list for Boxen füllen.
@@ -142,22 +126,8 @@ namespace CYLATRO.WMS.MobileApp.Tests
             Assert.True(host.Tap("RoKo"));
             See("[CreatePicklistePage]");
             Assert.True(host.Tap("Boxen (5)"));
-            foreach (var (artikel, box, next) in new[]
-            {
-                ("123456703532", "1", "Müsliriegel"), ("123456703519", "1", "Erdbeer-Smoothie"),
-                ("123456703591", "2", "Kiwi-Smoothie"), ("123456703546", "2", "In Box 101")
-            })
-            {
-                host.Scan(artikel);
-                See("[SelectBoxPage]");
-                host.Scan(box);
-                See(next);
-            }
-
-            Assert.True(host.Tap("Fertig"));
-            See("Von Box 2");
-            Assert.True(host.Tap("Fertig"));
-            See("-- alert: Kommissionierung beendet");
+            PickOntoTheCartAndRepack(("123456703532", "1", "Müsliriegel"), ("123456703519", "1", "Erdbeer-Smoothie"),
+                ("123456703591", "2", "Kiwi-Smoothie"), ("123456703546", "2", "In Box 101"));
             Assert.True(host.Tap("OK"));
             OpenFromMenu("Info");
             See("[SearchPage]");
@@ -210,6 +180,26 @@ namespace CYLATRO.WMS.MobileApp.Tests
             Assert.True(host.WaitFor("toast: Falsche Box."));
             Assert.Contains("# 4 | Box 101 | Bestellung AU201003243 | 0", host.Screen());
             Assert.Empty(host.Crashes);
+        }
+
+        /// <summary>
+        /// Each article into its cart box (the next pick shown after it), then both cart boxes repacked.
+        /// </summary>
+        private void PickOntoTheCartAndRepack(params (string Artikel, string Box, string Next)[] picks)
+        {
+            foreach (var (artikel, box, next) in picks)
+            {
+                host.Scan(artikel);
+                See("[SelectBoxPage]");
+                host.Scan(box);
+                See(next);
+            }
+
+            Assert.Contains("Von Box 1", host.Screen());
+            Assert.True(host.Tap("Fertig"));
+            See("Von Box 2");
+            Assert.True(host.Tap("Fertig"));
+            See("-- alert: Kommissionierung beendet");
         }
 
         private void StartRoKoList(string user)

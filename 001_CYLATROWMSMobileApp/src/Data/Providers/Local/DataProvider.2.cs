@@ -133,10 +133,10 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
                 return false;
             }
 
-            // The values are copied before the source is cleared. Reversing the two steps would
-            // move an empty box.
             // A repack keeps what the target box already held: those rows are added back.
             var artikelInTargetBox = targetBox.Artikel.ToList();
+            // The values are copied before the source is cleared. Reversing the two steps would
+            // move an empty box.
             targetBox.AssignBoxenTauschenValuesFrom(sourceBox);
             foreach (var artikel in artikelInTargetBox)
             {
