@@ -202,16 +202,21 @@ namespace CYLATRO.WMS.MobileApp.Tests
             See("[ArtikelPage]");
             Assert.True(host.Tap("Vorgabeplatz"));
 
-            Assert.True(host.Type("Vorgabeplatz", "10.01.02"));
+            Assert.True(host.Type("Vorgabeplatz", "8"));
             See("toast: Vorgabeplatz geändert.");
             Assert.DoesNotContain("[Entfernen] (disabled)", host.Screen());
             Assert.True(host.Tap("Entfernen"));
             See("[Entfernen] (disabled)");
+            Assert.True(host.Type("Vorgabeplatz", "8"));
+            See("toast: Vorgabeplatz geändert.");
 
-            // back on an article's page from another article's, the default place goes to the article shown
+            // back on an article's page from another article's, the default place goes to the article shown;
+            // the removal and the change leave the other articles on place 8
             host.Back();
+            Assert.DoesNotContain("[Suchen] (disabled)", host.Screen());
             OpenCrosstrainerBackFromLaufband();
             Assert.True(host.Tap("Vorgabeplatz"));
+            See("entry \"Vorgabeplatz\": 8");
             Assert.True(host.Type("Vorgabeplatz", "D.02.21"));
             See("toast: Vorgabeplatz geändert.");
             host.Back();
@@ -219,6 +224,10 @@ namespace CYLATRO.WMS.MobileApp.Tests
             See("- Artikelname | Crosstrainer");
             Assert.True(host.Tap("Vorgabeplatz"));
             See("entry \"Vorgabeplatz\": D.02.21");
+            host.Back();
+            host.Scan("737052895956");
+            Assert.True(host.Tap("Vorgabeplatz"));
+            See("entry \"Vorgabeplatz\": 8");
             Assert.Empty(host.Crashes);
         }
 

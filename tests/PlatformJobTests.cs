@@ -86,6 +86,10 @@ namespace CYLATRO.WMS.MobileApp.Tests
             Assert.True(host.Tap("Dashboard"));
             Assert.True(host.Tap("Anzeigen"));
             Assert.True(host.Tap("Kreis"));
+            host.Back();
+            host.Back();
+            See("[DashboardPage]");
+            Assert.DoesNotContain("Picklisten", host.Screen());
 
             // The stored token logs in again at the start.
             host.Stop();

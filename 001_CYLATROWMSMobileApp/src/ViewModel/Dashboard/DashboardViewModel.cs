@@ -73,6 +73,8 @@ namespace CYLATRO.WMS.MobileApp.ViewModel.Dashboard
 		protected override void OnAppearing(bool isPushed)
 		{
 			base.OnAppearing(isPushed);
+			// The settings may have switched widgets or chart types since the view was built.
+			RefreshView?.Invoke();
 			// Servers older than 1.4.26 still get queried; the user is only told that the shown
 			// figures may be wrong.
 			if (!SettingsData.CurrentMobileServerVersionIsAtLeast(new Version(1,4,26)))

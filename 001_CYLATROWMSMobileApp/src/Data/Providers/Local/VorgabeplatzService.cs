@@ -39,9 +39,8 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
                         if (art.Key == artikelId)
                         {
                             // Assigning a fresh list instead of removing from the one being
-                            // enumerated keeps the foreach valid, but it also drops every other
-                            // article assigned to this bin.
-                            item.VorgabeArtikel = new System.Collections.Generic.List<Model.Artikel.Artikel>();
+                            // enumerated keeps the foreach valid; the bin's other articles stay.
+                            item.VorgabeArtikel = item.VorgabeArtikel.Where(a => a.Key != artikelId).ToList();
                         }
                     }
                 }
@@ -79,7 +78,7 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
                     {
                         if (art.Key == artikelId)
                         {
-                            item.VorgabeArtikel = new System.Collections.Generic.List<Model.Artikel.Artikel>();
+                            item.VorgabeArtikel = item.VorgabeArtikel.Where(a => a.Key != artikelId).ToList();
                         }
                     }
                 }

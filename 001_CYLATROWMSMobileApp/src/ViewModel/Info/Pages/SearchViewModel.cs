@@ -234,9 +234,10 @@ namespace CYLATRO.WMS.MobileApp.ViewModel.Info.Pages
         protected override void HandleBluetoothInputInMainThread(string input)
         {
             // Writes the field directly to bypass the setter's 2 second delay, so a scanned code
-            // is searched at once. The view is still notified.
+            // is searched at once. The view and the submit command are still notified.
             searchKeyWord = input;
             OnPropertyChanged(nameof(SearchKeyWord));
+            SubmitSearchKeyWordCommand.OnCanExecuteChanged();
             SubmitSearchKeyWordCommand.ExecuteIfCan();
         }
 
