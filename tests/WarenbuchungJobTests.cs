@@ -37,26 +37,33 @@ namespace CYLATRO.WMS.MobileApp.Tests
         }
 
         /// <summary>
-        /// The demo refuses place 20: the error shows and the article stays on the place page.
+        /// The demo refuses place 20: the error shows and the article stays on the place page. Another place
+        /// completes the order, which is closed, and the selection page starts empty.
         /// </summary>
         [Fact]
         public void WareneingangOnARefusedPlaceShowsTheError()
         {
             LogIn("admin");
-            OpenOrderForCrosstrainer("Wareneingang");
+            OpenOrderForCrosstrainer("Wareneingang", "BE2017111024");
             Assert.True(host.Type("Artikelnummer", "01-02-08"));
             Assert.True(host.WaitFor("[SelectLagerPlatzPage]"));
 
             Assert.True(host.Type("Lagerplatz", "20"));
             Assert.True(host.WaitFor("toast: Lagerplatz existiert nicht"));
             Assert.Contains("[SelectLagerPlatzPage]", host.Screen());
-            Assert.Contains("1/3 x Crosstrainer", host.Screen());
+            Assert.Contains("1/1 x Crosstrainer", host.Screen());
+
+            Assert.True(host.Type("Lagerplatz", "13"));
+            Assert.True(host.WaitFor("Wareneingang abschließen?"));
+            Assert.True(host.Tap("Abschließen"));
+            Assert.True(host.WaitFor("[SelectBestellungOrLieferantPage]"));
+            Assert.Contains("[Weiter] (disabled)", host.Screen());
             Assert.Empty(host.Crashes);
         }
 
         /// <summary>
         /// A receipt without an order creates a new order for the supplier, which is then completed in part
-        /// and offered again, then completed in full and no longer offered.
+        /// and offered again, then completed in full and no longer offered. A received serial joins the stored ones.
         /// </summary>
         [Fact]
         public void FreierWareneingangBooksANewOrderAndOffersItAgain()
@@ -107,6 +114,18 @@ namespace CYLATRO.WMS.MobileApp.Tests
             Assert.True(host.Tap("Weiter"));
             Assert.True(host.WaitFor("[SelectArtikelPage]"));
             Assert.DoesNotContain("Bestellung wählen", host.Screen());
+
+            Assert.True(host.Type("Artikelnummer", "AR201604113-SN-VK"));
+            Assert.True(host.WaitFor("EnterSeriennummernPage"));
+            Assert.True(host.Type("Seriennummer", "F-9"));
+            Assert.True(host.WaitFor("[SelectLagerPlatzPage]"));
+            Assert.True(host.Type("Lagerplatz", "22"));
+            Assert.True(host.WaitFor("toast: 1 Stück auf 22 eingelagert."));
+            OpenFromMenu("Artikelzustand");
+            Assert.True(host.Type("Lagerplatz", "22"));
+            Assert.True(host.Type("Artikelnummer", "AR201604113-SN-VK"));
+            Assert.True(host.Type("Seriennummer", "12345-1"));
+            Assert.True(host.WaitFor("[SelectZustandPage]"));
             Assert.Empty(host.Crashes);
         }
 
@@ -172,13 +191,13 @@ namespace CYLATRO.WMS.MobileApp.Tests
         /// <summary>
         /// Scans the Crosstrainer to find its open orders and continues with order BE2017111023.
         /// </summary>
-        private void OpenOrderForCrosstrainer(string menuButton)
+        private void OpenOrderForCrosstrainer(string menuButton, string bestellung = "BE2017111023")
         {
             OpenFromMenu(menuButton);
             Assert.True(host.WaitFor("[SelectBestellungOrLieferantPage]"));
             Assert.True(host.Type("Artikelnummer", "01-02-08"));
-            Assert.True(host.WaitFor("BE2017111023"));
-            Assert.True(host.Tap("BE2017111023"));
+            Assert.True(host.WaitFor(bestellung));
+            Assert.True(host.Tap(bestellung));
             Assert.True(host.Tap("Weiter"));
             Assert.True(host.WaitFor("[SelectArtikelPage]"));
         }

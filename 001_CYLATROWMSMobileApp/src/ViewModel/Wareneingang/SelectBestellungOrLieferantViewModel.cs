@@ -190,6 +190,9 @@ namespace CYLATRO.WMS.MobileApp.ViewModel.Wareneingang
         {
             base.Reset();
             this.SelectBestellungOrLieferant.Reset();
+            this.SelectBestellungOrLieferant.OffeneBestellungen.SelectedItem = null;
+            this.SelectBestellungOrLieferant.LieferantenMitOffenenBestellungen.SelectedItem = null;
+            this.ContinueCommand.OnCanExecuteChanged();
             this.ArtikelNummer = string.Empty;
         }
 

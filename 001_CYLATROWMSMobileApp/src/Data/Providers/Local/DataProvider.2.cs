@@ -271,9 +271,9 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
 
                 if (artikelInfoWithSeriennummer.Seriennummern != null && artikelInfoWithSeriennummer.Seriennummern.Count > 0)
                 {
-                    // A non-empty list replaces the stored serial numbers. Null or empty keeps the
-                    // existing ones.
-                    artikelFromDb.Seriennummern = artikelInfoWithSeriennummer.Seriennummern.Select(s => s.Nummer).ToList();
+                    // A non-empty list is added to the stored serial numbers (an article without
+                    // any gets a new list). Null or empty keeps the existing ones.
+                    artikelFromDb.Seriennummern = (artikelFromDb.Seriennummern ?? new List<string>()).Concat(artikelInfoWithSeriennummer.Seriennummern.Select(s => s.Nummer)).ToList();
                 }
 
                 // MHD prüfen, falls der MHD Tag bereits um ist oder ein gesetztes Haltbarkeitsdatum bei einem Artikel überschritten wird.
