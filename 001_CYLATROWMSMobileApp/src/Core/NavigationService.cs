@@ -106,14 +106,21 @@ namespace CYLATRO.WMS.MobileApp.Core
             {
                 var page = GetPageByKey(pageKey, viewModel);
                 // ClearStack stops at the first view model that refuses disposal, so the stack can
-                // be left partly cleared and the navigation is then dropped.
+                // be left partly cleared and the navigation is then dropped; the presenter is told
+                // about the containers actually removed.
                 // The controller that replaces the root keeps running: clearing its own pages does not
                 // remove it.
                 navigatingProcessController = processController;
+                var countBefore = stack.Count;
                 bool cleared = !replaceRoot || ClearStack();
                 navigatingProcessController = null;
                 if (!cleared)
                 {
+                    var removedCount = countBefore - stack.Count;
+                    if (removedCount > 0)
+                    {
+                        viewModelContainerPresenter.GoBack(removedCount);
+                    }
                     if (viewModelContainerPresenter?.IsMenuOverlayPresented() == true)
                     {
                         viewModelContainerPresenter.CloseMenu();// Needed when clearstack not working. Should never happen
@@ -229,14 +236,17 @@ namespace CYLATRO.WMS.MobileApp.Core
                     throw new ArgumentOutOfRangeException(nameof(count), $"Count ({count}) has to be < stack count ({stack.Count})");
 
                 // Removal may stop midway when a view model refuses disposal; the presenter is
-                // then not told, though some containers may already be gone.
-                if (RemoveLastInstanceContainers(count))
+                // then told only about the containers actually removed.
+                var countBefore = stack.Count;
+                RemoveLastInstanceContainers(count);
+                var removedCount = countBefore - stack.Count;
+                if (removedCount > 0)
                 {
                     mainThreadDispatcher.Invoke(() =>
                     {
                         // Runs after removal, so CurrentPageKey is the page now on top.
                         analyticsService.TrackPage(CurrentPageKey);
-                        viewModelContainerPresenter.GoBack(count);
+                        viewModelContainerPresenter.GoBack(removedCount);
                     });
                 }
             }
