@@ -31,10 +31,8 @@ namespace CYLATRO.WMS.MobileApp.Service.Requests
         /// <inheritdoc />
         protected override System.Threading.Tasks.Task<List<ArtikelInBox>> FetchList(int offset, int limit)
         {
-            // The Offset and Limit properties are passed instead of the offset and limit
-            // parameters.
             return ServiceProvider.GetInstanceOrNull<IArtikelService>()?.GetAllArtikelInBox(CancellationTokenSource.Token,
-                PlatzId, Offset, Limit);
+                PlatzId, offset, limit);
         }
     }
 }

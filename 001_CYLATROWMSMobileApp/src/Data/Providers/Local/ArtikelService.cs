@@ -82,9 +82,6 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
 
                         existingItem.Menge += artikel.Menge;
                         existingItem.MengeGeliefert += artikel.MengeGeliefert;
-
-                        if (result.Count == length)
-                            return result;
                     }
                 }
 
@@ -98,9 +95,8 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
         {
             return await DelayedTask(cancellationToken, () =>
             {
-                // An id of 0 lists the items stored today from HeuteEingelagert, and start and
-                // length are not applied to it.
-                List<ArtikelMitEinlagerungen> result = ArtikelMitEinlagerungen.GroupArtikelMitEinlagerungen(bestellungId == 0 ? DataProvider.HeuteEingelagert : FindAllWarehousedArtikelFromBestellungInternal(bestellungId, start, length));
+                // An id of 0 lists the items stored today from HeuteEingelagert.
+                List<ArtikelMitEinlagerungen> result = ArtikelMitEinlagerungen.GroupArtikelMitEinlagerungen(bestellungId == 0 ? DataProvider.HeuteEingelagert.Skip(start).Take(length).ToList() : FindAllWarehousedArtikelFromBestellungInternal(bestellungId, start, length));
                 CheckResult(result);
                 return result;
             });
@@ -224,7 +220,7 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
 
                     item.AssignValuesFrom(a);
                     return item;
-                }).ToList();
+                }).Skip(start).Take(length).ToList();
 
                 CheckResult(result);
                 return result;
