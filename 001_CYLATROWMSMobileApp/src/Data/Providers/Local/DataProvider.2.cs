@@ -243,12 +243,13 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
             };
 
             var errors = new List<ArtikelErrorActionResult>();
+            var vorgegebeneLieferantenBestellungKey = einlagerung.LieferantenBestellungKey;
             for (int i = 0; i < einlagerung.Artikel.Count; i++)
             {
                 var artikelInfoWithSeriennummer = einlagerung.Artikel[i];
 
                 LieferantenBestellungForFake lieferantenBestellung = null;
-                if (einlagerung.LieferantenBestellungKey != 0)
+                if (vorgegebeneLieferantenBestellungKey != 0)
                 {
                     // With an explicit order key, the supplier is taken from that order and
                     // written back.
@@ -262,8 +263,8 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
                     lieferantenBestellung = lieferantenBestellungen.Where(b =>
                         b.LieferantenKey.Equals(einlagerung.LieferantKey) && b.Artikel.Any(a =>
                             a.MengeGeliefert < a.Menge && a.Key.Equals(artikelInfoWithSeriennummer.Key))).OrderBy(b => b.Erstellt).First();
-                    // The chosen key is written back, so every later item in the loop uses this
-                    // same order through the branch above.
+                    // The chosen key is written back. Later items still choose their own order
+                    // in this branch.
                     einlagerung.LieferantenBestellungKey = lieferantenBestellung.Key;
                 }
 
