@@ -87,9 +87,8 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Server
         public async Task<List<ArtikelMitEinlagerungen>?> FindAllWarehousedArtikelFromOpenBestellungenByLieferanten(CancellationToken cancellationToken, int lieferantenId,
             int start = 0, int length = 5)
         {
-            // start and length are accepted but never sent, so this request always asks for the
-            // server's default range.
-            string path = $"artikel/bestellung/lieferant/{lieferantenId}/warehoused";
+            // start and length page the rows the same way as the per-order lookup.
+            string path = $"artikel/bestellung/lieferant/{lieferantenId}/warehoused?start={start}&length={length}";
             List<ArtikelWarehoused>? artikelWarenLagerEinlagerungen = await GetList<ArtikelWarehoused, MobileArtikelWarehousedDto>(cancellationToken, path);
             return artikelWarenLagerEinlagerungen == null ? null : ArtikelMitEinlagerungen.GroupArtikelMitEinlagerungen(artikelWarenLagerEinlagerungen);
         }
