@@ -183,7 +183,9 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Server
             cancellationToken.ThrowIfCancellationRequested();
 
             var requestMessage = new HttpRequestMessage(method, path);
-            if (!string.IsNullOrEmpty(settingsData.CurrentMobileServer?.Token))
+            if (!string.IsNullOrEmpty(settingsData.CurrentMobileServer?.Token)
+                && (baseUrl == null
+                    || (!string.IsNullOrEmpty(settingsData.CurrentMobileServer?.Url) && baseUrl == GetRequestUrl())))
             {
                 requestMessage.Headers.Add("Authorization", "bearer " + settingsData.CurrentMobileServer?.Token);
             }
