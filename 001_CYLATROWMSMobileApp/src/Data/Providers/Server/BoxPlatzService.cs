@@ -31,8 +31,8 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Server
 
         public Task<BoxPlatz?> FindBoxByName(CancellationToken cancellationToken, string name)
         {
-            // The name is inserted unescaped; a name with '&', '#' or spaces alters the query.
-            string path = $"boxplatz?name={name}";
+            // The name is URL encoded, so a name with '&', '#' or spaces does not alter the query.
+            string path = $"boxplatz?name={System.Uri.EscapeDataString(name ?? string.Empty)}";
             // A single object is expected, so a name is assumed to identify at most one box; null
             // means nothing was returned.
             return GetObject<BoxPlatz, MobileBoxPlatzDto>(cancellationToken, path);

@@ -42,9 +42,9 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Server
         /// <inheritdoc />
         public Task<InventurDaten> SelectLagerPlatz(CancellationToken cancellationToken, int inventurId, string name)
         {
-            // The name is inserted without URL encoding, so characters such as an ampersand, a
-            // hash or a space in a storage place name change the query that is sent.
-            string url = $"inventur/{inventurId}/selectLagerPlatz?name={name}";
+            // The name is URL encoded, so characters such as an ampersand, a
+            // hash or a space in a storage place name do not change the query that is sent.
+            string url = $"inventur/{inventurId}/selectLagerPlatz?name={System.Uri.EscapeDataString(name ?? string.Empty)}";
             return GetObject<InventurDaten, MobileInventurDatenDto>(cancellationToken, url);
         }
 

@@ -31,15 +31,15 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Server
         public Task<WarenLagerPlatz> FindLagerPlatz(CancellationToken cancellationToken, string name, bool checkActive = true)
         {
             // The bool is interpolated directly, so the server receives True or False with a
-            // capital letter. The name is not URL encoded.
-            string url = $"warenlagerplatz?name={name}&checkActive={checkActive}";
+            // capital letter. The name is URL encoded.
+            string url = $"warenlagerplatz?name={System.Uri.EscapeDataString(name ?? string.Empty)}&checkActive={checkActive}";
             return GetObject<WarenLagerPlatz, MobileWarenLagerPlatzDto>(cancellationToken, url);
         }
 
         /// <inheritdoc />
         public Task<WarenLagerPlatz> FindLagerPlatzMitBestand(CancellationToken cancellationToken, string name)
         {
-            string url = $"warenlagerplatz/bestand?name={name}";
+            string url = $"warenlagerplatz/bestand?name={System.Uri.EscapeDataString(name ?? string.Empty)}";
             return GetObject<WarenLagerPlatz, MobileWarenLagerPlatzDto>(cancellationToken, url);
         }
 
@@ -62,8 +62,8 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Server
         /// <inheritdoc />
         public Task<Kommissionierwagen> GetKommissionierwagenByName(CancellationToken cancellationToken, string name)
         {
-            // The name is not URL encoded, so reserved characters in a cart name alter the query.
-            string url = $"warenlagerplatz/kommissionierwagen?name={name}";
+            // The name is URL encoded, so reserved characters in a cart name do not alter the query.
+            string url = $"warenlagerplatz/kommissionierwagen?name={System.Uri.EscapeDataString(name ?? string.Empty)}";
             return GetObject<Kommissionierwagen, MobileKommissionierwagenDto>(cancellationToken, url);
         }
 
@@ -98,7 +98,7 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Server
         /// <inheritdoc />
         public Task<WarenLagerPlatzWithMenge> GetUmlagerungsPlatz(CancellationToken cancellationToken, string name)
         {
-            string url = $"warenlagerplatz/umlagerungsplatz?name={name}";
+            string url = $"warenlagerplatz/umlagerungsplatz?name={System.Uri.EscapeDataString(name ?? string.Empty)}";
             // The endpoint may answer with a single object or a list; the predicate picks the
             // entry whose name matches the requested one exactly, with case significant.
             return GetObjectFromObjectOrList<WarenLagerPlatzWithMenge, MobileWarenLagerPlatzWithMengeDto>(cancellationToken, url, l => l.Name == name);
@@ -114,7 +114,7 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Server
         /// <inheritdoc />
         public Task<WarenLagerPlatzWithMenge> GetWarenEingangsPlatz(CancellationToken cancellationToken, string name)
         {
-            string url = $"warenlagerplatz/wareneingang?name={name}";
+            string url = $"warenlagerplatz/wareneingang?name={System.Uri.EscapeDataString(name ?? string.Empty)}";
             // Same single-or-list handling as for the Umlagerungsplatz lookup, matched on exact
             // name.
             return GetObjectFromObjectOrList<WarenLagerPlatzWithMenge, MobileWarenLagerPlatzWithMengeDto>(cancellationToken, url, l => l.Name == name);
