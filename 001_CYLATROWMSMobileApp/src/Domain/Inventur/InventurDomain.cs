@@ -383,7 +383,8 @@ namespace CYLATRO.WMS.MobileApp.Domain.Inventur
             lock (lockObject)
             {
                 var artikelInList =
-                    ArtikelList.FirstOrDefault(a => a.EqualsWarenBuchungArtikel(buchungArtikel) && a.Parent == null);
+                    ArtikelList.FirstOrDefault(a => a.EqualsWarenBuchungArtikel(buchungArtikel) && a.Parent == null)
+                    ?? ArtikelList.FirstOrDefault(a => a.EqualsWarenBuchungArtikel(buchungArtikel))?.Parent;
                 if (artikelInList == null)
                     throw new ArgumentException("Artikel not in list", nameof(buchungArtikel));
 
