@@ -17,6 +17,7 @@ namespace CYLATRO.WMS.MobileApp.Domain.Nachschub
     public class NachschubController : SammelUmlagerungController
     {
         private const string ProgressDialogId = "NachschubController";
+        internal const double MengeTolerance = 1e-6;
 
         private readonly IGetAllArtikelAufNachschublisteServiceRequest allArtikelAufNachschublisteServiceRequest;
         private readonly ISettingsData settingsData;
@@ -207,10 +208,10 @@ namespace CYLATRO.WMS.MobileApp.Domain.Nachschub
             // total.
             CurrentNachschub.UmgelagerteMenge -= buchResult.ErfolgreichGebuchteMenge;
             selectArtikel?.ZielplatzCommand.OnCanExecuteChanged();
-            // Once the total reaches zero (compared against double.Epsilon because it is a double
+            // Once the total reaches zero (compared against a small tolerance because it is a double
             // sum) and no article is left, the source-selection page id is pointed at the
             // list-type page, so the base flow returns there instead of to article selection.
-            if (Math.Abs(currentNachschub.UmgelagerteMenge) < double.Epsilon && CurrentNachschub.CurrendArtikel == null)
+            if (Math.Abs(currentNachschub.UmgelagerteMenge) < MengeTolerance && CurrentNachschub.CurrendArtikel == null)
             {
                 SelectQuellLagerPageId = nachschubTypePageId;
             }
@@ -234,7 +235,7 @@ namespace CYLATRO.WMS.MobileApp.Domain.Nachschub
             CurrentNachschub.UmgelagerteMenge -= buchResult.Menge;
             selectArtikel?.ZielplatzCommand.OnCanExecuteChanged();
 
-            if (Math.Abs(currentNachschub.UmgelagerteMenge) < double.Epsilon && CurrentNachschub.CurrendArtikel == null)
+            if (Math.Abs(currentNachschub.UmgelagerteMenge) < MengeTolerance && CurrentNachschub.CurrendArtikel == null)
             {
                 SelectQuellLagerPageId = nachschubTypePageId;
             }

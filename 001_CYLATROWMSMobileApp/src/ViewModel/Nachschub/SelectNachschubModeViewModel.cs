@@ -153,9 +153,10 @@ namespace CYLATRO.WMS.MobileApp.ViewModel.Nachschub
         }
 
         /// <summary>
-        /// The target place button is enabled only after some quantity has been moved.
+        /// The target place button is enabled only after some quantity has been moved; a rounding
+        /// residue of the double total does not count.
         /// </summary>
-        private bool IsZielplatzButtonEnabled() => nachschub.UmgelagerteMenge > 0;
+        private bool IsZielplatzButtonEnabled() => nachschub.UmgelagerteMenge > NachschubController.MengeTolerance;
 
         private void Zielplatz()
         {
