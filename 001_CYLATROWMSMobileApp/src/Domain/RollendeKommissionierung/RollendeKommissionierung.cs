@@ -214,9 +214,8 @@ namespace CYLATRO.WMS.MobileApp.Domain.RollendeKommissionierung
             // omit them.
             var boxen = PickDaten?.Boxen;
 
-            // An empty box list in a reply keeps the previous boxes. A null list is not equal to
-            // zero here, so a null list is taken over as is.
-            if (daten.Boxen?.Count == 0)
+            // An empty or missing box list in a reply keeps the previous boxes.
+            if (daten.Boxen == null || daten.Boxen.Count == 0)
             {
                 daten.Boxen = boxen;
             }
