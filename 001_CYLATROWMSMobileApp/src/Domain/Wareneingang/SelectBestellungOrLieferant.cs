@@ -38,6 +38,10 @@ namespace CYLATRO.WMS.MobileApp.Domain.Wareneingang
             // An article number is only added to the list after the article lookup has succeeded,
             // not when it is typed.
             FindArtikelByArtikelSpeicher.OnSucceeded += FindArtikelByKeyword_OnSucceeded;
+            // A failed lookup or search also moves on to the next waiting number.
+            FindArtikelByArtikelSpeicher.OnThrewException += ArtikelSuche_OnThrewException;
+            OffeneBestellungen.OnThrewException += ArtikelSuche_OnThrewException;
+            LieferantenMitOffenenBestellungen.OnThrewException += ArtikelSuche_OnThrewException;
 
             ArtikelNummern = new ObservableCollection<string>();
         }
@@ -47,6 +51,13 @@ namespace CYLATRO.WMS.MobileApp.Domain.Wareneingang
         /// unchanged and no lookup is started.
         /// </summary>
         public event Action OnDuplicateArtikelNummerAdded;
+
+        /// <summary>
+        /// Numbers added while an article lookup is still running; they are looked up one by one.
+        /// </summary>
+        private readonly Queue<string> wartendeArtikelNummern = new Queue<string>();
+
+        private bool artikelSucheLaeuft;
 
         #endregion constructors
 
@@ -109,7 +120,35 @@ namespace CYLATRO.WMS.MobileApp.Domain.Wareneingang
 
                 // The keyword is read back in the success handler, so it must not change until
                 // that lookup finishes.
+                if (artikelSucheLaeuft)
+                {
+                    wartendeArtikelNummern.Enqueue(artikelNummer);
+                    return;
+                }
+
+                artikelSucheLaeuft = true;
                 FindArtikelByArtikelSpeicher.SearchKeyword = artikelNummer;
+                FindArtikelByArtikelSpeicher.Refresh();
+            }
+        }
+
+        private void StarteNaechsteArtikelSuche()
+        {
+            lock (ArtikelNummern)
+            {
+                // A running lookup finishes its own search first, which then starts the next one.
+                if (FindArtikelByArtikelSpeicher.IsRefreshing)
+                {
+                    return;
+                }
+
+                if (wartendeArtikelNummern.Count == 0)
+                {
+                    artikelSucheLaeuft = false;
+                    return;
+                }
+
+                FindArtikelByArtikelSpeicher.SearchKeyword = wartendeArtikelNummern.Dequeue();
                 FindArtikelByArtikelSpeicher.Refresh();
             }
         }
@@ -117,6 +156,8 @@ namespace CYLATRO.WMS.MobileApp.Domain.Wareneingang
         public void Reset()
         {
             ArtikelNummern?.Clear();
+            wartendeArtikelNummern.Clear();
+            artikelSucheLaeuft = false;
             OffeneBestellungen?.Reset();
             FindArtikelByArtikelSpeicher?.Reset();
             LieferantenMitOffenenBestellungen?.Reset();
@@ -129,6 +170,9 @@ namespace CYLATRO.WMS.MobileApp.Domain.Wareneingang
                 OffeneBestellungen.OnSucceeded -= OffeneBestellungen_OnSucceeded;
                 LieferantenMitOffenenBestellungen.OnSucceeded -= LieferantenMitOffenenBestellungen_OnSucceeded;
                 FindArtikelByArtikelSpeicher.OnSucceeded -= FindArtikelByKeyword_OnSucceeded;
+                FindArtikelByArtikelSpeicher.OnThrewException -= ArtikelSuche_OnThrewException;
+                OffeneBestellungen.OnThrewException -= ArtikelSuche_OnThrewException;
+                LieferantenMitOffenenBestellungen.OnThrewException -= ArtikelSuche_OnThrewException;
             }
             base.Dispose(disposing);
         }
@@ -140,6 +184,7 @@ namespace CYLATRO.WMS.MobileApp.Domain.Wareneingang
             // otherwise be searched twice.
             if (ArtikelNummern.Contains(artikelNummer))
             {
+                StarteNaechsteArtikelSuche();
                 return;
             }
 
@@ -174,14 +219,21 @@ namespace CYLATRO.WMS.MobileApp.Domain.Wareneingang
             }
         }
 
+        private void ArtikelSuche_OnThrewException(Exception e)
+        {
+            StarteNaechsteArtikelSuche();
+        }
+
         private void LieferantenMitOffenenBestellungen_OnSucceeded()
         {
             ReplaceArtikelNummern(LieferantenMitOffenenBestellungen.ArtikelNummern);
+            StarteNaechsteArtikelSuche();
         }
 
         private void OffeneBestellungen_OnSucceeded()
         {
             ReplaceArtikelNummern(OffeneBestellungen.ArtikelNummern);
+            StarteNaechsteArtikelSuche();
         }
 
         /// <summary>
