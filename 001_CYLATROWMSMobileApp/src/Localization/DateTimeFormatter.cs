@@ -21,7 +21,7 @@ namespace CYLATRO.WMS.MobileApp.Localization
             {
                 return null;
             }
-            return dateTime.ToString(Locale.DateTimeFormat.ShortDatePattern);
+            return dateTime.ToString(Locale.DateTimeFormat.ShortDatePattern, Locale);
         }
 
         public string ToShortTime(DateTime dateTime)
@@ -30,7 +30,7 @@ namespace CYLATRO.WMS.MobileApp.Localization
             {
                 return null;
             }
-            return dateTime.ToString(Locale.DateTimeFormat.ShortTimePattern);
+            return dateTime.ToString(Locale.DateTimeFormat.ShortTimePattern, Locale);
         }
 
         public string ToShortDateTime(DateTime dateTime)
