@@ -336,6 +336,7 @@ namespace CYLATRO.WMS.MobileApp.Service.Requests
         {
             // Replaces the whole list with the first page; a null result leaves the current list
             // as it is.
+            var cts = CancellationTokenSource;
             var result = await FetchList(Offset, Limit);
             if (result == null)
             {
@@ -344,6 +345,12 @@ namespace CYLATRO.WMS.MobileApp.Service.Requests
 
             lock (LockObject)
             {
+                // A run cancelled while fetching leaves the list to the newer run or the reset.
+                if (cts.IsCancellationRequested)
+                {
+                    return;
+                }
+
                 ResultList.ReplaceRange(result, true);
                 AreThereMoreItemsToAppend = GetAreThereMoreItemsToAppend(result);
             }

@@ -55,7 +55,16 @@ namespace CYLATRO.WMS.MobileApp.Service.Requests
         {
             // A null task from FetchObject throws, and the exception is reported through
             // HandleRefreshException.
-            Result = await FetchObject();
+            var cts = CancellationTokenSource;
+            var fetched = await FetchObject();
+            lock (LockObject)
+            {
+                // A run cancelled while fetching leaves the result to the newer run or the reset.
+                if (!cts.IsCancellationRequested)
+                {
+                    Result = fetched;
+                }
+            }
         }
 
         #region ServiceRequest Implementation

@@ -155,7 +155,17 @@ namespace CYLATRO.WMS.MobileApp.Service.Requests
                 return;
             }
 
-            IsRefreshing = false;
+            lock (LockObject)
+            {
+                // A run cancelled while fetching neither ends a newer run nor reports success.
+                if (cts.IsCancellationRequested)
+                {
+                    return;
+                }
+
+                IsRefreshing = false;
+            }
+
             InvokeSuccessEvent();
         }
 
