@@ -36,6 +36,18 @@ namespace CYLATRO.WMS.MobileApp.Utils
         }
 
         /// <summary>
+        /// Compares two digit runs by numeric value without converting them, so runs of any length
+        /// are ordered; leading zeros are ignored. Returns -1, 0 or 1.
+        /// </summary>
+        private static int CompareDigitRuns(string a, string b)
+        {
+            a = a.TrimStart('0');
+            b = b.TrimStart('0');
+            if (a.Length != b.Length) return a.Length < b.Length ? -1 : 1;
+            return Math.Sign(string.CompareOrdinal(a, b));
+        }
+
+        /// <summary>
         /// Non-string or null arguments compare as equal, so mixed lists keep no defined order for
         /// them.
         /// </summary>
@@ -92,10 +104,10 @@ namespace CYLATRO.WMS.MobileApp.Utils
                 // If both chunks contain numeric characters, sort them numerically
                 if (char.IsDigit(thisChunk[0]) && char.IsDigit(thatChunk[0]))
                 {
-                    // Digit runs compare by value, so "Box2" sorts before "Box10"; a run longer
-                    // than Int32 throws OverflowException, and "007" equals "7".
-                    int thisNumericChunkValue = Convert.ToInt32(thisChunk.ToString());
-                    thisNumericChunk = Convert.ToInt32(thatChunk.ToString());
+                    // Digit runs compare by value, so "Box2" sorts before "Box10"; runs of any
+                    // length are ordered by value, and "007" equals "7".
+                    int thisNumericChunkValue = CompareDigitRuns(thisChunk.ToString(), thatChunk.ToString());
+                    thisNumericChunk = 0;
 
                     if (thisNumericChunkValue < thisNumericChunk)
                     {
