@@ -351,9 +351,9 @@ namespace CYLATRO.WMS.MobileApp.ViewModel.Base
         private void OnSubviewDisappearing(BaseViewModel subViewModel)
         {
             subViewModel.OnDisappearing();
-            // This handler is detached only from StandardArtikelEingabeViewModel, while
-            // OnSubviewAppearing attaches it to any IArtikelEingabeViewModel.
-            if (subViewModel is StandardArtikelEingabeViewModel vm)
+            // This handler is detached from any IArtikelEingabeViewModel, matching
+            // OnSubviewAppearing, which attaches it to any IArtikelEingabeViewModel.
+            if (subViewModel is IArtikelEingabeViewModel vm)
             {
                 vm.OnStoppedDueToNotDistinctArtikel -= ArtikelEingabeViewModel_OnStoppedDueToNotDistinctArtikel;
             }
