@@ -201,9 +201,12 @@ namespace CYLATRO.WMS.MobileApp.ViewModel.Components
         {
             MainThreadDispatcher.Invoke(() =>
             {
-                // Old items are unhooked first; on append the previous items are rehooked below
-                // only if they are in newItems, which they are not.
-                this.RemovePropertyChangeListener(this.Items);
+                // Old items are unhooked first on replace; on append they keep their listeners and
+                // only the new items are hooked below.
+                if (!append)
+                {
+                    this.RemovePropertyChangeListener(this.Items);
+                }
 
                 if (append)
                 {
