@@ -49,7 +49,7 @@ namespace CYLATRO.WMS.MobileApp.ViewModel.Dashboard
                 // The step is five times the power of ten one below the maximum's magnitude, but
                 // never less than 1; the result is roughly a third of the maximum, rounded to a
                 // whole multiple of that step.
-                var max = GetMax();
+                var max = Math.Max(GetMax(), 1);
                 // Example: max 250 gives (int)Log10 = 2, so step = 10^1 * 5 = 50; 250 / 150 ≈ 1.67
                 // rounds to 2, so the axis step is 100. Max 40 gives step 5; 40 / 15 ≈ 2.67 rounds
                 // to 3, giving 15.
@@ -57,7 +57,7 @@ namespace CYLATRO.WMS.MobileApp.ViewModel.Dashboard
                 // step is a double, so this is floating-point division and the fraction survives
                 // until the rounding below.
                 var numberOfSteps = max / (step * 3);
-                return Math.Round(numberOfSteps, 0) * step;
+                return Math.Max(Math.Round(numberOfSteps, 0), 1) * step;
             }
         }
 
