@@ -242,9 +242,8 @@ namespace CYLATRO.WMS.MobileApp.ViewModel.Dashboard
 			foreach (var categoryData in ServiceRequest.Result.DatetimeData)
 			{
 				var numericalDate = GetDateAsInt(categoryData.Date);
-				// Dates from earlier years map to -1 and are dropped here too, as long as minDate
-				// is not negative.
-				if (numericalDate <= minDate)
+				// Dates from earlier years map to -1 and are dropped here too.
+				if (numericalDate < 0 || numericalDate <= minDate)
 					continue;
 
 				var viewModel = viewModels.FirstOrDefault(v => GetDateAsInt(v.CategoryData.Date) == numericalDate);
