@@ -62,12 +62,12 @@ namespace CYLATRO.WMS.MobileApp.ViewModel.Dashboard
         /// <summary>
         /// The largest column end of all widgets.
         /// </summary>
-        public int MaxColumn => AllWidgets.Max(w => w.Column + w.ColumnSpan);
+        public int MaxColumn => AllWidgets.Select(w => w.Column + w.ColumnSpan).DefaultIfEmpty(1).Max();
 
         /// <summary>
         /// The largest row end of all widgets.
         /// </summary>
-        public int MaxRow => AllWidgets.Max(w => w.Row + w.RowSpan);
+        public int MaxRow => AllWidgets.Select(w => w.Row + w.RowSpan).DefaultIfEmpty(1).Max();
 
         /// <summary>
         /// The selected dashboard widget.
@@ -297,13 +297,11 @@ namespace CYLATRO.WMS.MobileApp.ViewModel.Dashboard
         }
 
         /// <summary>
-        /// Finds widgets that cross the whole range horizontally with their top row inside it, or
-        /// cross it vertically with their left column inside it; widgets overlapping only a corner
-        /// are not returned.
+        /// Finds widgets that overlap the range in at least one cell.
         /// </summary>
         private List<Widget> GetWidgetsOnSelectedPositions(int minColumn, int minRow, int endColumn, int endRow)
-            => AllWidgets.Where(w => (w.Column <= minColumn && w.Column + w.ColumnSpan - 1 >= endColumn && w.Row >= minRow && w.Row <= endRow) || 
-            (w.Column >= minColumn && w.Column <= endColumn && w.Row <= minRow && (w.Row + w.RowSpan - 1) >= endRow)).ToList();
+            => AllWidgets.Where(w => w.Column <= endColumn && w.Column + w.ColumnSpan - 1 >= minColumn &&
+            w.Row <= endRow && (w.Row + w.RowSpan - 1) >= minRow).ToList();
 
         /// <summary>
         /// Changes positions of the widgets
