@@ -192,10 +192,9 @@ namespace CYLATRO.WMS.MobileApp.ViewModel.Info.Pages
         /// </summary>
         private bool IsLagerPlatzCommandButtonEnabled()
         {
-            // Returns false only when the typed name is blank and also equals the stored name. In
-            // every other case, including a blank name with no stored vorgabe, the button stays
-            // enabled.
-            if (string.IsNullOrWhiteSpace(LagerPlatz) && VorgabeFromGetRequest != null && VorgabeFromGetRequest.LagerPlatzName == LagerPlatz)
+            // Returns false when the typed name is blank or equals the stored name. In every
+            // other case the button stays enabled.
+            if (string.IsNullOrWhiteSpace(LagerPlatz) || (VorgabeFromGetRequest != null && VorgabeFromGetRequest.LagerPlatzName == LagerPlatz))
             {
                 return false;
             }
