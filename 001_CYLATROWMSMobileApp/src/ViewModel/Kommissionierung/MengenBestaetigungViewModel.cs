@@ -110,8 +110,13 @@ namespace CYLATRO.WMS.MobileApp.ViewModel.Kommissionierung
 
         private void ArtikelEingabe_OnFinished(WarenBuchungArtikel<Artikel, WarenBuchungArtikelInfoWithArtikelKey> buchungArtikel)
         {
-            // Finishing the article input counts as confirmation and reports BuchungArtikel, not
-            // the entered article.
+            // Finishing the article input with the expected article number counts as confirmation
+            // and reports BuchungArtikel, not the entered article.
+            if (buchungArtikel?.Artikel?.Nummer != BuchungArtikel?.Artikel?.Nummer)
+            {
+                UpdateValues();
+                return;
+            }
             Confirm();
         }
 
