@@ -56,7 +56,7 @@ namespace CYLATRO.WMS.MobileApp.ViewModel.Nachschub
 			}
 
 			base.AnzahlServiceRequest_OnSucceeded();
-			BereitsInBearbeitung = AnzahlServiceRequest.Result.BereitsInBearbeitung;
+			BereitsInBearbeitung = AnzahlServiceRequest.Result?.BereitsInBearbeitung ?? BereitsInBearbeitung;
 		}
 
 		protected override void SetMengeFromServiceReqest(CYLATRO.WMS.MobileApp.Model.Nachschubliste result)
