@@ -62,6 +62,8 @@ namespace CYLATRO.WMS.MobileApp.ViewModel.Nachschub
                 AnzahlServiceRequest.OnSucceeded -= AnzahlServiceRequest_OnSucceeded;
                 AnzahlServiceRequest.OnThrewException -=
                     AnzahlServiceRequestOnOnThrewException;
+                StopRefreshingTimer();
+                refreshingTimer?.Dispose();
             }
 
             base.Dispose(disposing);
