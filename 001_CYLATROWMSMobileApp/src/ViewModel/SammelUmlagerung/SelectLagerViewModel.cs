@@ -38,9 +38,8 @@ namespace CYLATRO.WMS.MobileApp.ViewModel.SammelUmlagerung
 
             direktUmlagernModeText = LocalizationProvider.Localize("SammelUmlagerung_SelectLager_Mode_DirektUmlagern");
             streckenlagerModeText = LocalizationProvider.Localize("SammelUmlagerung_SelectLager_Mode_Streckenlager");
-            // Both modes are listed until OnAppearing trims the list to the user's rights. The
-            // order must match the ZielLagerMode values because ModeIndex casts the position
-            // straight to the enum.
+            // Both modes are listed until OnAppearing trims the list to the user's rights.
+            // ModeIndex maps positions to modes through the listed texts.
             Modes = new ObservableCollection<string>()
             {
                 direktUmlagernModeText,
@@ -69,13 +68,18 @@ namespace CYLATRO.WMS.MobileApp.ViewModel.SammelUmlagerung
         }
 
         /// <summary>
-        /// Index into Modes for a picker binding. When only the Streckenlager entry is listed,
-        /// index 0 maps to DirektUmlagern, so the binding has to be checked against UpdateModes.
+        /// Index into Modes for a picker binding, mapped through the texts currently listed.
         /// </summary>
         public int ModeIndex
         {
-            get => (int) Mode;
-            set => Mode = (ZielLagerMode) value;
+            get => Modes.IndexOf(Mode == ZielLagerMode.DirektUmlagern ? direktUmlagernModeText : streckenlagerModeText);
+            set
+            {
+                if (value >= 0 && value < Modes.Count)
+                {
+                    Mode = Modes[value] == direktUmlagernModeText ? ZielLagerMode.DirektUmlagern : ZielLagerMode.Streckenlager;
+                }
+            }
         }
 
         public ObservableCollection<string> Modes { get; }
