@@ -66,7 +66,7 @@ namespace CYLATRO.WMS.MobileApp.ViewModel.Settings
             {
                 this.LoadLogFile();
                 return;
-            });
+            }, TaskScheduler.FromCurrentSynchronizationContext());
         }
 
         #endregion
