@@ -2,6 +2,7 @@ using CYLATRO.WMS.MobileApp.ViewModel.Base;
 using CYLATRO.WMS.MobileApp.ViewModel.Components;
 using System;
 using System.Collections;
+using System.Linq;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -88,8 +89,15 @@ namespace CYLATRO.WMS.MobileApp.Xamarin.CustomControls
             // ItemsSource must implement IList, or this cast throws.
             var itemsSource = (IList)ListView.ItemsSource;
 
+            // With grouping the rows sit in the groups, so the last row is looked up in the last
+            // group, which is only enumerable (an IList<T>, not an IList).
+            if (ListView.IsGroupingEnabled && itemsSource.Count > 0)
+            {
+                itemsSource = ((IEnumerable)itemsSource[itemsSource.Count - 1]).Cast<object>().ToList();
+            }
+
             // Only the last row's appearance asks for more entries.
-            if (itemsSource.IndexOf(e.Item) == itemsSource.Count - 1)
+            if (itemsSource.Count > 0 && itemsSource.IndexOf(e.Item) == itemsSource.Count - 1)
             {
                 Append();
             }
