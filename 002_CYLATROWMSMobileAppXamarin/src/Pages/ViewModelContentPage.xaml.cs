@@ -150,7 +150,7 @@ namespace CYLATRO.WMS.MobileApp.Xamarin.Pages
             {
                 if (mhdKeyboard == null)
                 {
-                    var viewModel = CoreViewModel.ViewModelFactory.CreateViewModel<MhdKeyboardViewModel>();
+                    var viewModel = CoreViewModel?.ViewModelFactory.CreateViewModel<MhdKeyboardViewModel>();
                     if (viewModel != null)
                     {
                         mhdKeyboard = new MhdKeyboard(viewModel);
