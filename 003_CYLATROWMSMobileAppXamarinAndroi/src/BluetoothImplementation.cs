@@ -153,7 +153,7 @@ namespace CYLATRO.WMS.MobileApp.Xamarin.Android
         /// </summary>
         private async Task WaitForInputTask()
         {
-            if (bluetoothSocket == null)
+            if (bluetoothSocket == null || !bluetoothSocket.IsConnected)
             {
                 return;
             }
@@ -183,8 +183,8 @@ namespace CYLATRO.WMS.MobileApp.Xamarin.Android
                         continue;
                     }
 
-                    // Each 100-char chunk gives at most one barcode: the loop breaks at the first
-                    // terminator, and characters after it in the chunk are dropped.
+                    // Each 100-char chunk may hold several barcodes: every terminator raises the
+                    // buffered text, and characters after it in the chunk are kept.
                     foreach (char c in chr)
                     {
                         if (c != '\t' && c != '\n' && c != '\r')
@@ -198,10 +198,10 @@ namespace CYLATRO.WMS.MobileApp.Xamarin.Android
                         }
 
                         // A terminator with nothing buffered, for example the LF of a CRLF pair,
-                        // ends the chunk without raising input.
+                        // is skipped without raising input.
                         if (inputBuffer.Length <= 0)
                         {
-                            break;
+                            continue;
                         }
 
                         string data = inputBuffer.ToString();
@@ -209,7 +209,7 @@ namespace CYLATRO.WMS.MobileApp.Xamarin.Android
 
                         EventHandler.HandleInput(data);
 
-                        break;
+                        continue;
                     }
                 }
             }
