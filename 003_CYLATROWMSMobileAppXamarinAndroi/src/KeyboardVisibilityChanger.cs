@@ -63,7 +63,7 @@ namespace CYLATRO.WMS.MobileApp.Xamarin.Android
             }
 
             var inputMethodManager = (InputMethodManager)activity.GetSystemService(Context.InputMethodService);
-            inputMethodManager.ShowSoftInputFromInputMethod(focus.WindowToken, global::Android.Views.InputMethods.ShowFlags.Forced);
+            inputMethodManager.ShowSoftInput(focus, global::Android.Views.InputMethods.ShowFlags.Forced);
         }
     }
 }

@@ -189,8 +189,9 @@ namespace Android.Views.InputMethods
             return false;
         }
 
-        public void ShowSoftInputFromInputMethod(IBinder token, ShowFlags flags)
+        public bool ShowSoftInput(Android.Views.View view, ShowFlags flags)
         {
+            return false;
         }
     }
 }
