@@ -65,15 +65,20 @@ namespace Android.Views
 
     public class MotionEvent : Java.Lang.Object
     {
-        public MotionEvent(MotionEventActions action, float rawX)
+        private readonly float x;
+
+        public MotionEvent(MotionEventActions action, float x)
         {
             this.Action = action;
-            this.RawX = rawX;
+            this.x = x;
         }
 
         public MotionEventActions Action { get; }
 
-        public float RawX { get; }
+        public float GetX()
+        {
+            return this.x;
+        }
     }
 
     public interface IMenu
@@ -102,7 +107,7 @@ namespace Android.Views
 
         public int Height { get; set; }
 
-        public int Right { get; set; }
+        public int Width { get; set; }
 
         public bool HasFocus { get; private set; }
 

@@ -150,11 +150,11 @@ namespace CYLATRO.WMS.MobileApp.Xamarin.Android.Native
                 return false;
             }
 
-            // RawX is a screen coordinate but Right is relative to the parent, so this hit test is
-            // exact only when the field starts at the screen's left edge.
-            var clearButtonStart = Control.Right - drawables[2].Bounds.Width();
+            // GetX and Width are both relative to the field itself, so the hit test does not
+            // depend on where the field sits on screen.
+            var clearButtonStart = Control.Width - drawables[2].Bounds.Width();
 
-            if (e.RawX < clearButtonStart)
+            if (e.GetX() < clearButtonStart)
             {
                 return false;
             }
@@ -168,6 +168,14 @@ namespace CYLATRO.WMS.MobileApp.Xamarin.Android.Native
         {
             // Settings data outlives the renderer; unhooking here stops it from keeping this
             // renderer alive and calling into a disposed view.
+            if (timer != null)
+            {
+                timer.Enabled = false;
+                timer.Elapsed -= KeyboardVisibilityTimerTick;
+                timer.Dispose();
+                timer = null;
+            }
+
             base.Dispose(disposing);
 
             if (settingsData != null)
