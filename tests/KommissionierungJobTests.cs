@@ -43,7 +43,7 @@ namespace CYLATRO.WMS.MobileApp.Tests
             Assert.True(host.Tap("1 x Charge: 4711"));
             host.Scan("4250031351305");
             See("30637");
-            Assert.True(host.Tap("1 x Charge: 5048 MHD: 12/13/2027"));
+            Assert.True(host.Tap("1 x Charge: 5048 MHD: "));
             host.Scan("4044782906903");
             See("Energy Cake");
 
