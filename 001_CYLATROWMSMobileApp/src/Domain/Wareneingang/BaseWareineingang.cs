@@ -35,8 +35,8 @@ namespace CYLATRO.WMS.MobileApp.Domain.Wareneingang
             {
                 // The value is stored first, so PerformEinlagerung sees the new location.
                 Set(ref lagerPlatz, value);
-                // Setting null only clears the location and starts no storing, and neither does
-                // assigning the same location again.
+                // Setting null only clears the location and starts no storing; assigning the same
+                // location again stores again, as a retry after a refused booking does.
                 if (value != null) { PerformEinlagerung(); };
                 
             }
