@@ -87,8 +87,8 @@ namespace CYLATRO.WMS.MobileServer
         public static void ConfigureMapper(IMapperConfigurationExpression cfg)
         {
             new DataMapper().ConfigureMapper(cfg);
-            // Answers the app maps from DTO to model only (DataMapper.2.cs AddArtikelWithZustandAufWarenLagerPlatz,
-            // AddArtikelError; DataMapper.5.cs AddDatetimeDataPreview); the article key as its other maps write it.
+            // Answers the app maps from DTO to model only (DataMapper.Artikel.cs AddArtikelWithZustandAufWarenLagerPlatz,
+            // AddArtikelError; DataMapper.Plaetze.cs AddDatetimeDataPreview); the article key as its other maps write it.
             cfg.CreateMap<ArtikelWithZustandAufWarenLagerPlatzItem, MobileArtikelWithZustandAufWarenLagerPlatzItem>()
                 .ForMember(dto => dto.ArtikelKey, opt => opt.MapFrom(model => new ArtikelKey(model.Key)));
             cfg.CreateMap<ArtikelError, MobileArtikelErrorDto>()

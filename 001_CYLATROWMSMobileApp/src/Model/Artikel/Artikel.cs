@@ -72,7 +72,7 @@ namespace CYLATRO.WMS.MobileApp.Model.Artikel
         
         public bool IsLagerArtikel { get; set; }
 
-        // The following are named by the article maps in DataMapper.6, which leave them out.
+        // The following are named by the article maps in DataMapper.ArtikelAufPlatz.cs, which leave them out.
         public Image.Image ArtikelImage { get; set; }
 
         public double QuantityPerUnitStufe1 { get; set; }
