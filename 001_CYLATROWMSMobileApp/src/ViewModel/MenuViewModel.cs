@@ -425,7 +425,7 @@ namespace CYLATRO.WMS.MobileApp.ViewModel
 				DispatchToMainThread(UpdateBluetoothStateText);
 		}
 
-		private void BluetoothService_OnDeviceConnectionStateChanged(BluetoothBoundedDevice arg1, BluetoothBoundedDevice.DeviceConnectionState arg2)
+		private void BluetoothService_OnDeviceConnectionStateChanged(BluetoothBoundedDevice device, BluetoothBoundedDevice.DeviceConnectionState connectionState)
 			=> DispatchToMainThread(UpdateBluetoothStateText);
 
 		/// <summary>

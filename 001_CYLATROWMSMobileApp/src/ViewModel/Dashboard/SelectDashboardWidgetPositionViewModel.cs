@@ -260,25 +260,25 @@ namespace CYLATRO.WMS.MobileApp.ViewModel.Dashboard
 
             if (replacedWidget.Count == 1)
             {
-                var rw = replacedWidget.First();
+                var replaced = replacedWidget.First();
                 // A single widget that exactly fills the chosen area is swapped; this must run
                 // before the new position is assigned so the swap uses the old one.
-                if (rw.Column == minColumn && rw.Row == minRow && rw.ColumnSpan == columnSpan && rw.RowSpan == rowSpan)
+                if (replaced.Column == minColumn && replaced.Row == minRow && replaced.ColumnSpan == columnSpan && replaced.RowSpan == rowSpan)
                 {
-                    ChangePositions(rw);
+                    ChangePositions(replaced);
                 }
                 else
                 {
-                    var endColumn = rw.Column + rw.ColumnSpan - 1;
-                    var endRow = rw.Row + rw.RowSpan - 1;
+                    var endColumn = replaced.Column + replaced.ColumnSpan - 1;
+                    var endRow = replaced.Row + replaced.RowSpan - 1;
                     // Shrinking is only allowed along an edge the range lies on completely, i.e.
                     // the range is one column wide on the obstacle's last column, or one row tall
                     // on its last row.
                     bool isEndColumn = endColumn == minColumn && endColumn == maxColumn;
                     bool isEndRow = endRow == minRow && endRow == maxRow;
-                    if (!MinimizeWidget(rw, isEndColumn, isEndRow))
+                    if (!MinimizeWidget(replaced, isEndColumn, isEndRow))
                     {
-                        AddNextDashboardWidget(rw);
+                        AddNextDashboardWidget(replaced);
                     }
                 }
             }

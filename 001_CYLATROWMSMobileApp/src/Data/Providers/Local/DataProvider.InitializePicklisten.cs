@@ -25,56 +25,56 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
             artikelList = new List<ArtikelForFake>();
             gebindeList = new List<GebindeForFake>();
 
-            var zustand1 = ZutandList.First();
+            var zustand = ZutandList.First();
 
             // First() on ZutandList throws if it is empty, so the Zustand seed has to run before
             // this method; every article shares that one Zustand.
-            AddArtikel(new ArtikelForFake() { Name = "Crosstrainer", Nummer = "01-02-08", Barcode = "123456706127", IsLagerArtikel = true, ZustandId = zustand1 });
-            AddArtikel(new ArtikelForFake() { Name = "Laufband", Nummer = "AR201604113-SN-VK", Barcode = "123456700105", IsLagerArtikel = true, IsSeriennummerverfolgung = true, ZustandId = zustand1 });
-            AddArtikel(new ArtikelForFake() { Name = "Isotonischer Drink, 0,5-Liter-Flasche", Nummer = "AR2016047-MHD-VAR", Barcode = "123456706136", IsMhdArtikel = true, IsChargeArtikel = true, ZustandId = zustand1 });
-            AddArtikel(new ArtikelForFake() { Name = "Kinder-Jogginghose, 128", Nummer = "AR20160420-003", Barcode = "123456705119", ZustandId = zustand1 });
-            AddArtikel(new ArtikelForFake() { Name = "Erdbeer-Smoothie, 0,2 Liter", Nummer = "AR20160462-MHD", Barcode = "123456703591", ZustandId = zustand1 });
-            AddArtikel(new ArtikelForFake() { Name = "Kiwi-Smoothie, 0,2 Liter", Nummer = "AR201604622-MHD-ATT", Barcode = "123456703546", ZustandId = zustand1 });
-            AddArtikel(new ArtikelForFake() { Name = "Proteinriegel, Müsli, 4er Pack", Nummer = "AR20160463-MHD", Barcode = "123456703532", ZustandId = zustand1 });
-            AddArtikel(new ArtikelForFake() { Name = "Proteinriegel, Nougat, 4er Pack", Nummer = "AR20160464-MHD", Barcode = "123456703528", ZustandId = zustand1 });
-            AddArtikel(new ArtikelForFake() { Name = "Müsliriegel, 8x80g", Nummer = "AR20160465-MHD", Barcode = "123456703519", ZustandId = zustand1 });
-            AddArtikel(new ArtikelForFake() { Name = "Fitnesstracker", Nummer = "01-02-09", Barcode = "123456703306", ZustandId = zustand1 });
-            AddArtikel(new ArtikelForFake() { Name = "Pulsuhr", Nummer = "AR201604681-UVP", Barcode = "123456703290", ZustandId = zustand1 });
-            AddArtikel(new ArtikelForFake() { Name = "Langhantelstange, 180 cm", Nummer = "AR2016045-XS", Barcode = "123456706154", ZustandId = zustand1 });
-            AddArtikel(new ArtikelForFake() { Name = "Magnesia, am Stück", Nummer = "AR2016049-TB-IV", Barcode = "123456706118", ZustandId = zustand1 });
-            AddArtikel(new ArtikelForFake() { Name = "Yogamatte", Nummer = "AR201604111", Barcode = "123456700123", ZustandId = zustand1 });
-            AddArtikel(new ArtikelForFake() { Name = "Trampolin", Nummer = "AR201604112-VGS", Barcode = "123456700114", ZustandId = zustand1 });
-            AddArtikel(new ArtikelForFake() { Name = "Fahrradhandschuhe", Nummer = "AR20160471-MB", Barcode = "123456703041", ZustandId = zustand1 });
-            AddArtikel(new ArtikelForFake() { Name = "Skiwachs", Nummer = "AR201604861-TB", Barcode = "123456701681", IsTeilbar = true, ZustandId = zustand1 });
-            AddArtikel(new ArtikelForFake() { Name = "Joola Falcon Medium Tischtennisschläger Griff Anatomisch", Nummer = "JO61386", Barcode = "4002560613863", ZustandId = zustand1 });
-            AddArtikel(new ArtikelForFake() { Name = "Porsche Design The Essence Eau de Toilette 80 ml", Nummer = "AN3159", Barcode = "3351500800001", Faktor = 1, ZustandId = zustand1 });
+            AddArtikel(new ArtikelForFake() { Name = "Crosstrainer", Nummer = "01-02-08", Barcode = "123456706127", IsLagerArtikel = true, ZustandId = zustand });
+            AddArtikel(new ArtikelForFake() { Name = "Laufband", Nummer = "AR201604113-SN-VK", Barcode = "123456700105", IsLagerArtikel = true, IsSeriennummerverfolgung = true, ZustandId = zustand });
+            AddArtikel(new ArtikelForFake() { Name = "Isotonischer Drink, 0,5-Liter-Flasche", Nummer = "AR2016047-MHD-VAR", Barcode = "123456706136", IsMhdArtikel = true, IsChargeArtikel = true, ZustandId = zustand });
+            AddArtikel(new ArtikelForFake() { Name = "Kinder-Jogginghose, 128", Nummer = "AR20160420-003", Barcode = "123456705119", ZustandId = zustand });
+            AddArtikel(new ArtikelForFake() { Name = "Erdbeer-Smoothie, 0,2 Liter", Nummer = "AR20160462-MHD", Barcode = "123456703591", ZustandId = zustand });
+            AddArtikel(new ArtikelForFake() { Name = "Kiwi-Smoothie, 0,2 Liter", Nummer = "AR201604622-MHD-ATT", Barcode = "123456703546", ZustandId = zustand });
+            AddArtikel(new ArtikelForFake() { Name = "Proteinriegel, Müsli, 4er Pack", Nummer = "AR20160463-MHD", Barcode = "123456703532", ZustandId = zustand });
+            AddArtikel(new ArtikelForFake() { Name = "Proteinriegel, Nougat, 4er Pack", Nummer = "AR20160464-MHD", Barcode = "123456703528", ZustandId = zustand });
+            AddArtikel(new ArtikelForFake() { Name = "Müsliriegel, 8x80g", Nummer = "AR20160465-MHD", Barcode = "123456703519", ZustandId = zustand });
+            AddArtikel(new ArtikelForFake() { Name = "Fitnesstracker", Nummer = "01-02-09", Barcode = "123456703306", ZustandId = zustand });
+            AddArtikel(new ArtikelForFake() { Name = "Pulsuhr", Nummer = "AR201604681-UVP", Barcode = "123456703290", ZustandId = zustand });
+            AddArtikel(new ArtikelForFake() { Name = "Langhantelstange, 180 cm", Nummer = "AR2016045-XS", Barcode = "123456706154", ZustandId = zustand });
+            AddArtikel(new ArtikelForFake() { Name = "Magnesia, am Stück", Nummer = "AR2016049-TB-IV", Barcode = "123456706118", ZustandId = zustand });
+            AddArtikel(new ArtikelForFake() { Name = "Yogamatte", Nummer = "AR201604111", Barcode = "123456700123", ZustandId = zustand });
+            AddArtikel(new ArtikelForFake() { Name = "Trampolin", Nummer = "AR201604112-VGS", Barcode = "123456700114", ZustandId = zustand });
+            AddArtikel(new ArtikelForFake() { Name = "Fahrradhandschuhe", Nummer = "AR20160471-MB", Barcode = "123456703041", ZustandId = zustand });
+            AddArtikel(new ArtikelForFake() { Name = "Skiwachs", Nummer = "AR201604861-TB", Barcode = "123456701681", IsTeilbar = true, ZustandId = zustand });
+            AddArtikel(new ArtikelForFake() { Name = "Joola Falcon Medium Tischtennisschläger Griff Anatomisch", Nummer = "JO61386", Barcode = "4002560613863", ZustandId = zustand });
+            AddArtikel(new ArtikelForFake() { Name = "Porsche Design The Essence Eau de Toilette 80 ml", Nummer = "AN3159", Barcode = "3351500800001", Faktor = 1, ZustandId = zustand });
             // The Gebinde has to be added after its single article, because First() looks the
             // article up by barcode in artikelList and throws if it is not there yet. Faktor 3
             // makes one scan of "3351500800001_3" stand for three of that article.
             gebindeList.Add(new GebindeForFake() { Faktor = 3, EinzelArtikel = artikelList.First(a => a.Barcode == "3351500800001"), Barcode = "3351500800001_3" });
-            AddArtikel(new ArtikelForFake() { Name = "Milch 1l", Nummer = "MI0001-MHD", Barcode = "123456707136", IsMhdArtikel = true, ZustandId = zustand1 });
-            AddArtikel(new ArtikelForFake() { Name = "Milchkännchen", Nummer = "MI0002", Barcode = "123456707137", ZustandId = zustand1 });
-            AddArtikel(new ArtikelForFake() { Name = "Energy Cake Riegel 24x125g Mandel", Nummer = "01039922-0001", Barcode = "4260144929324", IsMhdArtikel = true, ZustandId = zustand1 });
-            AddArtikel(new ArtikelForFake() { Name = "All Stars Hy-Pro Deluxe Bar 24x100g Schokolade-Nuss Crunch", Nummer = "AS5130", Barcode = "4250031351305", IsChargeArtikel = true, ZustandId = zustand1 });
-            AddArtikel(new ArtikelForFake() { Name = "Weider 52% Protein Bar 24x50g Milchschokolade", Nummer = "30637", Barcode = "4044782906903", IsMhdArtikel = true, IsChargeArtikel = true, ZustandId = zustand1 });
-            AddArtikel(new ArtikelForFake() { Name = "Energy Cake Riegel 24x125g Kokos", Nummer = "01039922-00010", Barcode = "4260144929322", IsMhdArtikel = true, ZustandId = zustand1 });
-            AddArtikel(new ArtikelForFake() { Name = "All Stars Hy-Pro Deluxe Bar 24x100g Kokos", Nummer = "AS51300", Barcode = "42500313513050", IsChargeArtikel = true, ZustandId = zustand1 });
-            AddArtikel(new ArtikelForFake() { Name = "Weider 52% Protein Bar 24x50g Kokos", Nummer = "306307", Barcode = "40447829069030", IsMhdArtikel = true, IsChargeArtikel = true, ZustandId = zustand1 });
-            AddArtikel(new ArtikelForFake() { Name = "Lacoste L.12.12. White Eau de Toilette 50 ml", Nummer = "AN10220", Barcode = "737052895956", ZustandId = zustand1 });
-            AddArtikel(new ArtikelForFake() { Name = "Lacoste pour Femme SET - EDP 50 ml + DG 50 ml + BC 50 ml", Nummer = "AN2113", Barcode = "737052532592", ZustandId = zustand1 });
-            AddArtikel(new ArtikelForFake() { Name = "BMX-Rad", Nummer = "AR20160446-UVP", Barcode = "0123456703926", ZustandId = zustand1 });
-            AddArtikel(new ArtikelForFake() { Name = "Box-Trainingsset", Nummer = "AR201604103", Barcode = "123456700531", ZustandId = zustand1 });
-            AddArtikel(new ArtikelForFake() { Name = "Energy Cake Riegel 24x125g Schnitzel", Nummer = "01039922-00011", Barcode = "4260144929323", IsMhdArtikel = true, ZustandId = zustand1 });
-            AddArtikel(new ArtikelForFake() { Name = "Trinkflasche XL", Nummer = "01039922-00012", Barcode = "4260145929324", ZustandId = zustand1 });
+            AddArtikel(new ArtikelForFake() { Name = "Milch 1l", Nummer = "MI0001-MHD", Barcode = "123456707136", IsMhdArtikel = true, ZustandId = zustand });
+            AddArtikel(new ArtikelForFake() { Name = "Milchkännchen", Nummer = "MI0002", Barcode = "123456707137", ZustandId = zustand });
+            AddArtikel(new ArtikelForFake() { Name = "Energy Cake Riegel 24x125g Mandel", Nummer = "01039922-0001", Barcode = "4260144929324", IsMhdArtikel = true, ZustandId = zustand });
+            AddArtikel(new ArtikelForFake() { Name = "All Stars Hy-Pro Deluxe Bar 24x100g Schokolade-Nuss Crunch", Nummer = "AS5130", Barcode = "4250031351305", IsChargeArtikel = true, ZustandId = zustand });
+            AddArtikel(new ArtikelForFake() { Name = "Weider 52% Protein Bar 24x50g Milchschokolade", Nummer = "30637", Barcode = "4044782906903", IsMhdArtikel = true, IsChargeArtikel = true, ZustandId = zustand });
+            AddArtikel(new ArtikelForFake() { Name = "Energy Cake Riegel 24x125g Kokos", Nummer = "01039922-00010", Barcode = "4260144929322", IsMhdArtikel = true, ZustandId = zustand });
+            AddArtikel(new ArtikelForFake() { Name = "All Stars Hy-Pro Deluxe Bar 24x100g Kokos", Nummer = "AS51300", Barcode = "42500313513050", IsChargeArtikel = true, ZustandId = zustand });
+            AddArtikel(new ArtikelForFake() { Name = "Weider 52% Protein Bar 24x50g Kokos", Nummer = "306307", Barcode = "40447829069030", IsMhdArtikel = true, IsChargeArtikel = true, ZustandId = zustand });
+            AddArtikel(new ArtikelForFake() { Name = "Lacoste L.12.12. White Eau de Toilette 50 ml", Nummer = "AN10220", Barcode = "737052895956", ZustandId = zustand });
+            AddArtikel(new ArtikelForFake() { Name = "Lacoste pour Femme SET - EDP 50 ml + DG 50 ml + BC 50 ml", Nummer = "AN2113", Barcode = "737052532592", ZustandId = zustand });
+            AddArtikel(new ArtikelForFake() { Name = "BMX-Rad", Nummer = "AR20160446-UVP", Barcode = "0123456703926", ZustandId = zustand });
+            AddArtikel(new ArtikelForFake() { Name = "Box-Trainingsset", Nummer = "AR201604103", Barcode = "123456700531", ZustandId = zustand });
+            AddArtikel(new ArtikelForFake() { Name = "Energy Cake Riegel 24x125g Schnitzel", Nummer = "01039922-00011", Barcode = "4260144929323", IsMhdArtikel = true, ZustandId = zustand });
+            AddArtikel(new ArtikelForFake() { Name = "Trinkflasche XL", Nummer = "01039922-00012", Barcode = "4260145929324", ZustandId = zustand });
             // These four articles cross-link Nummer and Barcode in pairs: the Nummer of one equals
             // the Barcode of another. A lookup that matches either field therefore finds two
             // articles for the same input.
-            AddArtikel(new ArtikelForFake() { Name = "gleiche Artikelkennung 1", Nummer = "987654-1", Barcode = "987654-2", ZustandId = zustand1 });
-            AddArtikel(new ArtikelForFake() { Name = "gleiche Artikelkennung 2", Nummer = "987654-2", Barcode = "987654-1", ZustandId = zustand1 });
+            AddArtikel(new ArtikelForFake() { Name = "gleiche Artikelkennung 1", Nummer = "987654-1", Barcode = "987654-2", ZustandId = zustand });
+            AddArtikel(new ArtikelForFake() { Name = "gleiche Artikelkennung 2", Nummer = "987654-2", Barcode = "987654-1", ZustandId = zustand });
             // This one of the crossed pairs is an MHD article, so the two-matches case also occurs
             // together with best-before handling.
-            AddArtikel(new ArtikelForFake() { Name = "gleiche Artikelkennung 3 (MHD)", Nummer = "987654-3", Barcode = "987654-4", IsMhdArtikel = true, ZustandId = zustand1 });
-            AddArtikel(new ArtikelForFake() { Name = "gleiche Artikelkennung 4", Nummer = "987654-4", Barcode = "987654-3", ZustandId = zustand1 });
+            AddArtikel(new ArtikelForFake() { Name = "gleiche Artikelkennung 3 (MHD)", Nummer = "987654-3", Barcode = "987654-4", IsMhdArtikel = true, ZustandId = zustand });
+            AddArtikel(new ArtikelForFake() { Name = "gleiche Artikelkennung 4", Nummer = "987654-4", Barcode = "987654-3", ZustandId = zustand });
         }
 
         /// <summary>

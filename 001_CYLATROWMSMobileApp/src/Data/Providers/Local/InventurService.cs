@@ -156,16 +156,16 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
                     }
                     else
                     {
-                        var wlpia = new ArtikelAufWarenLagerPlatzItemForFake();
-                        wlpia.AssignValuesFrom(dataArtikel);
-                        wlpia.ChargeNummer = artikelInventur.ChargeNummer;
-                        wlpia.Mhd = artikelInventur.Mhd;
+                        var gezaehlterArtikel = new ArtikelAufWarenLagerPlatzItemForFake();
+                        gezaehlterArtikel.AssignValuesFrom(dataArtikel);
+                        gezaehlterArtikel.ChargeNummer = artikelInventur.ChargeNummer;
+                        gezaehlterArtikel.Mhd = artikelInventur.Mhd;
                         // The entered quantity is converted by the article factor: 3 entered with
                         // Faktor 12 logs 36.
-                        wlpia.MengeAktuell = artikelInventur.MengeAktuell * dataArtikel.Faktor;
-                        wlpia.WarenLagerPlatz = desiredPlatz;
+                        gezaehlterArtikel.MengeAktuell = artikelInventur.MengeAktuell * dataArtikel.Faktor;
+                        gezaehlterArtikel.WarenLagerPlatz = desiredPlatz;
 
-                        inventur.Log.Add(wlpia);
+                        inventur.Log.Add(gezaehlterArtikel);
                     }
 
                     // Every article lands here, but only those with an ErrorText are returned as

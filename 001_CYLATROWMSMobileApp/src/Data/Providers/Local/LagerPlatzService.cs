@@ -177,16 +177,16 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
                 // not overlap between calls.
                 var result = inventur.Plaetze.OrderBy(p => p.InventurGezaehlt).ThenBy(p => p.Name).Skip(start).Take(length).Select(p =>
                                                                                                                            {
-                                                                                                                               var wlpi = new WarenLagerPlatzInventur();
-                                                                                                                               wlpi.AssignValuesFrom(p);
-                                                                                                                               wlpi.InvGezaehlt = p.InventurGezaehlt;
+                                                                                                                               var platzInventur = new WarenLagerPlatzInventur();
+                                                                                                                               platzInventur.AssignValuesFrom(p);
+                                                                                                                               platzInventur.InvGezaehlt = p.InventurGezaehlt;
                                                                                                                                // IstMenge and SollMenge count article entries on
                                                                                                                                // the bin, not quantities. With three articles
                                                                                                                                // listed and two counted, IstMenge is 2 and
                                                                                                                                // SollMenge is 3.
-                                                                                                                               wlpi.IstMenge = DataProvider.GetGezaehlteArtikelAufPlatz(inventur, p).Count;
-                                                                                                                               wlpi.SollMenge = p.Artikel.Count;
-                                                                                                                               return wlpi;
+                                                                                                                               platzInventur.IstMenge = DataProvider.GetGezaehlteArtikelAufPlatz(inventur, p).Count;
+                                                                                                                               platzInventur.SollMenge = p.Artikel.Count;
+                                                                                                                               return platzInventur;
                                                                                                                            }).ToList();
 
 

@@ -60,8 +60,8 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
                     throw ex;
                 }
 
-                EinlagerungResult erg = buchungResult.ReturnObjekt;
-                return erg;
+                EinlagerungResult einlagerungResult = buchungResult.ReturnObjekt;
+                return einlagerungResult;
             });
         }
 
@@ -96,8 +96,8 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
                     throw ex;
                 }
 
-                EinlagerungResult erg = result.ReturnObjekt;
-                return erg;
+                EinlagerungResult einlagerungResult = result.ReturnObjekt;
+                return einlagerungResult;
             });
         }
 
@@ -158,14 +158,14 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
                 // Einlagerung. Without one, each item is booked on its own by Plusbuchung.
                 if (einlagerung.LieferantKey != 0)
                 {
-                    LieferantenBestellungForFake lBest;
+                    LieferantenBestellungForFake lieferantenBestellung;
 
                     // Order key 0 means a new order is created for the supplier.
                     if (einlagerung.LieferantenBestellungKey == 0)
                     {
                         Lieferant lieferant = DataProvider.Lieferanten.First(l => l.Key == einlagerung.LieferantKey);
                         DateTime erstellt = DateTime.Now;
-                        lBest = new LieferantenBestellungForFake
+                        lieferantenBestellung = new LieferantenBestellungForFake
                         {
                             BestellNr = $"BE{erstellt:yyyyMMddHHmmss}",
                             Erstellt = erstellt,
@@ -173,21 +173,21 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
                             LieferantenKey = lieferant.Key,
                             Lieferant = lieferant.Firma
                         };
-                        DataProvider.AddLieferantenBestellung(lBest);
+                        DataProvider.AddLieferantenBestellung(lieferantenBestellung);
                     }
                     else
                     {
-                        lBest = DataProvider.LieferantenBestellungen.First(b => b.Key == einlagerung.LieferantenBestellungKey);
+                        lieferantenBestellung = DataProvider.LieferantenBestellungen.First(b => b.Key == einlagerung.LieferantenBestellungKey);
                     }
 
                     // The key is read only after the order has been handed to
                     // AddLieferantenBestellung.
-                    result.LieferantenBestellungKey = lBest.Key;
-                    result.LieferantenBestellungNr = lBest.BestellNr;
+                    result.LieferantenBestellungKey = lieferantenBestellung.Key;
+                    result.LieferantenBestellungNr = lieferantenBestellung.BestellNr;
 
                     // Ordered and delivered quantities are both set to the entered quantity, so
                     // the order shows as fully delivered.
-                    lBest.Artikel.AddRange(einlagerung.Artikel.Select(artikelInfo =>
+                    lieferantenBestellung.Artikel.AddRange(einlagerung.Artikel.Select(artikelInfo =>
                       {
                           ArtikelForFake bestellterArtikel = DataProvider.ArtikelList.First(a => a.Key == artikelInfo.Key);
                           ArtikelFromBestellung bestellArtikel = new ArtikelFromBestellung();
@@ -201,7 +201,7 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
                     einlagerungForFake.AssignValuesFrom(einlagerung);
                     einlagerungForFake.WarenLagerPlatzKey = platzId;
                     // Links the booking to the order chosen above.
-                    einlagerungForFake.LieferantenBestellungKey = lBest.Key;
+                    einlagerungForFake.LieferantenBestellungKey = lieferantenBestellung.Key;
 
                     SammelBuchungActionResult buchungResult = DataProvider.PerformEinlagerung(einlagerungForFake);
 
@@ -217,7 +217,7 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
 
                     // Holds the last successful booking; after the loop it supplies the bin key
                     // and name.
-                    WarenBuchungSuccessfull quellplatz = null;
+                    WarenBuchungSuccessfull letzteBuchung = null;
                     for (int index = 0; index < einlagerung.Artikel.Count; index++)
                     {
                         WarenBuchungArtikelInfoEinlagerung artikel = einlagerung.Artikel[index];
@@ -231,7 +231,7 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
                         // receipt, with the partial result as Content.
                         try
                         {
-                            quellplatz = DataProvider.PerformPlusbuchung(platzId, sigleEinlagerung);
+                            letzteBuchung = DataProvider.PerformPlusbuchung(platzId, sigleEinlagerung);
 
                             ArtikelWarehoused heute = DataProvider.HeuteEingelagert.FirstOrDefault(a => a.Key == artikel.Key);
                             // Counts the entered quantity, whereas the daily list below uses the
@@ -244,17 +244,17 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
                                 // First throws if the article key is missing from ArtikelList.
                                 // That exception is not caught here.
                                 heute.AssignValuesFrom(DataProvider.ArtikelList.First(a => a.Key == artikel.Key));
-                                heute.LagerPlatzName = quellplatz.WarenLagerPlatzName;
-                                heute.MengeAktuell = quellplatz.MengeAktuell;
-                                heute.MengeGesammt = quellplatz.MengeAktuell;
+                                heute.LagerPlatzName = letzteBuchung.WarenLagerPlatzName;
+                                heute.MengeAktuell = letzteBuchung.MengeAktuell;
+                                heute.MengeGesammt = letzteBuchung.MengeAktuell;
                                 DataProvider.HeuteEingelagert.Add(heute);
                             }
                             else
                             {
                                 // The daily total grows by the bin quantity the booking reports,
                                 // not by artikel.Menge.
-                                heute.MengeAktuell += quellplatz.MengeAktuell;
-                                heute.MengeGesammt += quellplatz.MengeAktuell;
+                                heute.MengeAktuell += letzteBuchung.MengeAktuell;
+                                heute.MengeGesammt += letzteBuchung.MengeAktuell;
                             }
                         }
                         catch (ForbiddenContentException ex)
@@ -267,17 +267,17 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
                         }
                         catch (DataProviderException ex)
                         {
-                            ForbiddenContentException fce = new ForbiddenContentException(ex.Message)
+                            ForbiddenContentException forbiddenContentException = new ForbiddenContentException(ex.Message)
                             {
                                 Content = result
                             };
-                            throw fce;
+                            throw forbiddenContentException;
                         }
                     }
 
                     // Key 0 and a null name mean no item was booked.
-                    result.WarenLagerPlatzKey = quellplatz?.WarenLagerPlatzKey ?? 0;
-                    result.WarenLagerPlatzName = quellplatz?.WarenLagerPlatzName;
+                    result.WarenLagerPlatzKey = letzteBuchung?.WarenLagerPlatzKey ?? 0;
+                    result.WarenLagerPlatzName = letzteBuchung?.WarenLagerPlatzName;
                 }
 
                 return result;
