@@ -283,10 +283,10 @@ namespace CYLATRO.WMS.MobileApp.Xamarin.Android
 
         private void RegisterBarcodeReceiver()
         {
-            var waspBarcodeScanReceiver = this.ServiceProvider.GetInstance<DefaultBarcodeScanReceiver>();
-            if (waspBarcodeScanReceiver != null)
+            var defaultBarcodeScanReceiver = this.ServiceProvider.GetInstance<DefaultBarcodeScanReceiver>();
+            if (defaultBarcodeScanReceiver != null)
             {
-                this.RegisterReceiver(waspBarcodeScanReceiver, new IntentFilter("jtlwms.action.SCANNER_RESULT"));
+                this.RegisterReceiver(defaultBarcodeScanReceiver, new IntentFilter("jtlwms.action.SCANNER_RESULT"));
             }
             
             var newlandBarcodeScanReceiver = this.ServiceProvider.GetInstance<NewlandBarcodeScanReceiver>();

@@ -41,7 +41,7 @@ namespace CYLATRO.WMS.MobileApp.Core
         private readonly IMainThreadDispatcher mainThreadDispatcher;
         private readonly ProcessControllerFactory processControllerFactory;
         private readonly INavigationService navigationService;
-        private readonly IPopupPresenter popupService;
+        private readonly IPopupPresenter popupPresenter;
         private readonly ILocalizationProvider localizationProvider;
         private readonly ILogger logger;
         private readonly IFeedbackInputManager feedbackInputManager;
@@ -62,7 +62,7 @@ namespace CYLATRO.WMS.MobileApp.Core
             this.viewModelFactory = viewModelFactory ?? throw new ArgumentNullException(nameof(viewModelFactory));
             
             this.mainThreadDispatcher = mainThreadDispatcher ?? throw new ArgumentNullException(nameof(mainThreadDispatcher));
-            this.popupService = popupPresenter ?? throw new ArgumentNullException(nameof(popupPresenter));
+            this.popupPresenter = popupPresenter ?? throw new ArgumentNullException(nameof(popupPresenter));
             this.localizationProvider = localizationProvider ?? throw new ArgumentNullException(nameof(localizationProvider));
 
             this.bluetoothService.OnInputReceived += BluetoothService_OnInputReceived;
@@ -462,9 +462,9 @@ namespace CYLATRO.WMS.MobileApp.Core
             }
             
             // A visible popup takes the focus instead of the page underneath it.
-            if (popupService?.CurrendPopupPageViewModel?.HasAppearance == true)
+            if (popupPresenter?.CurrendPopupPageViewModel?.HasAppearance == true)
             {
-                viewModel = popupService.CurrendPopupPageViewModel;
+                viewModel = popupPresenter.CurrendPopupPageViewModel;
             }
 
             if (viewModel is PageViewModel pageViewModel)

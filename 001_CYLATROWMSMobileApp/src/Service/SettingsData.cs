@@ -233,15 +233,14 @@ namespace CYLATRO.WMS.MobileApp.Service
             }
         }
         /// <summary>
-        /// The property name and storage key differ from the backing field name; keep the key
-        /// "FeedbackSendAnonymisedEnabled" when renaming, or stored values stop loading.
+        /// Keep the storage key "FeedbackSendAnonymisedEnabled" when renaming, or stored values stop loading.
         /// </summary>
         public bool FeedbackSendAnonymisedEnabled
         {
-            get => feedbackSendFeedbackSendAnonymisedEnabled;
+            get => feedbackSendAnonymisedEnabled;
             set
             {
-                if (Set(ref feedbackSendFeedbackSendAnonymisedEnabled, value))
+                if (Set(ref feedbackSendAnonymisedEnabled, value))
                 {
                     storage.SaveBool("FeedbackSendAnonymisedEnabled", value);
                 }
@@ -287,7 +286,7 @@ namespace CYLATRO.WMS.MobileApp.Service
         private SortDirection nachschubSortierungReihenfolge;
 
         private bool nachschubPlatzSortEinlagerungsdatumEnabled;
-        private bool feedbackSendFeedbackSendAnonymisedEnabled;
+        private bool feedbackSendAnonymisedEnabled;
         #endregion
 
         /// <summary>
@@ -535,7 +534,7 @@ namespace CYLATRO.WMS.MobileApp.Service
             nachschubPlatzSortEinlagerungsdatumEnabled = storage.LoadBool("NachschubPlatzSortEinlagerungsdatumEnabled",
                 defaultValue: false);
             
-            feedbackSendFeedbackSendAnonymisedEnabled = storage.LoadBool("FeedbackSendAnonymisedEnabled",
+            feedbackSendAnonymisedEnabled = storage.LoadBool("FeedbackSendAnonymisedEnabled",
                 defaultValue: false);
 
             Pickliste.LoadFromStorage();

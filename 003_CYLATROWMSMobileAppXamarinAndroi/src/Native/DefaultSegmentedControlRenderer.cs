@@ -25,9 +25,9 @@ namespace CYLATRO.WMS.MobileApp.Xamarin.Android.Native
         {
             base.OnElementChanged(e);
 
-            if (e.NewElement is DefaultSegmentedControl defaultPicker)
+            if (e.NewElement is DefaultSegmentedControl segmentedControl)
             {
-                UpdateFontSize(defaultPicker);
+                UpdateFontSize(segmentedControl);
             }
         }
 
@@ -37,13 +37,13 @@ namespace CYLATRO.WMS.MobileApp.Xamarin.Android.Native
 
             // Reapplied on each FontSize change, because base does not copy this property to the
             // native control.
-            if (sender is DefaultSegmentedControl defaultPicker && e.PropertyName.Equals("FontSize"))
+            if (sender is DefaultSegmentedControl segmentedControl && e.PropertyName.Equals("FontSize"))
             {
-                UpdateFontSize(defaultPicker);
+                UpdateFontSize(segmentedControl);
             }
         }
 
-        private void UpdateFontSize(DefaultSegmentedControl defaultPicker)
+        private void UpdateFontSize(DefaultSegmentedControl segmentedControl)
         {
             if (Control == null)
             {
@@ -52,7 +52,7 @@ namespace CYLATRO.WMS.MobileApp.Xamarin.Android.Native
 
             // FontSize is a double in Forms; the native property takes a float and the value is
             // passed through unscaled.
-            Control.ButtonTextSize = (float)defaultPicker.FontSize;
+            Control.ButtonTextSize = (float)segmentedControl.FontSize;
         }
     }
 }

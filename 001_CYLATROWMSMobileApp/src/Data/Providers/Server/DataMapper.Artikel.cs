@@ -22,7 +22,7 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Server
         /// LieferantenBestellungKey must stay paired in each map, or the key is lost when the
         /// object travels the other way.
         /// </summary>
-        private void AddBestellung<TDtoType, TModelType>(IMapperConfigurationExpression cfg)
+        private void AddLieferantenBestellung<TDtoType, TModelType>(IMapperConfigurationExpression cfg)
             where TDtoType : MobileLieferantenBestellungDto
             where TModelType : LieferantenBestellung
         {

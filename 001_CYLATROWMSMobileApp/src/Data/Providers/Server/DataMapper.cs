@@ -78,7 +78,7 @@ AddBoxPlatz<MobileBoxPlatzDto, BoxPlatz>(cfg);
 AddBoxPlatz<MobileBoxPlatzArtikelDto, BoxPlatzArtikel>(cfg);
 
 // Bestellung
-AddBestellung<MobileLieferantenBestellungDto, LieferantenBestellung>(cfg);
+AddLieferantenBestellung<MobileLieferantenBestellungDto, LieferantenBestellung>(cfg);
 
 //Benutzer
 cfg.CreateMap<MobileBenutzerDto, Benutzer>().ReverseMap();

@@ -100,19 +100,19 @@ namespace CYLATRO.WMS.MobileApp.ViewModel.Base.Workflows
 
         private void GetWorkflowsServiceRequestOnOnThrewException(Exception obj)
         {
-            AreWorkflowsAvailable(false);
+            SetWorkflowsAvailable(false);
         }
 
         private void GetWorkflowsServiceRequestOnOnSucceeded()
         {
-            AreWorkflowsAvailable(true);
+            SetWorkflowsAvailable(true);
         }
 
         /// <summary>
         /// Raises both the property and the command change so the button's visibility and enabled
         /// state stay in step.
         /// </summary>
-        private void AreWorkflowsAvailable(bool availability)
+        private void SetWorkflowsAvailable(bool availability)
         {
             areWorkflowsAvailable = availability;
 
