@@ -29,12 +29,12 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Server
             // LieferantenKey has the same name on both sides. The explicit mapping only makes that
             // pairing visible.
             cfg.CreateMap<TDtoType, TModelType>()
-               .ForMember(model => model.Key, opt => opt.MapFrom(model => model.LieferantenBestellungKey))
-               .ForMember(model => model.LieferantenKey, opt => opt.MapFrom(model => model.LieferantenKey));
+               .ForMember(model => model.Key, opt => opt.MapFrom(dto => dto.LieferantenBestellungKey))
+               .ForMember(model => model.LieferantenKey, opt => opt.MapFrom(dto => dto.LieferantenKey));
 
             cfg.CreateMap<TModelType, TDtoType>()
-               .ForMember(dto => dto.LieferantenBestellungKey, opt => opt.MapFrom(dto => dto.Key))
-               .ForMember(dto => dto.LieferantenKey, opt => opt.MapFrom(dto => dto.LieferantenKey));
+               .ForMember(dto => dto.LieferantenBestellungKey, opt => opt.MapFrom(model => model.Key))
+               .ForMember(dto => dto.LieferantenKey, opt => opt.MapFrom(model => model.LieferantenKey));
         }
         #endregion
         #region Image
@@ -45,10 +45,10 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Server
             // The server calls the identifier BildKey, while the model uses the shared Key
             // property.
             cfg.CreateMap<TDtoType, TModelType>()
-               .ForMember(model => model.Key, opt => opt.MapFrom(model => model.BildKey));
+               .ForMember(model => model.Key, opt => opt.MapFrom(dto => dto.BildKey));
 
             cfg.CreateMap<TModelType, TDtoType>()
-               .ForMember(dto => dto.BildKey, opt => opt.MapFrom(dto => dto.Key));
+               .ForMember(dto => dto.BildKey, opt => opt.MapFrom(model => model.Key));
         }
         #endregion
         #region Artikel
@@ -60,7 +60,7 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Server
             // them itself. Ignoring them also keeps AutoMapper's configuration validation from
             // reporting them as unmapped.
             cfg.CreateMap<TDtoType, TModelType>()
-               .ForMember(model => model.Key, opt => opt.MapFrom(model => model.ArtikelKey))
+               .ForMember(model => model.Key, opt => opt.MapFrom(dto => dto.ArtikelKey))
                .ForMember(model => model.Bild, opt => opt.Ignore())
                .ForMember(model => model.IsLagerArtikel, opt => opt.Ignore())
                .ForMember(model => model.IsSeriennummerverfolgung, opt => opt.Ignore());
@@ -68,7 +68,7 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Server
             // Members ignored on the way in are still copied out by name when sending to the
             // server, because AutoMapper matches by name.
             cfg.CreateMap<TModelType, TDtoType>()
-               .ForMember(dto => dto.ArtikelKey, opt => opt.MapFrom(dto => dto.Key));
+               .ForMember(dto => dto.ArtikelKey, opt => opt.MapFrom(model => model.Key));
         }
         private void AddArtikelFromBestellung<TDtoType, TModelType>(IMapperConfigurationExpression cfg)
             where TDtoType : MobileArtikelFromBestellungDto
@@ -78,12 +78,12 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Server
             // default name matching here, so it is filled from the DTO if a member of that name
             // exists.
             cfg.CreateMap<TDtoType, TModelType>()
-               .ForMember(model => model.Key, opt => opt.MapFrom(model => model.ArtikelKey))
+               .ForMember(model => model.Key, opt => opt.MapFrom(dto => dto.ArtikelKey))
                .ForMember(model => model.Bild, opt => opt.Ignore())
                .ForMember(model => model.IsLagerArtikel, opt => opt.Ignore());
 
             cfg.CreateMap<TModelType, TDtoType>()
-               .ForMember(dto => dto.ArtikelKey, opt => opt.MapFrom(dto => dto.Key));
+               .ForMember(dto => dto.ArtikelKey, opt => opt.MapFrom(model => model.Key));
         }
         private void AddArtikelInventur<TDtoType, TModelType>(IMapperConfigurationExpression cfg)
             where TDtoType : MobileArtikelInventurDto
@@ -92,23 +92,23 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Server
             // IsLagerArtikel is not ignored here, so it is mapped by name. Bild and
             // IsSeriennummerverfolgung are left for the app to fill.
             cfg.CreateMap<TDtoType, TModelType>()
-               .ForMember(model => model.Key, opt => opt.MapFrom(model => model.ArtikelKey))
+               .ForMember(model => model.Key, opt => opt.MapFrom(dto => dto.ArtikelKey))
                .ForMember(model => model.Bild, opt => opt.Ignore())
                .ForMember(model => model.IsSeriennummerverfolgung, opt => opt.Ignore());
 
             cfg.CreateMap<TModelType, TDtoType>()
-               .ForMember(dto => dto.ArtikelKey, opt => opt.MapFrom(dto => dto.Key));
+               .ForMember(dto => dto.ArtikelKey, opt => opt.MapFrom(model => model.Key));
         }
         private void AddArtikelWithLagerbestandInfo<TDtoType, TModelType>(IMapperConfigurationExpression cfg)
             where TDtoType : MobileArtikelWithLagerbestandInfoDto
             where TModelType : Artikel
         {
             cfg.CreateMap<TDtoType, TModelType>()
-               .ForMember(model => model.Key, opt => opt.MapFrom(model => model.ArtikelKey))
+               .ForMember(model => model.Key, opt => opt.MapFrom(dto => dto.ArtikelKey))
                .ForMember(model => model.Bild, opt => opt.Ignore());
 
             cfg.CreateMap<TModelType, TDtoType>()
-               .ForMember(dto => dto.ArtikelKey, opt => opt.MapFrom(dto => dto.Key));
+               .ForMember(dto => dto.ArtikelKey, opt => opt.MapFrom(model => model.Key));
         }
         /// <summary>
         /// Maps the stock-info DTO onto a different model than AddArtikelWithLagerbestandInfo does,
@@ -120,10 +120,10 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Server
             where TModelType : ArtikelAufPlatzMitMhdChargen
         {
             cfg.CreateMap<TDtoType, TModelType>()
-               .ForMember(model => model.Key, opt => opt.MapFrom(model => model.ArtikelKey))
-               .ForMember(model => model.MhdChargen, opt => opt.MapFrom(model => model.MhdChargen))
-               .ForMember(model => model.MengeAufPickliste, opt => opt.MapFrom(model => model.MengeAufPickliste))
-               .ForMember(model => model.Bild, opt => opt.MapFrom(model => model.Bild));
+               .ForMember(model => model.Key, opt => opt.MapFrom(dto => dto.ArtikelKey))
+               .ForMember(model => model.MhdChargen, opt => opt.MapFrom(dto => dto.MhdChargen))
+               .ForMember(model => model.MengeAufPickliste, opt => opt.MapFrom(dto => dto.MengeAufPickliste))
+               .ForMember(model => model.Bild, opt => opt.MapFrom(dto => dto.Bild));
         }
         private void AddArtikelError<TDtoType, TModelType>(IMapperConfigurationExpression cfg)
             where TDtoType : MobileArtikelErrorDto
@@ -132,7 +132,7 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Server
             // One-way only. The app never converts an ArtikelError back into a DTO through this
             // mapper.
             cfg.CreateMap<TDtoType, TModelType>()
-               .ForMember(model => model.Key, opt => opt.MapFrom(model => model.ArtikelKey));
+               .ForMember(model => model.Key, opt => opt.MapFrom(dto => dto.ArtikelKey));
         }
         #endregion
         #region Inventur
@@ -145,10 +145,10 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Server
             where TModelType : Inventur
         {
             cfg.CreateMap<TDtoType, TModelType>()
-               .ForMember(model => model.Key, opt => opt.MapFrom(model => model.InventurKey));
+               .ForMember(model => model.Key, opt => opt.MapFrom(dto => dto.InventurKey));
 
             cfg.CreateMap<TModelType, TDtoType>()
-               .ForMember(dto => dto.InventurKey, opt => opt.MapFrom(dto => dto.Key));
+               .ForMember(dto => dto.InventurKey, opt => opt.MapFrom(model => model.Key));
         }
         #endregion
     }

@@ -32,10 +32,8 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Server
             cfg.CreateMap<TDtoType, TModelType>()
                 .ForMember(model => model.Key, o => o.MapFrom(dto => dto.BestellungKey));
 
-            // In the model-to-DTO maps the lambda selects a member of the destination, which is
-            // the DTO, despite the parameter name. Here that is BestellungKey.
             cfg.CreateMap<TModelType, TDtoType>()
-                .ForMember(model => model.BestellungKey, o => o.MapFrom(model => model.Key));
+                .ForMember(dto => dto.BestellungKey, o => o.MapFrom(model => model.Key));
         }
 
         private void AddPicklistenPos<TDtoType, TModelType>(IMapperConfigurationExpression cfg)
@@ -47,7 +45,7 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Server
                 .ForMember(model => model.Key, o => o.MapFrom(dto => dto.PicklistePosKey));
 
             cfg.CreateMap<TModelType, TDtoType>()
-                .ForMember(model => model.PicklistePosKey, o => o.MapFrom(model => model.Key));
+                .ForMember(dto => dto.PicklistePosKey, o => o.MapFrom(model => model.Key));
         }
 
         private void AddBoxenFuellenPos<TDtoType, TModelType>(IMapperConfigurationExpression cfg)
@@ -67,7 +65,7 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Server
             cfg.CreateMap<TDtoType, TModelType>();
 
             cfg.CreateMap<TModelType, TDtoType>()
-                .ForMember(model => model.ArtikelKey, o => o.Ignore());
+                .ForMember(dto => dto.ArtikelKey, o => o.Ignore());
         }
 
         private void AddWarenBuchungArtikelZustand<TDtoType, TModelType>(IMapperConfigurationExpression cfg)
@@ -80,7 +78,7 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Server
                 .ForMember(model => model.RetourePos, o => o.Ignore());
 
             cfg.CreateMap<TModelType, TDtoType>()
-                .ForMember(model => model.RetourePos, o => o.Ignore());
+                .ForMember(dto => dto.RetourePos, o => o.Ignore());
         }
 
         private void AddBoxenFuellenArtikelInfo<TDtoType, TModelType>(IMapperConfigurationExpression cfg)

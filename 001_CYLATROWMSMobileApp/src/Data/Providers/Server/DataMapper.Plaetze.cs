@@ -106,8 +106,8 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Server
       // Unlike the other types, this reverse map passes the flat numbers back to ArtikelKey and
       // WarenLagerPlatzKey instead of ignoring them.
       cfg.CreateMap<TModelType, TDtoType>()
-        .ForMember(dto => dto.ArtikelKey, opt => opt.MapFrom(dtoMember => dtoMember.Key))
-        .ForMember(dto => dto.WarenLagerPlatzKey, opt => opt.MapFrom(dtoMember => dtoMember.WarenLagerPlatzKey));
+        .ForMember(dto => dto.ArtikelKey, opt => opt.MapFrom(model => model.Key))
+        .ForMember(dto => dto.WarenLagerPlatzKey, opt => opt.MapFrom(model => model.WarenLagerPlatzKey));
     }
 
     private void AddDatetimeDataPreview<TDtoType, TModelType>(IMapperConfigurationExpression cfg)

@@ -207,7 +207,7 @@ private void AddSeriennummer<TDtoType, TModelType>(IMapperConfigurationExpressio
 // This member maps ArtikelKey onto itself, which matches what AutoMapper would pair by name
 // anyway.
 cfg.CreateMap<TDtoType, TModelType>()
-    .ForMember(model => model.ArtikelKey, opt => opt.MapFrom(model => model.ArtikelKey));
+    .ForMember(model => model.ArtikelKey, opt => opt.MapFrom(dto => dto.ArtikelKey));
 
     // Going back, LagerArtikelKey is written from the model's member of the same name. ArtikelKey
     // is matched by name in this direction.
@@ -227,7 +227,7 @@ where TDtoType : MobileWarenLagerBereichDto
 
 {
 cfg.CreateMap<TDtoType, TModelType>()
-    .ForMember(model => model.Key, opt => opt.MapFrom(model => model.LagerBereichKey));
+    .ForMember(model => model.Key, opt => opt.MapFrom(dto => dto.LagerBereichKey));
 
     cfg.CreateMap<TModelType, TDtoType>()
             .ForMember(dto => dto.LagerBereichKey, opt => opt.MapFrom(model => model.Key));
@@ -244,8 +244,8 @@ cfg.CreateMap<TDtoType, TModelType>()
 
         {
             cfg.CreateMap<TDtoType, TModelType>()
-            .ForMember(model => model.WarenLagerKey, opt => opt.MapFrom(model => model.WarenLagerKey))
-            .ForMember(model => model.WarenLagerPlatzKey, opt => opt.MapFrom(model => model.WarenLagerPlatzKey));
+            .ForMember(model => model.WarenLagerKey, opt => opt.MapFrom(dto => dto.WarenLagerKey))
+            .ForMember(model => model.WarenLagerPlatzKey, opt => opt.MapFrom(dto => dto.WarenLagerPlatzKey));
 
 
             cfg.CreateMap<TModelType, TDtoType>()
