@@ -17,8 +17,7 @@ namespace CYLATRO.WMS.MobileApp.Localization
         public double ParseMenge(string menge)
         {
             double mengeDouble = double.Parse(menge, Locale);
-            double eineKommastelleZiffer = Math.Round(mengeDouble, 4);
-            return eineKommastelleZiffer;
+            return Math.Round(mengeDouble, 4);
         }
     }
 }

@@ -503,8 +503,8 @@ namespace CYLATRO.WMS.MobileApp.Service
         /// </summary>
         private void LoadFromStorage()
         {
-            connectionTimeout = storage.LoadInt("ConnectionTimeout", defaultValue: 30000);
-            boxenBestaetigungDuration = storage.LoadInt("BoxenBestaetigungDuration", defaultValue: 5000);
+            connectionTimeout = storage.LoadInt("ConnectionTimeout", defaultValue: Core.Config.ConnectTimeout);
+            boxenBestaetigungDuration = storage.LoadInt("BoxenBestaetigungDuration", defaultValue: Core.Config.BoxenBestaetigungDurationDefault);
             autoBoxenBestaetigungEnabled = storage.LoadBool("AutoBoxenBestaetigung", defaultValue: false);
             latestBluetoothDevice = storage.LoadObject<BluetoothDeviceDescription>("LatestBluetoothDevice");
             bluetoothAutoConnectionEnabled = storage.LoadBool("BluetoothAutoConnectionEnabled", defaultValue: false);

@@ -397,8 +397,8 @@ namespace CYLATRO.WMS.MobileApp.ViewModel.Components
 
         private void UpdateCurrentLayout()
         {
-            // A missing settings object falls back to layout value 0.
-            CurrentLayout = (MengenEingabeLayout) (SettingsData?.EingabeLayout ?? 0);
+            // A missing settings object falls back to the default layout, Layout1.
+            CurrentLayout = SettingsData?.EingabeLayout ?? Config.MengenEingabeLayoutDefault;
         }
 
         private void UpdateEingabeVisibilities()

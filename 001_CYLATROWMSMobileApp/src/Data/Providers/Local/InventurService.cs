@@ -27,7 +27,7 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
                 var result = new List<Model.Inventur.Inventur>();
                 // Only counts whose status value is at or below Gezaehlt are listed, so this
                 // relies on the order of the enum values.
-                foreach (var inventur in DataProvider.Inventuren.Where(i => (int)i.Status <= (int)InventurStatus.Gezaehlt))
+                foreach (var inventur in DataProvider.Inventuren.Where(i => i.Status <= InventurStatus.Gezaehlt))
                     result.Add(Copy(inventur));
 
                 CheckResult(result);
@@ -39,7 +39,7 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
         {
             return DelayedTask<Model.Inventur.Inventur>(cancellationToken, () =>
             {
-                var inventur = DataProvider.Inventuren.FirstOrDefault(i => i.Key == inventurId && (int)i.Status <= (int)InventurStatus.Gezaehlt);
+                var inventur = DataProvider.Inventuren.FirstOrDefault(i => i.Key == inventurId && i.Status <= InventurStatus.Gezaehlt);
 
                 CheckResult(inventur);
                 return Copy(inventur);
@@ -50,7 +50,7 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
         {
             return DelayedTask(cancellationToken, () =>
             {
-                var inventur = DataProvider.Inventuren.FirstOrDefault(i => i.Key == inventurId && (int)i.Status <= (int)InventurStatus.Gezaehlt);
+                var inventur = DataProvider.Inventuren.FirstOrDefault(i => i.Key == inventurId && i.Status <= InventurStatus.Gezaehlt);
 
                 CheckResult(inventur);
 
@@ -70,7 +70,7 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
         {
             return DelayedTask(cancellationToken, () =>
             {
-                var inventur = DataProvider.Inventuren.FirstOrDefault(i => i.Key == inventurId && (int)i.Status <= (int)InventurStatus.Gezaehlt);
+                var inventur = DataProvider.Inventuren.FirstOrDefault(i => i.Key == inventurId && i.Status <= InventurStatus.Gezaehlt);
                 CheckResult(inventur);
 
                 // string.Equals(string) compares ordinally, so the name must match in exact case.
@@ -96,7 +96,7 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
         {
             return DelayedTask(cancellationToken, () =>
             {
-                var inventur = DataProvider.Inventuren.FirstOrDefault(i => i.Key == inventurId && (int)i.Status <= (int)InventurStatus.Gezaehlt);
+                var inventur = DataProvider.Inventuren.FirstOrDefault(i => i.Key == inventurId && i.Status <= InventurStatus.Gezaehlt);
                 CheckResult(inventur);
 
                 var desiredPlatz = inventur.Plaetze.FirstOrDefault(p => p.Key == platzId);
@@ -209,7 +209,7 @@ namespace CYLATRO.WMS.MobileApp.Data.Providers.Local
         {
             return DelayedTask<Model.Inventur.Inventur>(cancellationToken, () =>
             {
-                var inventur = DataProvider.Inventuren.FirstOrDefault(i => i.Key == inventurId && (int)i.Status <= (int)InventurStatus.Gezaehlt);
+                var inventur = DataProvider.Inventuren.FirstOrDefault(i => i.Key == inventurId && i.Status <= InventurStatus.Gezaehlt);
                 CheckResult(inventur);
 
                 // No remaining places are checked here, and a count that is already Gezaehlt can
