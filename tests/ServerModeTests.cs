@@ -110,7 +110,7 @@ namespace CYLATRO.WMS.MobileApp.Tests
     }
 
     /// <summary>
-    /// Jobs 1–3 in server mode: the app started through the host with a fresh data folder, against the mobile
+    /// Server mode: the app started through the host with a fresh data folder, against the mobile
     /// server stand-in.
     /// </summary>
     public class ServerModeTests : AppTests, IClassFixture<MobileServerFixture>
@@ -123,7 +123,7 @@ namespace CYLATRO.WMS.MobileApp.Tests
         }
 
         /// <summary>
-        /// Job 1: the server's URL, its test and save lead to the login with the server's users; after login,
+        /// The server's URL, its test and save lead to the login with the server's users; after login,
         /// Settings → server list shows the tested version and adds, edits and deletes a server.
         /// </summary>
         [Fact]
@@ -156,7 +156,7 @@ namespace CYLATRO.WMS.MobileApp.Tests
         }
 
         /// <summary>
-        /// Job 2: a wrong password is refused with the server's message; the right one opens the dashboard with
+        /// A wrong password is refused with the server's message; the right one opens the dashboard with
         /// the server's data and the menu.
         /// </summary>
         [Fact]
@@ -192,7 +192,7 @@ namespace CYLATRO.WMS.MobileApp.Tests
         }
 
         /// <summary>
-        /// Job 3: logout leads to the login page; a stored token opens the dashboard at the next start; a token
+        /// Logout leads to the login page; a stored token opens the dashboard at the next start; a token
         /// the server no longer knows (401) leads back to the login page with the session-expired message.
         /// </summary>
         [Fact]
