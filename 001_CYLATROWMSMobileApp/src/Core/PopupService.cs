@@ -17,7 +17,7 @@ namespace CYLATRO.WMS.MobileApp.Core
         private readonly INavigationService navigationService;
         private readonly IMainThreadDispatcher mainThreadDispatcher;
         private readonly ILogger logger;
-        private readonly Stack<BaseViewModel> popupPage;
+        private readonly Stack<BaseViewModel> popupViewModels;
 
         public PopupService(IPopupPresenter presenter, IMainThreadDispatcher mainThreadDispatcher, ILogger logger, INavigationService navigationService)
         {
@@ -25,7 +25,7 @@ namespace CYLATRO.WMS.MobileApp.Core
             this.mainThreadDispatcher = mainThreadDispatcher ?? throw new ArgumentNullException(nameof(mainThreadDispatcher));
             this.logger = logger ?? throw new ArgumentNullException(nameof(logger));
             this.navigationService = navigationService ?? throw new ArgumentNullException(nameof(navigationService));
-            popupPage = new Stack<BaseViewModel>();
+            popupViewModels = new Stack<BaseViewModel>();
         }
 
         /// <summary>
@@ -41,7 +41,7 @@ namespace CYLATRO.WMS.MobileApp.Core
                  var page = navigationService.GetPageByKey(pageKey, viewModel);
                  // Pushes the view model that GetPageByKey attached to the container, so
                  // ClosePopup disposes the matching one.
-                 popupPage.Push(page.CoreViewModel);
+                 popupViewModels.Push(page.CoreViewModel);
                  presenter.DisplayPopup(page, pageKey);
              });
         }
@@ -56,10 +56,10 @@ namespace CYLATRO.WMS.MobileApp.Core
             {
                 // Closing with no open pop-up does nothing, so extra close calls do not reach the
                 // presenter.
-                if (popupPage.Any())
+                if (popupViewModels.Any())
                 {
                     // The view model is disposed before the presenter closes the view.
-                    popupPage.Pop()?.Dispose();
+                    popupViewModels.Pop()?.Dispose();
                     presenter.ClosePopup();
                 }
             });

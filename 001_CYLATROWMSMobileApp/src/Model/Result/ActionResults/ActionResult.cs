@@ -101,8 +101,8 @@ namespace CYLATRO.WMS.MobileApp.Model.Result.ActionResults
     public class LagerplatzActionResult 
         : ActionResult<WarenLagerPlatz.WarenLagerPlatz, InputErrorCode>
     {
-        public LagerplatzActionResult(WarenLagerPlatz.WarenLagerPlatz mobileWarenLagerPlatzDto) 
-            : base(mobileWarenLagerPlatzDto, 0) { }
+        public LagerplatzActionResult(WarenLagerPlatz.WarenLagerPlatz warenLagerPlatz) 
+            : base(warenLagerPlatz, 0) { }
 
         public LagerplatzActionResult(InputErrorCode errorCode) 
             : base(errorCode) { }
