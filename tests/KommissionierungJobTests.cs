@@ -183,6 +183,28 @@ namespace CYLATRO.WMS.MobileApp.Tests
         }
 
         /// <summary>
+        /// With the quantity to confirm, another article of the cart scanned into the confirmation confirms nothing;
+        /// the expected article does.
+        /// </summary>
+        [Fact]
+        public void BoxenFuellenConfirmsTheQuantityOnlyWithTheExpectedArticle()
+        {
+            StartJob("bestaetigen", "Boxen füllen", "[SelectPicklistePage]");
+            Assert.True(host.Tap("3 - Boxen"));
+            Assert.True(host.WaitFor("[FillBoxesPage]"));
+            Assert.True(host.Tap("Proteinriegel, Nougat"));
+            Assert.True(host.Tap("OK"));
+            See("Menge für Artikel AR20160464-MHD bestätigen.");
+
+            host.Scan("123456703532");
+            Assert.Contains("Menge für Artikel AR20160464-MHD bestätigen.", host.Screen());
+            Assert.DoesNotContain("in die Box legen", host.Screen());
+            host.Scan("123456703528");
+            See("2 × AR20160464-MHD in die Box legen und Box scannen.");
+            Assert.Empty(host.Crashes);
+        }
+
+        /// <summary>
         /// Each article into its cart box (the next pick shown after it), then both cart boxes repacked.
         /// </summary>
         private void PickOntoTheCartAndRepack(params (string Artikel, string Box, string Next)[] picks)
