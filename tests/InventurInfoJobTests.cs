@@ -62,6 +62,21 @@ namespace CYLATRO.WMS.MobileApp.Tests
             Assert.True(host.Type("Lagerplatz", "12.01.01"));
             See("[Platz ist leer]");
 
+            // the dashboard from the menu over Einstellungen asks on the unsaved count's page, and Back leaves that page
+            host.Scan("123456705119");
+            See("[Fertig (1 von 0)]");
+            OpenFromMenu("Einstellungen");
+            See("[SettingsPage]");
+            OpenFromMenu("Dashboard");
+            See("-- alert: Nicht gespeichert");
+            Assert.Contains("[CountArtikelPage]", host.Screen());
+            host.Back();
+            host.Back();
+            Assert.True(host.Tap("Verwerfen"));
+            See("[SelectLagerPlatzPage]");
+            Assert.True(host.Type("Lagerplatz", "12.01.01"));
+            See("[Platz ist leer]");
+
             Assert.True(host.Tap("Platz ist leer"));
             See("-- alert: Inventur gezählt");
             Assert.True(host.Tap("Nein"));
@@ -202,6 +217,12 @@ namespace CYLATRO.WMS.MobileApp.Tests
             See("[ArtikelPage]");
             Assert.True(host.Tap("Vorgabeplatz"));
 
+            // an emptied place sends no change: the chosen zone stays the default
+            Assert.True(host.Tap("Zone-1"));
+            See("toast: Vorgabeplatz geändert.");
+            Assert.True(host.Type("Vorgabeplatz", ""));
+            Assert.DoesNotContain("toast: Vorgabeplatz geändert.", host.Screen());
+            Assert.Contains("picker \"Lagerplatzbereich\": Zone-1", host.Screen());
             Assert.True(host.Type("Vorgabeplatz", "8"));
             See("toast: Vorgabeplatz geändert.");
             Assert.DoesNotContain("[Entfernen] (disabled)", host.Screen());

@@ -39,6 +39,13 @@ namespace CYLATRO.WMS.MobileApp.Tests
             Assert.True(host.Tap("Picklisten"));
             Assert.Contains("[cell 1,0] #FFA1CDA8", host.Screen());
             Assert.Contains("[cell 0,0] #FFC2C2C2", host.Screen());
+
+            // a range over several widgets hides the covered ones and asks for their new cells, Pakete's first
+            Assert.True(host.Tap("cell 0,0"));
+            Assert.True(host.Tap("cell 1,1"));
+            Assert.True(host.Tap("Übernehmen"));
+            Assert.Contains("-- popup SelectDashboardWidgetPosition\n  Position: Pakete", host.Screen());
+            Assert.DoesNotContain("Aufträge:", host.Screen());
             Assert.Empty(host.Crashes);
         }
 
