@@ -38,7 +38,8 @@ namespace CYLATRO.WMS.MobileApp.Tests
 
         /// <summary>
         /// The demo refuses place 20: the error shows and the article stays on the place page. Another place
-        /// completes the order, which is closed, and the selection page starts empty.
+        /// completes the order, which is closed, and the selection page starts empty. By supplier, the open
+        /// quantities of two orders add up, and articles of two orders are stored together onto one place.
         /// </summary>
         [Fact]
         public void WareneingangOnARefusedPlaceShowsTheError()
@@ -58,6 +59,40 @@ namespace CYLATRO.WMS.MobileApp.Tests
             Assert.True(host.Tap("Abschließen"));
             Assert.True(host.WaitFor("[SelectBestellungOrLieferantPage]"));
             Assert.Contains("[Weiter] (disabled)", host.Screen());
+
+            // by supplier: the open quantities of both of Nordwind's orders are summed, the next page follows on
+            Assert.True(host.Tap("Lieferant"));
+            Assert.True(host.Type("Artikelnummer", "AR20160462-MHD"));
+            Assert.True(host.Tap("Nordwind Sporthandel"));
+            Assert.True(host.Tap("Weiter"));
+            Assert.True(host.Slide(2));
+            See("- 6 von 6 offen: Erdbeer-Smoothie");
+            Assert.Contains("- 22 von 22 offen: Müsliriegel", host.Screen());
+            Assert.True(host.Scroll());
+            See("Fitnesstracker");
+
+            // two articles of two of Alpenblick's orders booked together onto one place
+            host.Back();
+            Assert.True(host.Tap("clear.png"));
+            Assert.True(host.Type("Artikelnummer", "AR20160420-003"));
+            Assert.True(host.Tap("Alpenblick Sporthandel"));
+            Assert.True(host.Tap("Weiter"));
+            Assert.True(host.Type("Artikelnummer", "AR20160420-003"));
+            Assert.True(host.Type("Lagerplatz", "AR2016047-MHD-VAR"));
+            Assert.True(host.Type("Charge", "C1"));
+            Assert.True(host.Type("MHD", new DateTime(2030, 12, 31).ToShortDateString()));
+            Assert.True(host.Type("Lagerplatz", "1"));
+            See("toast: 2 Stück auf 1 eingelagert.");
+
+            // the grouped list of stored articles loads its next page when its last row appears
+            Assert.True(host.Type("Artikelnummer", "01-02-08"));
+            Assert.True(host.Type("Lagerplatz", "5"));
+            Assert.True(host.Type("Artikelnummer", "01-02-08"));
+            Assert.True(host.Type("Lagerplatz", "6"));
+            See("- 1 auf 6");
+            Assert.DoesNotContain("Isotonischer", host.Screen());
+            Assert.True(host.Scroll());
+            See("# 1 × Isotonischer Drink");
             Assert.Empty(host.Crashes);
         }
 
@@ -141,6 +176,12 @@ namespace CYLATRO.WMS.MobileApp.Tests
             Assert.True(host.Type("Lagerplatz", "8"));
             Assert.True(host.WaitFor("toast: 01-02-08 auf 8 gebucht, Bestand: 3."));
             Assert.Contains("[SelectArtikelPage]", host.Screen());
+
+            // an article number of two articles asks once on the page shown again after the booking
+            host.Scan("987654-1");
+            Assert.True(host.Tap("987654-1: gleiche"));
+            Assert.True(host.WaitFor("[SelectLagerPlatzPage]"));
+            Assert.DoesNotContain("-- action sheet", host.Screen());
             Assert.Empty(host.Crashes);
         }
 
