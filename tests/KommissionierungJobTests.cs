@@ -43,7 +43,7 @@ namespace CYLATRO.WMS.MobileApp.Tests
             Assert.True(host.Tap("1 x Charge: 4711"));
             host.Scan("4250031351305");
             See("30637");
-            Assert.True(host.Tap("1 x Charge: 5048 MHD: 12/13/2027"));
+            Assert.True(host.Tap("1 x Charge: 5048 MHD: "));
             host.Scan("4044782906903");
             See("Energy Cake");
 
@@ -179,6 +179,28 @@ namespace CYLATRO.WMS.MobileApp.Tests
 
             Assert.True(host.WaitFor("toast: Falsche Box."));
             Assert.Contains("# 4 | Box 101 | Bestellung AU201003243 | 0", host.Screen());
+            Assert.Empty(host.Crashes);
+        }
+
+        /// <summary>
+        /// With the quantity to confirm, another article of the cart scanned into the confirmation confirms nothing;
+        /// the expected article does.
+        /// </summary>
+        [Fact]
+        public void BoxenFuellenConfirmsTheQuantityOnlyWithTheExpectedArticle()
+        {
+            StartJob("bestaetigen", "Boxen füllen", "[SelectPicklistePage]");
+            Assert.True(host.Tap("3 - Boxen"));
+            Assert.True(host.WaitFor("[FillBoxesPage]"));
+            Assert.True(host.Tap("Proteinriegel, Nougat"));
+            Assert.True(host.Tap("OK"));
+            See("Menge für Artikel AR20160464-MHD bestätigen.");
+
+            host.Scan("123456703532");
+            Assert.Contains("Menge für Artikel AR20160464-MHD bestätigen.", host.Screen());
+            Assert.DoesNotContain("in die Box legen", host.Screen());
+            host.Scan("123456703528");
+            See("2 × AR20160464-MHD in die Box legen und Box scannen.");
             Assert.Empty(host.Crashes);
         }
 

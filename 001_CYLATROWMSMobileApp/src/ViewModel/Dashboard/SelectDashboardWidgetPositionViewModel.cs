@@ -62,12 +62,12 @@ namespace CYLATRO.WMS.MobileApp.ViewModel.Dashboard
         /// <summary>
         /// The largest column end of all widgets.
         /// </summary>
-        public int MaxColumn => AllWidgets.Max(w => w.Column + w.ColumnSpan);
+        public int MaxColumn => AllWidgets.Select(w => w.Column + w.ColumnSpan).DefaultIfEmpty(1).Max();
 
         /// <summary>
         /// The largest row end of all widgets.
         /// </summary>
-        public int MaxRow => AllWidgets.Max(w => w.Row + w.RowSpan);
+        public int MaxRow => AllWidgets.Select(w => w.Row + w.RowSpan).DefaultIfEmpty(1).Max();
 
         /// <summary>
         /// The selected dashboard widget.
@@ -260,25 +260,25 @@ namespace CYLATRO.WMS.MobileApp.ViewModel.Dashboard
 
             if (replacedWidget.Count == 1)
             {
-                var rw = replacedWidget.First();
+                var replaced = replacedWidget.First();
                 // A single widget that exactly fills the chosen area is swapped; this must run
                 // before the new position is assigned so the swap uses the old one.
-                if (rw.Column == minColumn && rw.Row == minRow && rw.ColumnSpan == columnSpan && rw.RowSpan == rowSpan)
+                if (replaced.Column == minColumn && replaced.Row == minRow && replaced.ColumnSpan == columnSpan && replaced.RowSpan == rowSpan)
                 {
-                    ChangePositions(rw);
+                    ChangePositions(replaced);
                 }
                 else
                 {
-                    var endColumn = rw.Column + rw.ColumnSpan - 1;
-                    var endRow = rw.Row + rw.RowSpan - 1;
+                    var endColumn = replaced.Column + replaced.ColumnSpan - 1;
+                    var endRow = replaced.Row + replaced.RowSpan - 1;
                     // Shrinking is only allowed along an edge the range lies on completely, i.e.
                     // the range is one column wide on the obstacle's last column, or one row tall
                     // on its last row.
                     bool isEndColumn = endColumn == minColumn && endColumn == maxColumn;
                     bool isEndRow = endRow == minRow && endRow == maxRow;
-                    if (!MinimizeWidget(rw, isEndColumn, isEndRow))
+                    if (!MinimizeWidget(replaced, isEndColumn, isEndRow))
                     {
-                        AddNextDashboardWidget(rw);
+                        AddNextDashboardWidget(replaced);
                     }
                 }
             }
@@ -297,13 +297,11 @@ namespace CYLATRO.WMS.MobileApp.ViewModel.Dashboard
         }
 
         /// <summary>
-        /// Finds widgets that cross the whole range horizontally with their top row inside it, or
-        /// cross it vertically with their left column inside it; widgets overlapping only a corner
-        /// are not returned.
+        /// Finds widgets that overlap the range in at least one cell.
         /// </summary>
         private List<Widget> GetWidgetsOnSelectedPositions(int minColumn, int minRow, int endColumn, int endRow)
-            => AllWidgets.Where(w => (w.Column <= minColumn && w.Column + w.ColumnSpan - 1 >= endColumn && w.Row >= minRow && w.Row <= endRow) || 
-            (w.Column >= minColumn && w.Column <= endColumn && w.Row <= minRow && (w.Row + w.RowSpan - 1) >= endRow)).ToList();
+            => AllWidgets.Where(w => w.Column <= endColumn && w.Column + w.ColumnSpan - 1 >= minColumn &&
+            w.Row <= endRow && (w.Row + w.RowSpan - 1) >= minRow).ToList();
 
         /// <summary>
         /// Changes positions of the widgets
