@@ -13,7 +13,8 @@ namespace CYLATRO.WMS.MobileApp.Tests
     {
 
         /// <summary>
-        /// One of the two Crosstrainers on place 22 goes to place 5; back on the source page, 22 holds one.
+        /// One of the two Crosstrainers on place 22 goes to place 5, also after the app was paused on the target
+        /// page; back on the source page, 22 holds one.
         /// </summary>
         [Fact]
         public void UmlagerungMovesTheArticleToTheTargetPlace()
@@ -25,6 +26,9 @@ namespace CYLATRO.WMS.MobileApp.Tests
 
             Assert.True(host.Type("Artikelnummer", "01-02-08"));
             Assert.True(host.WaitFor("[SelectZielLagerPlatzForArtikelListPage]"));
+            Assert.Contains("1/2 x Crosstrainer", host.Screen());
+            // a scanner paired meanwhile pauses and resumes the app: the page shown again keeps its article
+            host.Pair("00:11:22:33:44:55", "Handscanner");
             Assert.Contains("1/2 x Crosstrainer", host.Screen());
             Assert.True(host.Type("Lagerplatz", "5"));
             Assert.True(host.WaitFor("toast: 1 Stück auf 5 umgelagert."));

@@ -302,17 +302,22 @@ namespace AndroidHost
         /// <summary>
         /// Pairs a serial-port Bluetooth scanner as Android's Bluetooth settings do: the app's activity is paused
         /// while the settings are in front, the adapter bonds the device and announces the bond, then the app
-        /// comes back.
+        /// comes back. Its pages disappear on the pause and appear on the resume, as Forms sends them by default.
         /// </summary>
         public void Pair(string address, string name)
         {
             this.Input(() =>
             {
                 this.activity.PerformPause();
+                this.attachedPages.ForEach(page => page.SendDisappearing());
                 var device = new BluetoothDevice(address, name, new ParcelUuid(Java.Util.UUID.FromString(SerialPortProfile)));
                 BluetoothAdapter.DefaultAdapter.BondedDevices.Add(device);
                 this.activity.SendBroadcast(new Intent(BluetoothDevice.ActionBondStateChanged).PutExtra(BluetoothDevice.ExtraBondState, (int)Bond.Bonded).PutExtra(BluetoothDevice.ExtraDevice, device));
-                this.handler.Post(this.activity.PerformResume);
+                this.handler.Post(() =>
+                {
+                    this.activity.PerformResume();
+                    this.attachedPages.ForEach(page => page.SendAppearing());
+                });
                 return true;
             });
         }

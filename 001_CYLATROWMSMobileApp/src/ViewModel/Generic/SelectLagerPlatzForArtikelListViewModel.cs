@@ -235,13 +235,12 @@ namespace CYLATRO.WMS.MobileApp.ViewModel.Generic {
         /// Updates the <see cref="Artikel"/> list.
         /// </summary>
         private void UpdateArtikel() {
-            // If the rebuild check below is skipped, this collection stays empty. ReplaceRange
-            // then clears the rows.
+            // Without a domain list this collection stays empty, and ReplaceRange then clears the
+            // rows.
             var artikel = new System.Collections.ObjectModel.ObservableCollection<WarenBuchungArtikelViewModel<TArtikel, TArtikelInfo>>();
 
-            // Rows are rebuilt only when the count differs. If the quantity changes on an existing
-            // entry, the count stays the same and the branch is skipped.
-            if (ArtikelListDomain?.Artikel != null && ArtikelListDomain.Artikel.Count != Artikel.Count) {
+            // The rows are always rebuilt from the domain list, also when its count is unchanged.
+            if (ArtikelListDomain?.Artikel != null) {
                 foreach (var artikelItem in ArtikelListDomain.Artikel) {
                     WarenBuchungArtikelViewModel<TArtikel, TArtikelInfo> viewModel = CreateArtikelViewModel(artikelItem);
                     artikel.Add(viewModel);
