@@ -210,9 +210,10 @@ namespace CYLATRO.WMS.MobileApp.ViewModel.Kommissionierung
                     continue;
                 }
 
-                // This is the same article instance every time, so each pass overwrites its Faktor
-                // and every list entry ends up with the last factor assigned.
-                var artikel = pickPos.Artikel;
+                // Each factor gets its own copy of the article, so every list entry keeps the
+                // factor of its storage entry.
+                var artikel = new Artikel();
+                artikel.AssignValuesFrom(pickPos.Artikel);
                 artikel.Faktor = speicher.Faktor;
                 matchingArtikelList.Add(artikel);
             }
